@@ -1,0 +1,36 @@
+using System;
+using System.Windows.Controls;
+using Ixritra.Client.Global.Interfaces;
+using NLog;
+
+namespace Ixritra.Client.CommonTools.ConvertMeasurementsWithPinsToBaseTangentLength
+{
+    public partial class ConvertMeasurementsWithPinsToBaseTangentLengthPane : UserControl, IPaneView
+    {
+        public IPaneViewModel PaneViewModel { get; }
+
+
+        /// <summary>
+        /// The parameters argument is ignored; this pane always starts from its own record file.
+        /// </summary>
+        public ConvertMeasurementsWithPinsToBaseTangentLengthPane(IParameters parameters) : this()
+        {
+
+        }
+        public ConvertMeasurementsWithPinsToBaseTangentLengthPane()
+        {
+
+            this.PaneViewModel = new ConvertMeasurementsWithPinsToBaseTangentLengthPaneViewModel();
+
+            this.DataContext = this.PaneViewModel;
+            InitializeComponent();
+            // OnLoaded is queued at Input priority so it runs after the constructor returns and
+            // the control is set up.
+            this.Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Input,
+            new Action(() =>
+            {
+                PaneViewModel.OnLoaded();
+            }));
+        }
+    }
+}

@@ -1,0 +1,20 @@
+using System.ComponentModel.DataAnnotations;
+
+namespace Ixritra.Client.Global.Enumerations
+{
+    /// <summary>
+    /// The value is the multiplier for the rounding shown in the label: One = 1 rounds to a whole
+    /// number.
+    /// </summary>
+    public enum OTDCG_RP_CalculationAccuracy
+    {
+        [Display(Name = "0")]
+        One = 1,
+
+        [Display(Name = "0.0")]
+        Tenth = 10,
+
+        [Display(Name = "0.00")]
+        Hundredth = 100,
+    }
+}
