@@ -86,9 +86,9 @@ namespace Ixritra.Client.DataProviders
         public static double GetFpt(double d, double mn, CylindricalGearAccuracyGrades accuracyGrade)
         {
             var query = Fpts.FirstOrDefault(x => d > x.Min_d && d <= x.Max_d && mn > x.Min_mn && mn <= x.Max_mn);
-            // Example: d=100, mn=2, grade 5 gives 0.3*(2+0.4*10)*1 = 1.8.
+            // Example: d=100, mn=2, grade 5 gives 0.3*(2+0.4*10)+4 = 5.8.
             return query?.GetQValue(accuracyGrade)
-                   ?? 0.3 * (mn + 0.4 * Math.Sqrt(d)) * GetY(accuracyGrade);
+                   ?? (0.3 * (mn + 0.4 * Math.Sqrt(d)) + 4) * GetY(accuracyGrade);
         }
 
         /// <summary> 根据参考圆直径和法向模数获取Fr允许值 </summary>

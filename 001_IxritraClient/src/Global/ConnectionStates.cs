@@ -140,12 +140,12 @@ namespace Ixritra.Client.Global
         }
 
         /// <summary>
-        /// Available and ExpireSoon both count as usable. A module absent from the list is
+        /// Free and Paid both count as usable. A module absent from the list is
         /// unavailable, as every module is before the first SetAvailableModules call.
         /// </summary>
         public static bool IsModuleAvailable(ModuleNames name)
         {
-            return AvailableModules.Any(x => x.Name == name && (x.Status == ModuleStatus.Available || x.Status == ModuleStatus.ExpireSoon));
+            return AvailableModules.Any(x => x.Name == name && (x.Status == ModuleStatus.Free || x.Status == ModuleStatus.Paid));
         }
 
         #endregion

@@ -84,7 +84,7 @@ namespace Ixritra.Client.Global
         }
 
         // 参考: https://www.codeproject.com/Articles/19806/Select-File-in-Explorer-from-net/
-        public static void OpenContainingFolder(string fileName)
+        public static void OpenContainingFolder(this string fileName)
         {
             // An existing file is shown selected in Explorer, and the quotes keep a path with
             // spaces as one argument. Otherwise its folder is opened if it exists; if not, nothing

@@ -57,4 +57,20 @@ namespace Ixritra.Client.Properties
         /// </summary>
         UpdatedContent = ModifyExistingContent | 4
     }
+
+    /// <summary>
+    /// Marks the method that raises PropertyChanged for the property named in its argument.
+    /// </summary>
+    [AttributeUsage(AttributeTargets.Method)]
+    public sealed class NotifyPropertyChangedInvocatorAttribute : Attribute
+    {
+        public NotifyPropertyChangedInvocatorAttribute() { }
+
+        public NotifyPropertyChangedInvocatorAttribute(string parameterName)
+        {
+            ParameterName = parameterName;
+        }
+
+        public string ParameterName { get; }
+    }
 }

@@ -103,8 +103,8 @@ namespace Ixritra.Client.BevelGear.GleasonSpiralBevelGear
         {
             var dialog = new SaveFileDialog
             {
-                Filter = fileType == ReportFileType.Xlsx ? ConstantValues.XlsExportFileFilter : ConstantValues.PdfReportFileFilter,
-                FileName = fileType == ReportFileType.Xlsx ? Methods.GenerateDefaultXlsReportFileName(nameof(GleasonSpiralBevelGear)) : Methods.GenerateDefaultPdfReportFileName(nameof(GleasonSpiralBevelGear))
+                Filter = fileType == ReportFileType.Excel ? ConstantValues.XlsExportFileFilter : ConstantValues.PdfReportFileFilter,
+                FileName = fileType == ReportFileType.Excel ? Methods.GenerateDefaultXlsReportFileName(nameof(GleasonSpiralBevelGear)) : Methods.GenerateDefaultPdfReportFileName(nameof(GleasonSpiralBevelGear))
             };
             // Only an explicit OK continues, because a null or false result skips the export.
             if (dialog.ShowDialog() == true)

@@ -102,8 +102,8 @@ namespace Ixritra.Client.BevelGear.HelicalBevelGear
         {
             var dialog = new SaveFileDialog
             {
-                Filter = fileType == ReportFileType.Xlsx ? ConstantValues.XlsExportFileFilter : ConstantValues.PdfReportFileFilter,
-                FileName = fileType == ReportFileType.Xlsx ? Methods.GenerateDefaultXlsReportFileName(nameof(HelicalBevelGear)) : Methods.GenerateDefaultPdfReportFileName(nameof(HelicalBevelGear))
+                Filter = fileType == ReportFileType.Excel ? ConstantValues.XlsExportFileFilter : ConstantValues.PdfReportFileFilter,
+                FileName = fileType == ReportFileType.Excel ? Methods.GenerateDefaultXlsReportFileName(nameof(HelicalBevelGear)) : Methods.GenerateDefaultPdfReportFileName(nameof(HelicalBevelGear))
             };
             // ShowDialog returns a nullable bool, so cancelling or closing the dialog skips the
             // export.

@@ -101,8 +101,8 @@ namespace Ixritra.Client.BevelGear.HelicalBevelGear
         {
             var dlgSfv = new SaveFileDialog
             {
-                Filter = fileType == ReportFileType.Xlsx ? ConstantValues.XlsExportFileFilter : ConstantValues.PdfReportFileFilter,
-                FileName = fileType == ReportFileType.Xlsx
+                Filter = fileType == ReportFileType.Excel ? ConstantValues.XlsExportFileFilter : ConstantValues.PdfReportFileFilter,
+                FileName = fileType == ReportFileType.Excel
                     ? Methods.GenerateDefaultXlsReportFileName(nameof(HelicalBevelGear))
                     : Methods.GenerateDefaultPdfReportFileName(nameof(HelicalBevelGear)),
             };

@@ -132,8 +132,8 @@ namespace Ixritra.Client.CustomTools.CalculateExternalCylindricalGearCenterDista
         {
             SaveFileDialog saveFileDialog = new SaveFileDialog
             {
-                Filter = fileType == ReportFileType.Xls ? ConstantValues.XlsExportFileFilter : ConstantValues.PdfReportFileFilter,
-                FileName = fileType == ReportFileType.Xls
+                Filter = fileType == ReportFileType.Excel ? ConstantValues.XlsExportFileFilter : ConstantValues.PdfReportFileFilter,
+                FileName = fileType == ReportFileType.Excel
                     ? Methods.GenerateDefaultXlsReportFileName("ExternalCylindricalGear")
                     : Methods.GenerateDefaultPdfReportFileName("ExternalCylindricalGear")
             };

@@ -149,7 +149,7 @@ namespace Ixritra.Client.ExternalCylindricalGear.ExternalCylindricalGearAdvanced
         {
             // The file type chooses both the filter and the default file name, so the two always
             // match.
-            var saveFileDialog = new SaveFileDialog { Filter = (fileType == ReportFileType.Xls ? ConstantValues.XlsExportFileFilter : ConstantValues.PdfReportFileFilter), FileName = (fileType == ReportFileType.Xls ? Methods.GenerateDefaultXlsReportFileName("ExternalCylindricalGear") : Methods.GenerateDefaultPdfReportFileName("ExternalCylindricalGear")) };
+            var saveFileDialog = new SaveFileDialog { Filter = (fileType == ReportFileType.Excel ? ConstantValues.XlsExportFileFilter : ConstantValues.PdfReportFileFilter), FileName = (fileType == ReportFileType.Excel ? Methods.GenerateDefaultXlsReportFileName("ExternalCylindricalGear") : Methods.GenerateDefaultPdfReportFileName("ExternalCylindricalGear")) };
             if (saveFileDialog.ShowDialog() == true)
             {
                 try

@@ -1,5 +1,4 @@
 using Ixritra.Client.Annotations;
-using Ixritra.Client.Global.Controls.Converters;
 using System;
 
 namespace Ixritra.Client.Global.Attributes

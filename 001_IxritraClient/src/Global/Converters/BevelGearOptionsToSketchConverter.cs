@@ -26,8 +26,8 @@ namespace Ixritra.Client.Global.Converters
                 {
                     // These categories share the beta-zero sketches, so the left/right value is
                     // ignored and only the rotation direction matters.
-                    case BevelGearCategories.DirectTooth:
-                    case BevelGearCategories.ZeroilHelix:
+                    case BevelGearCategories.StraightBevelGear:
+                    case BevelGearCategories.ZeroBevelGear:
                         uriString = clockwiseAnticlockwiseImpellers == ClockwiseAnticlockwise.Anticlockwise
                             ? "pack://application:,,,/Resources/Images/BevelGearForceAnalysis/Beta0Anticlockwise.png"
                             : "pack://application:,,,/Resources/Images/BevelGearForceAnalysis/Beta0Clockwise.png";
@@ -35,8 +35,8 @@ namespace Ixritra.Client.Global.Converters
                     // Spiral categories choose by hand: anything other than Right uses the Left
                     // images, and anything other than Anticlockwise uses the Clockwise images.
                     case BevelGearCategories.HelicalBevelGear:
-                    case BevelGearCategories.GleasonSpiralBevelGear:
-                    case BevelGearCategories.EqualPitchBevelGear:
+                    case BevelGearCategories.SpiralBevelGear:
+                    case BevelGearCategories.OtherCurvedToothBevelGear:
                         uriString = leftRight == LeftRight.Right
                             ? clockwiseAnticlockwiseImpellers == ClockwiseAnticlockwise.Anticlockwise
                                 ? "pack://application:,,,/Resources/Images/BevelGearForceAnalysis/BetaRightAnticlockwise.png"

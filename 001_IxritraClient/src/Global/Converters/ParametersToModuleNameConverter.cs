@@ -19,21 +19,21 @@ namespace Ixritra.Client.Global.Converters
                 // The order of the cases matters only if one parameters type derives from another,
                 // because the first match wins.
                 case SingleCylindricalGearParameters _:
-                    return ModuleNames.单级圆柱齿轮减速器设计方案;
+                    return ModuleNames.SingleCylindricalGear;
                 case ExternalCylindricalGearParameters _:
-                    return ModuleNames.二级外啮合齿轮减速器初步设计;
+                    return ModuleNames.ExternalCylindricalGear;
                 case NgwPlanetaryGearTrainParameters _:
-                    return ModuleNames.NGW行星齿轮初步传动设计;
+                    return ModuleNames.NgwPlanetaryGearTrain;
                 case StraightBevelGearParameters _:
-                    return ModuleNames.直齿圆锥齿轮设计及几何参数计算;
+                    return ModuleNames.StraightBevelGear;
                 case HelicalBevelGearParameters _:
-                    return ModuleNames.弧齿锥齿轮设计及几何参数计算;
+                    return ModuleNames.HelicalBevelGear;
                 case GleasonSpiralBevelGearParameters _:
-                    return ModuleNames.格里高利制弧齿锥齿轮设计及几何参数计算;
+                    return ModuleNames.GleasonSpiralBevelGear;
                 case EqualPitchBevelGearParameters _:
-                    return ModuleNames.等顶隙收缩齿弧齿锥齿轮设计及几何参数计算;
+                    return ModuleNames.EqualPitchBevelGear;
                 case OneToothDifferenceCycloidalGearParameters _:
-                    return ModuleNames.微型少齿差行星齿轮初步设计;
+                    return ModuleNames.OneToothDifferenceCycloidalGear;
             }
 
             return null;

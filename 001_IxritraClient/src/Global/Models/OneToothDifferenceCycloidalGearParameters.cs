@@ -8,7 +8,7 @@ using Ixritra.Client.Global.Interfaces;
 using Ixritra.Client.Properties;
 using Ixritra.Shared.NetStandard.Enumerations;
 using Newtonsoft.Json;
-using Algorithm = Ixritra.Client.Calculation.OneToothDifferenceCycloidalGear.Algorithm;
+using Algorithm = Ixritra.Client.Global.Algorithm;
 using Math = System.Math;
 
 #pragma warning disable CS0659, CS0661
@@ -1245,7 +1245,7 @@ namespace Ixritra.Client.Global.Models {
         private void Parameters_PropertyChanged(object sender, PropertyChangedEventArgs e) {
             switch (e.PropertyName) {
                 case nameof(CN):
-                    if (!IsModuleAvaiable(ModuleNames.OneToothDifferenceCycloidalGear_CheckResult) || !IsProfessionalOrEnterprise) {
+                    if (!IsModuleAvaiable(ModuleNames.OneToothDifferenceCycloidalGear) || !IsProfessionalOrEnterprise) {
                         // Resetting to 0 raises PropertyChanged again and re-enters this handler.
                         // This tolerance check ends that second pass without another assignment.
                         if (Math.Abs(CN) > 1e-8) {
@@ -1254,28 +1254,28 @@ namespace Ixritra.Client.Global.Models {
                     }
                     break;
                 case nameof(JN):
-                    if (!IsModuleAvaiable(ModuleNames.OneToothDifferenceCycloidalGear_CheckResult) || !IsProfessionalOrEnterprise) {
+                    if (!IsModuleAvaiable(ModuleNames.OneToothDifferenceCycloidalGear) || !IsProfessionalOrEnterprise) {
                         if (Math.Abs(JN) > 1e-8) {
                             JN = 0;
                         }
                     }
                     break;
                 case nameof(DeltaRRP):
-                    if (!IsModuleAvaiable(ModuleNames.OneToothDifferenceCycloidalGear_CheckResult) || !IsProfessionalOrEnterprise) {
+                    if (!IsModuleAvaiable(ModuleNames.OneToothDifferenceCycloidalGear) || !IsProfessionalOrEnterprise) {
                         if (Math.Abs(DeltaRRP) > 1e-8) {
                             DeltaRRP = 0;
                         }
                     }
                     break;
                 case nameof(DeltaRP):
-                    if (!IsModuleAvaiable(ModuleNames.OneToothDifferenceCycloidalGear_CheckResult) || !IsProfessionalOrEnterprise) {
+                    if (!IsModuleAvaiable(ModuleNames.OneToothDifferenceCycloidalGear) || !IsProfessionalOrEnterprise) {
                         if (Math.Abs(DeltaRP) > 1e-8) {
                             DeltaRP = 0;
                         }
                     }
                     break;
                 case nameof(DeltaW):
-                    if (!IsModuleAvaiable(ModuleNames.OneToothDifferenceCycloidalGear_CheckResult) || !IsProfessionalOrEnterprise) {
+                    if (!IsModuleAvaiable(ModuleNames.OneToothDifferenceCycloidalGear) || !IsProfessionalOrEnterprise) {
                         if (Math.Abs(DeltaW) > 1e-8) {
                             DeltaW = 0;
                         }

@@ -8,7 +8,6 @@ using Ixritra.Client.Global.Converters;
 using Ixritra.Client.Global.Enumerations;
 using Ixritra.Client.Global.Extensions;
 using Ixritra.Client.Global.Interfaces;
-using Ixritra.Client.Native;
 using Ixritra.Client.Properties;
 
 // ReSharper disable RedundantNameQualifier

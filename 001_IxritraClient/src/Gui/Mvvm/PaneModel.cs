@@ -1,6 +1,6 @@
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
-using Ixritra.Client.Annotations;
+using Ixritra.Client.Properties;
 using Ixritra.Client.Global.Interfaces;
 using Ixritra.Client.Model;
 
@@ -13,6 +13,16 @@ namespace Ixritra.Client.Gui.Mvvm
     public abstract class PaneModel<TParameters> : Disposable, INotifyPropertyChanged
         where TParameters : class, INotifyPropertyChanged, IParameters, new()
     {
+        /// <summary>
+        /// A null parameters instance gives a new default one. Parameters' changes reach
+        /// OnParametersPropertyChanged until dispose.
+        /// </summary>
+        protected PaneModel(TParameters parameters)
+        {
+            Parameters = parameters ?? new TParameters();
+            Parameters.PropertyChanged += Parameters_PropertyChanged;
+        }
+
         public TParameters Parameters { get; }
 
         /// <summary>

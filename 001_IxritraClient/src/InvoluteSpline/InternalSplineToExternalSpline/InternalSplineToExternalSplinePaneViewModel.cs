@@ -95,10 +95,10 @@ namespace Ixritra.Client.InvoluteSpline.InternalSplineToExternalSpline
         {
             var saveFileDialog = new SaveFileDialog
             {
-                Filter = fileType == ReportFileType.Xls
+                Filter = fileType == ReportFileType.Excel
                     ? ConstantValues.XlsExportFileFilter
                     : ConstantValues.PdfReportFileFilter,
-                FileName = fileType == ReportFileType.Xls
+                FileName = fileType == ReportFileType.Excel
                     ? Methods.GenerateDefaultXlsReportFileName("InvoluteSpline")
                     : Methods.GenerateDefaultPdfReportFileName("InvoluteSpline")
             };

@@ -101,8 +101,8 @@ namespace Ixritra.Client.InvoluteSpline.InvoluteSplineCheck
             // extension would not match the exported format.
             var dialog = new SaveFileDialog
             {
-                Filter = (fileType == ReportFileType.Xls) ? XlsExportFileFilter : PdfReportFileFilter,
-                FileName = (fileType == ReportFileType.Xls) ? GenerateDefaultXlsReportFileName("InvoluteSpline")
+                Filter = (fileType == ReportFileType.Excel) ? XlsExportFileFilter : PdfReportFileFilter,
+                FileName = (fileType == ReportFileType.Excel) ? GenerateDefaultXlsReportFileName("InvoluteSpline")
                     : GenerateDefaultPdfReportFileName("InvoluteSpline"),
             };
 

@@ -177,8 +177,8 @@ namespace Ixritra.Client.InvoluteSpline.InvoluteSplineDesign
             // other type gets the PDF filter.
             var saveFileDialog = new SaveFileDialog
             {
-                Filter = fileType == ReportFileType.Xls ? ConstantValues.XlsExportFileFilter : ConstantValues.PdfReportFileFilter,
-                FileName = fileType == ReportFileType.Xls ? Methods.GenerateDefaultXlsReportFileName("InvoluteSpline") : Methods.GenerateDefaultPdfReportFileName("InvoluteSpline")
+                Filter = fileType == ReportFileType.Excel ? ConstantValues.XlsExportFileFilter : ConstantValues.PdfReportFileFilter,
+                FileName = fileType == ReportFileType.Excel ? Methods.GenerateDefaultXlsReportFileName("InvoluteSpline") : Methods.GenerateDefaultPdfReportFileName("InvoluteSpline")
             };
 
             // ShowDialog returns bool?, so cancel and closing the dialog (false or null) both skip

@@ -142,8 +142,8 @@ namespace Ixritra.Client.NgwPlanetaryGearTrain.NgwPlanetaryGearTrainAdvanced
         {
             var saveFileDialog = new SaveFileDialog
             {
-                Filter = fileType == ReportFileType.Xls ? ConstantValues.XlsExportFileFilter : ConstantValues.PdfReportFileFilter,
-                FileName = fileType == ReportFileType.Xls
+                Filter = fileType == ReportFileType.Excel ? ConstantValues.XlsExportFileFilter : ConstantValues.PdfReportFileFilter,
+                FileName = fileType == ReportFileType.Excel
                     ? Methods.GenerateDefaultXlsReportFileName("NgwPlanetaryGearTrain")
                     : Methods.GenerateDefaultPdfReportFileName("NgwPlanetaryGearTrain")
             };

@@ -244,8 +244,8 @@ namespace Ixritra.Client.NgwPlanetaryGearTrain.NgwPlanetaryGearTrainCheck
         {
             var dialog = new SaveFileDialog
             {
-                Filter = fileType == ReportFileType.Xls ? ConstantValues.XlsExportFileFilter : ConstantValues.PdfReportFileFilter,
-                FileName = fileType == ReportFileType.Xls ? Methods.GenerateDefaultXlsReportFileName("NgwPlanetaryGearTrain") :
+                Filter = fileType == ReportFileType.Excel ? ConstantValues.XlsExportFileFilter : ConstantValues.PdfReportFileFilter,
+                FileName = fileType == ReportFileType.Excel ? Methods.GenerateDefaultXlsReportFileName("NgwPlanetaryGearTrain") :
                     Methods.GenerateDefaultPdfReportFileName("NgwPlanetaryGearTrain"),
             };
             // ShowDialog returns a nullable bool, so cancel or no result both abort without

@@ -218,8 +218,8 @@ namespace Ixritra.Client.OneToothDifferenceCycloidalGear.OneToothDifferenceCyclo
         {
             var dialog = new SaveFileDialog
             {
-                Filter   = fileType == ReportFileType.Xls ? ConstantValues.XlsExportFileFilter : ConstantValues.PdfReportFileFilter,
-                FileName = fileType == ReportFileType.Xls ? Methods.GenerateDefaultXlsReportFileName("OneToothDifferenceCycloidalGear") : Methods.GenerateDefaultPdfReportFileName("OneToothDifferenceCycloidalGear")
+                Filter   = fileType == ReportFileType.Excel ? ConstantValues.XlsExportFileFilter : ConstantValues.PdfReportFileFilter,
+                FileName = fileType == ReportFileType.Excel ? Methods.GenerateDefaultXlsReportFileName("OneToothDifferenceCycloidalGear") : Methods.GenerateDefaultPdfReportFileName("OneToothDifferenceCycloidalGear")
             };
 
             // The dialog returns a nullable bool; only an explicit true proceeds, so cancel or

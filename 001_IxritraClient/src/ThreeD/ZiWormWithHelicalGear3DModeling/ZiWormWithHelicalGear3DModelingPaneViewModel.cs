@@ -73,8 +73,8 @@ namespace Ixritra.Client.ThreeD.ZiWormWithHelicalGear3DModeling
         {
             SaveFileDialog saveFileDialog = new SaveFileDialog
             {
-                Filter = fileType == ReportFileType.XlsReport ? ConstantValues.XlsExportFileFilter : ConstantValues.PdfReportFileFilter,
-                FileName = fileType == ReportFileType.XlsReport ? Methods.GenerateDefaultXlsReportFileName("ZiWormWithHelicalGear") : Methods.GenerateDefaultPdfReportFileName("ZiWormWithHelicalGear")
+                Filter = fileType == ReportFileType.Excel ? ConstantValues.XlsExportFileFilter : ConstantValues.PdfReportFileFilter,
+                FileName = fileType == ReportFileType.Excel ? Methods.GenerateDefaultXlsReportFileName("ZiWormWithHelicalGear") : Methods.GenerateDefaultPdfReportFileName("ZiWormWithHelicalGear")
             };
             // ReSharper disable once PossibleInvalidOperationException
             if (saveFileDialog.ShowDialog() == true)

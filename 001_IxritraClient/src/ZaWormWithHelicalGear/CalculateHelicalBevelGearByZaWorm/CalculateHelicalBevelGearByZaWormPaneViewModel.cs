@@ -100,8 +100,8 @@ namespace Ixritra.Client.ZaWormWithHelicalGear.CalculateHelicalBevelGearByZaWorm
 		{
 			var saveFileDialog = new SaveFileDialog
 			{
-				Filter = fileType == ReportFileType.Xls ? ConstantValues.XlsExportFileFilter : ConstantValues.PdfReportFileFilter,
-				FileName = fileType == ReportFileType.Xls ? Methods.GenerateDefaultXlsReportFileName(nameof(ZaWormWithHelicalGear)) : Methods.GenerateDefaultPdfReportFileName(nameof(ZaWormWithHelicalGear))
+				Filter = fileType == ReportFileType.Excel ? ConstantValues.XlsExportFileFilter : ConstantValues.PdfReportFileFilter,
+				FileName = fileType == ReportFileType.Excel ? Methods.GenerateDefaultXlsReportFileName(nameof(ZaWormWithHelicalGear)) : Methods.GenerateDefaultPdfReportFileName(nameof(ZaWormWithHelicalGear))
 			};
 
 			// ShowDialog returns bool?, so only an explicit true proceeds; cancelling exports

@@ -65,10 +65,10 @@ namespace Ixritra.Client.ZaWormWithHelicalGear.ZaWormWithHelicalGearCheck
         {
             var saveFileDialog = new SaveFileDialog
             {
-                Filter = fileType == ReportFileType.XLS
+                Filter = fileType == ReportFileType.Excel
                     ? ConstantValues.XlsExportFileFilter
                     : ConstantValues.PdfReportFileFilter,
-                FileName = fileType == ReportFileType.XLS
+                FileName = fileType == ReportFileType.Excel
                     ? Methods.GenerateDefaultXlsReportFileName("ZaWormWithHelicalGear")
                     : Methods.GenerateDefaultPdfReportFileName("ZaWormWithHelicalGear")
             };

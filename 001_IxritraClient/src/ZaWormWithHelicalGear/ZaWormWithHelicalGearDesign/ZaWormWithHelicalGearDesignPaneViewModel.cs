@@ -99,10 +99,10 @@ namespace Ixritra.Client.ZaWormWithHelicalGear.ZaWormWithHelicalGearDesign
             var saveFileDialog =
                 new SaveFileDialog
                 {
-                    Filter = fileType == ReportFileType.xls
+                    Filter = fileType == ReportFileType.Excel
                         ? ConstantValues.XlsExportFileFilter
                         : ConstantValues.PdfReportFileFilter,
-                    FileName = fileType == ReportFileType.xls
+                    FileName = fileType == ReportFileType.Excel
                         ? Methods.GenerateDefaultXlsReportFileName("ZaWormWithHelicalGear")
                         : Methods.GenerateDefaultPdfReportFileName("ZaWormWithHelicalGear")
                 };

@@ -94,8 +94,8 @@ namespace Ixritra.Client.ZiWormWithHelicalGear.CalculateHelicalBevelGearByZiWorm
         {
             var saveFileDialog = new SaveFileDialog()
             {
-                Filter = fileType == ReportFileType.Xls ? ConstantValues.XlsExportFileFilter : ConstantValues.PdfReportFileFilter,
-                FileName = fileType == ReportFileType.Xls ? Methods.GenerateDefaultXlsReportFileName("ZiWormWithHelicalGear") :
+                Filter = fileType == ReportFileType.Excel ? ConstantValues.XlsExportFileFilter : ConstantValues.PdfReportFileFilter,
+                FileName = fileType == ReportFileType.Excel ? Methods.GenerateDefaultXlsReportFileName("ZiWormWithHelicalGear") :
                     Methods.GenerateDefaultPdfReportFileName("ZiWormWithHelicalGear"),
             };
             // ShowDialog returns a nullable bool; comparing with true treats cancel and null alike

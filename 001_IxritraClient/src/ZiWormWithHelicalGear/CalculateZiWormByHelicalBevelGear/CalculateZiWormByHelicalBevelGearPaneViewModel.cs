@@ -102,10 +102,10 @@ namespace Ixritra.Client.ZiWormWithHelicalGear.CalculateZiWormByHelicalBevelGear
             var saveFileDialog =
                 new SaveFileDialog
                 {
-                    Filter = fileType == ReportFileType.xls
+                    Filter = fileType == ReportFileType.Excel
                         ? ConstantValues.XlsExportFileFilter
                         : ConstantValues.PdfReportFileFilter,
-                    FileName = fileType == ReportFileType.xls
+                    FileName = fileType == ReportFileType.Excel
                         ? Methods.GenerateDefaultXlsReportFileName("ZiWormWithHelicalGear")
                         : Methods.GenerateDefaultPdfReportFileName("ZiWormWithHelicalGear")
                 };
