@@ -21,7 +21,7 @@ namespace Ixritra.Client.Global.Models {
     /// drops a rejected value without notice: the field keeps its old value and PropertyChanged is
     /// not raised.
     /// </summary>
-    public sealed class OneToothDifferenceCycloidalGearParameters : IParameters, IReport {
+    public sealed class OneToothDifferenceCycloidalGearParameters : IParameters, IReport, INotifyPropertyChanged {
         #region Implementation of INotifyPropertyChanged
 
         public event PropertyChangedEventHandler PropertyChanged;

@@ -1,17 +1,381 @@
+using System;
 using System.ComponentModel;
 using System.Reflection;
 using System.Runtime.CompilerServices;
+using Ixritra.Client.Global.Enumerations;
 using Ixritra.Client.Global.Interfaces;
 using Ixritra.Client.Properties;
 
 namespace Ixritra.Client.Global.Models
 {
     [Obfuscation]
-    public class ZiWormWithHelicalGearParameters : IParameters, INotifyPropertyChanged
+    public class ZiWormWithHelicalGearParameters : IParameters, IReport, INotifyPropertyChanged
     {
+        private int _z1;
+        private int _z2;
+        private double _mn;
+        private double _mx;
+        private double _alphaN;
+        private double _alphaX;
+        private double _beta;
+        private double _x2;
+        private double _aPrime;
+        private double _d1;
+        private double _da1;
+        private double _da2;
+        private double _df1;
+        private double _df2;
+        private double _rf2;
+        private double _sx1Real;
+        private double _b1;
+        private double _b2;
+        private double _ha1;
+        private double _haStar1;
+        private double _haStar2;
+        private double _hf1;
+        private double _hfStar1;
+        private double _hfStar2;
+        private double _cnStar2;
+        private double _dp2;
+        private double _m2;
+        private double _sn2;
+        private double _st2;
+        private double _wk2;
+        private int _k2;
+        private LeftRight _direction;
+
+        public int Z1
+        {
+            get => _z1;
+            set
+            {
+                _z1 = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public int Z2
+        {
+            get => _z2;
+            set
+            {
+                _z2 = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public double Mn
+        {
+            get => _mn;
+            set
+            {
+                _mn = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public double Mx
+        {
+            get => _mx;
+            set
+            {
+                _mx = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public double AlphaN
+        {
+            get => _alphaN;
+            set
+            {
+                _alphaN = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public double AlphaX
+        {
+            get => _alphaX;
+            set
+            {
+                _alphaX = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public double Beta
+        {
+            get => _beta;
+            set
+            {
+                _beta = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public double X2
+        {
+            get => _x2;
+            set
+            {
+                _x2 = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public double APrime
+        {
+            get => _aPrime;
+            set
+            {
+                _aPrime = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public double D1
+        {
+            get => _d1;
+            set
+            {
+                _d1 = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public double Da1
+        {
+            get => _da1;
+            set
+            {
+                _da1 = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public double Da2
+        {
+            get => _da2;
+            set
+            {
+                _da2 = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public double Df1
+        {
+            get => _df1;
+            set
+            {
+                _df1 = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public double Df2
+        {
+            get => _df2;
+            set
+            {
+                _df2 = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public double Rf2
+        {
+            get => _rf2;
+            set
+            {
+                _rf2 = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public double Sx1Real
+        {
+            get => _sx1Real;
+            set
+            {
+                _sx1Real = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public double B1
+        {
+            get => _b1;
+            set
+            {
+                _b1 = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public double B2
+        {
+            get => _b2;
+            set
+            {
+                _b2 = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public double Ha1
+        {
+            get => _ha1;
+            set
+            {
+                _ha1 = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public double HaStar1
+        {
+            get => _haStar1;
+            set
+            {
+                _haStar1 = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public double HaStar2
+        {
+            get => _haStar2;
+            set
+            {
+                _haStar2 = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public double Hf1
+        {
+            get => _hf1;
+            set
+            {
+                _hf1 = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public double HfStar1
+        {
+            get => _hfStar1;
+            set
+            {
+                _hfStar1 = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public double HfStar2
+        {
+            get => _hfStar2;
+            set
+            {
+                _hfStar2 = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public double CnStar2
+        {
+            get => _cnStar2;
+            set
+            {
+                _cnStar2 = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public double Dp2
+        {
+            get => _dp2;
+            set
+            {
+                _dp2 = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public double M2
+        {
+            get => _m2;
+            set
+            {
+                _m2 = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public double Sn2
+        {
+            get => _sn2;
+            set
+            {
+                _sn2 = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public double St2
+        {
+            get => _st2;
+            set
+            {
+                _st2 = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public double Wk2
+        {
+            get => _wk2;
+            set
+            {
+                _wk2 = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public int K2
+        {
+            get => _k2;
+            set
+            {
+                _k2 = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public LeftRight Direction
+        {
+            get => _direction;
+            set
+            {
+                _direction = value;
+                OnPropertyChanged();
+            }
+        }
+
         public string TypeName => nameof(ZiWormWithHelicalGearParameters);
 
         public int VersionNumber => 1;
+
+        public DateTime Time => DateTime.Now;
+
+        /// <summary>
+        /// The report shows the values the panes have worked out; nothing is left to work out here.
+        /// </summary>
+        public void CalculateReportParameters()
+        {
+        }
 
         public event PropertyChangedEventHandler PropertyChanged;
 

@@ -2,7 +2,6 @@ using Ixritra.Client.DataProviders;
 using Ixritra.Client.Global;
 using Ixritra.Client.Global.Controls;
 using Ixritra.Client.Global.Enumerations;
-using Ixritra.Client.Global.Export;
 using Ixritra.Client.Global.Extensions;
 using Ixritra.Client.Global.Interfaces;
 using Ixritra.Client.Global.Models;

@@ -134,12 +134,12 @@ namespace Ixritra.Client.ThreeD.InvoluteSpline3DModeling
                 errors.Add(@"内齿圈齿宽设置有误，请重新校核参数");
             }
 
-            if (Parameters.Beta > 0 & Parameters.Direction1 == Enumerations.StraightLeftRight.Straight)
+            if (Parameters.Beta > 0 & Parameters.Direction1 == Global.Enumerations.StraightLeftRight.Straight)
             {
                 errors.Add(@"您的螺旋角不是0，但是旋向选择的是直齿，请修改！");
             }
 
-            if (Methods.CheckIfEquals(Parameters.Beta, 0) & Parameters.Direction1 != Enumerations.StraightLeftRight.Straight)
+            if (Methods.CheckIfEquals(Parameters.Beta, 0) & Parameters.Direction1 != Global.Enumerations.StraightLeftRight.Straight)
             {
                 errors.Add(@"您的螺旋角是0，旋向请选择直齿，或者请修改螺旋角！");
             }

@@ -244,12 +244,12 @@ namespace Ixritra.Client.ThreeD.NgwPlanetaryGearTrain3DModeling
 
             #region 螺旋角和旋向检查
             // Beta is in degrees. A positive angle needs a hand, and zero needs Straight.
-            if (Parameters.Beta > 0 & Parameters.Direction1 == Enumerations.StraightLeftRight.Straight)
+            if (Parameters.Beta > 0 & Parameters.Direction1 == Global.Enumerations.StraightLeftRight.Straight)
             {
                 throw new ArgumentException("您的螺旋角不是0，但是旋向选择的是直齿，请修改！");
             }
 
-            if (Methods.CheckIfEquals(Parameters.Beta, 0) & Parameters.Direction1 != Enumerations.StraightLeftRight.Straight)
+            if (Methods.CheckIfEquals(Parameters.Beta, 0) & Parameters.Direction1 != Global.Enumerations.StraightLeftRight.Straight)
             {
                 throw new ArgumentException("您的螺旋角是0，旋向请选择直齿，或者请修改螺旋角！");
             }

@@ -333,12 +333,12 @@ namespace Ixritra.Client.ThreeD.ThreeDView
             // OK if the AnyCAD exports STEP file to the temporary path successfully
             if (isStepExportable)
             {
-                // The copy throws if the target already exists; only access denial is caught, and
-                // the method still returns true then.
+                // The copy overwrites a target the user chose to replace; only access denial is
+                // caught, and the method still returns true then.
                 try
                 {
                     // Move the STEP file to the desired path
-                    System.IO.File.Copy(tempPath, desiredPath);
+                    System.IO.File.Copy(tempPath, desiredPath, true);
                     // Clean out the STEP file in the temporary path
                     System.IO.File.Delete(tempPath);
                 }

@@ -3,7 +3,6 @@ using AnyCAD.Presentation;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using NetDXFTest;
 using Ixritra.Client.Global;
 using Ixritra.Client.Gui.Mvvm;
 

@@ -208,9 +208,9 @@ namespace Ixritra.Client.ThreeD.ThreeDView
                         r1 = RW;
                         r2 = xg;
                     }
-                    double cs = Algorithm.Trajectoryspot(xh, d10, r1, xi, xn, rf);
+                    double cs = Algorithm.Trajectoryspot(xh, d10, r1, xi, xn, rf, 0.0);
                     double sw = cs / Math.Cos(thta) + ksr;
-                    double cx = Algorithm.Trajectoryspot(xh, d10, r2, xi, xn, rf) * (-1) / Math.Cos(thta) + ksr - xk;
+                    double cx = Algorithm.Trajectoryspot(xh, d10, r2, xi, xn, rf, 0.0) * (-1) / Math.Cos(thta) + ksr - xk;
                     double dx = Math.Sin(sw) * 0.5 * xm;
                     double dy = Math.Cos(sw) * 0.5 * xm;
                     double ey = Math.Sin(cx) * 0.5 * xm;

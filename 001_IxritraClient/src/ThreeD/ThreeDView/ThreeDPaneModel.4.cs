@@ -125,7 +125,7 @@ namespace Ixritra.Client.ThreeD.ThreeDView
             int direction = 0;
             // Maps the hand of the spline to the integer code the builder expects: NA is 0, Left
             // is 1, and any other value is 2.
-            if (parameters.Direction1 == StraightLeftRight.NA)
+            if (parameters.Direction1 == StraightLeftRight.Straight)
                 direction = 0;
             else if (parameters.Direction1 == StraightLeftRight.Left)
                 direction = 1;

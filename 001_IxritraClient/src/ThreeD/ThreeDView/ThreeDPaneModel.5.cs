@@ -2,16 +2,13 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Controls;
 using Ixritra.Client.Gui;
-using Ixritra.Client.Gui.Event;
 using Ixritra.Client.Gui.Mvvm;
-using Ixritra.Client.Items.Event;
 using Application = System.Windows.Application;
 using AnyCAD.Presentation;
 using AnyCAD.Platform;
 using System.Linq;
 using Microsoft.Win32;
 using Ixritra.Client.Global;
-using Ixritra.Client.Global.Expressions;
 
 namespace Ixritra.Client.ThreeD.ThreeDView
 {

@@ -1,7 +1,6 @@
 using AnyCAD.Platform;
 using AnyCAD.Presentation;
 using Ixritra.Client.Global;
-using Ixritra.Client.Gui.Controls;
 using Ixritra.Client.Gui.Mvvm;
 using NLog;
 using System;

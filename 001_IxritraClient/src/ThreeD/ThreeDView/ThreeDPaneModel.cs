@@ -1,13 +1,10 @@
 using AnyCAD.Platform;
 using AnyCAD.Presentation;
-using Ctools;
 using Ixritra.Client.Global;
 using Ixritra.Client.Global.Enumerations;
 using Ixritra.Client.Global.Extensions;
-using Ixritra.Client.Global.Helpers;
 using Ixritra.Client.Global.Models;
 using MessageBox = Ixritra.Client.Global.Controls.ModalMessageBox;
-using Ixritra.Client.Shared.Extensions;
 using Ixritra.Shared.NetStandard.Enumerations;
 using Ookii.Dialogs.Wpf;
 using Ixritra.Client.Global.Interfaces;
@@ -15,12 +12,12 @@ using Ixritra.Client.Gui.Mvvm;
 using System;
 using System.Diagnostics;
 using System.IO;
+using Path = System.IO.Path;
 using System.Reflection;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using System.Windows.Forms.Integration;
 using Ixritra.Client.Global.Controls;
-using Ixritra.Client.Tools.ExactDelta.Models;
 
 namespace Ixritra.Client.ThreeD.ThreeDView
 {
@@ -321,10 +318,10 @@ namespace Ixritra.Client.ThreeD.ThreeDView
                      ConnectionStates.IsModuleAvailable(ModuleNames.EqualPitchBevelGear))
                 ExportEqualPitchBevelGearCompleteGearStepFile();
             else if (GearParameters is ZaWormWithHelicalGearParameters &&
-                     ConnectionStates.IsModuleAvailable(ModuleNames.ZaWormWithHelicalGear))
+                     ConnectionStates.IsModuleAvailable(ModuleNames.ZaWormWithHelicalBevelGear))
                 ExportZaWormWithHelicalGearCompleteGearStepFile();
             else if (GearParameters is ZiWormWithHelicalGearParameters &&
-                     ConnectionStates.IsModuleAvailable(ModuleNames.ZiWormWithHelicalGear))
+                     ConnectionStates.IsModuleAvailable(ModuleNames.ZiWormWithHelicalBevelGear))
                 ExportZiWormWithHelicalGearCompleteGearStepFile();
             else if (GearParameters is OneToothDifferenceCycloidalGearParameters &&
                      ConnectionStates.IsModuleAvailable(ModuleNames.OneToothDifferenceCycloidalGear))

@@ -20,7 +20,7 @@ namespace Ixritra.Client.ThreeD.ZaWormWithHelicalGear3DModeling
         private static readonly Logger Logger = LogManager.GetCurrentClassLogger();
 
         private static readonly Predicate<object> IsModuleAvailablePredicate =
-            o => ConnectionStates.IsModuleAvailable(ModuleNames.ZaWormWithHelicalGear3DModeling);
+            o => ConnectionStates.IsModuleAvailable(ModuleNames.ZaWormWithHelicalBevelGear);
 
         public ZaWormWithHelicalGear3DModelingPaneViewModel() : this(null)
         {
