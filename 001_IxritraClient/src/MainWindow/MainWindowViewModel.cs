@@ -4,7 +4,7 @@ using Ixritra.Client.DataUpgrade.MaterialsDb;
 using Ixritra.Client.Global;
 using Ixritra.Client.Global.Controls;
 using Ixritra.Client.Global.Enumerations;
-using Ixritra.Client.Global.Instances;
+using static Ixritra.Client.Global.Instances;
 using Ixritra.Client.Global.Interfaces;
 using Ixritra.Client.Global.Models;
 using Ixritra.Client.Miscellaneous.About;
@@ -441,6 +441,7 @@ namespace Ixritra.Client.MainWindow
                 // a name not listed, falls through to the old text-format check below.
                 switch (JsonFileProvider.Deserialize<IParameters>(File.ReadAllText(path))?.TypeName)
                 {
+                    case nameof(SingleCylindricalGearParameters): return typeof(SingleCylindricalGearParameters);
                     case nameof(ExternalCylindricalGearParameters): return typeof(ExternalCylindricalGearParameters);
                     case nameof(NgwPlanetaryGearTrainParameters): return typeof(NgwPlanetaryGearTrainParameters);
                     case nameof(StraightBevelGearParameters): return typeof(StraightBevelGearParameters);

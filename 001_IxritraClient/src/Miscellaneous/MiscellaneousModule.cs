@@ -5,7 +5,7 @@ using System.Threading.Tasks;
 using System.Windows;
 using Ixritra.Client.DataProviders;
 using Ixritra.Client.Global;
-using Ixritra.Client.Global.Instances;
+using static Ixritra.Client.Global.Instances;
 using Ixritra.Client.Global.Interfaces;
 using Ixritra.Client.Global.Models;
 using Ixritra.Client.Toolkit;

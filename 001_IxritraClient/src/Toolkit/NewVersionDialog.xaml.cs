@@ -10,7 +10,7 @@ using System.Threading;
 using System.Windows;
 using System.Windows.Controls;
 using Ixritra.Client.DataProviders;
-using Ixritra.Client.Global.Instances;
+using static Ixritra.Client.Global.Instances;
 using NLog;
 using Ixritra.Client.Properties;
 

@@ -1,3 +1,4 @@
+using System;
 using System.ComponentModel;
 using System.Reflection;
 using System.Runtime.CompilerServices;
@@ -8,7 +9,7 @@ using Ixritra.Client.Properties;
 namespace Ixritra.Client.Global.Models
 {
     [Obfuscation]
-    public class GleasonSpiralBevelGearParameters : IParameters, INotifyPropertyChanged
+    public class GleasonSpiralBevelGearParameters : IParameters, IReport, INotifyPropertyChanged
     {
         private int _z1;
         private int _z2;
@@ -40,6 +41,14 @@ namespace Ixritra.Client.Global.Models
         private CutterDiameterOptions _d0;
         private LeftRight _direction1;
         private LeftRight _direction2;
+        private double _epsilonAlphaS;
+        private double _haStar;
+        private double _hfStar;
+        private double _inputSpeed;
+        private double _minJn;
+        private double _x1;
+        private double _xt1;
+        private BevelGearAccuracyGrades _q;
 
         public int Z1
         {
@@ -341,9 +350,98 @@ namespace Ixritra.Client.Global.Models
             }
         }
 
+        public double EpsilonAlphaS
+        {
+            get => _epsilonAlphaS;
+            set
+            {
+                _epsilonAlphaS = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public double HaStar
+        {
+            get => _haStar;
+            set
+            {
+                _haStar = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public double HfStar
+        {
+            get => _hfStar;
+            set
+            {
+                _hfStar = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public double InputSpeed
+        {
+            get => _inputSpeed;
+            set
+            {
+                _inputSpeed = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public double MinJn
+        {
+            get => _minJn;
+            set
+            {
+                _minJn = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public double X1
+        {
+            get => _x1;
+            set
+            {
+                _x1 = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public double Xt1
+        {
+            get => _xt1;
+            set
+            {
+                _xt1 = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public BevelGearAccuracyGrades Q
+        {
+            get => _q;
+            set
+            {
+                _q = value;
+                OnPropertyChanged();
+            }
+        }
+
         public string TypeName => nameof(GleasonSpiralBevelGearParameters);
 
         public int VersionNumber => 1;
+
+        public DateTime Time => DateTime.Now;
+
+        /// <summary>
+        /// The report shows the values the panes have worked out; nothing is left to work out here.
+        /// </summary>
+        public void CalculateReportParameters()
+        {
+        }
 
         public event PropertyChangedEventHandler PropertyChanged;
 

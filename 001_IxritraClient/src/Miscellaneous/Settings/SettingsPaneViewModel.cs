@@ -1,7 +1,7 @@
 using Ixritra.Client.DataProviders;
 using Ixritra.Client.Global.Controls;
 using Ixritra.Client.Global.Enumerations;
-using Ixritra.Client.Global.Instances;
+using static Ixritra.Client.Global.Instances;
 using Ixritra.Client.Global.Models;
 using Ixritra.Client.Gui.Mvvm;
 using Ixritra.Client.Properties;
