@@ -50,28 +50,8 @@ namespace Ixritra.Tests
     }
 
     [Collection(nameof(DataProvidersTests))]
-    public sealed class DataProvidersTests : IDisposable
+    public sealed class DataProvidersTests : UserDataTests
     {
-        private readonly string _root = Path.Combine(Path.GetTempPath(), "ixritra-tests-" + Guid.NewGuid().ToString("N"));
-        private readonly string _oldConfigHome = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
-
-        public DataProvidersTests()
-        {
-            // Environment.SpecialFolder.ApplicationData is XDG_CONFIG_HOME on Linux: every test
-            // starts with an empty per-user data folder. The client appends "\IXRITRA\..." to
-            // it, which on Linux names a sibling of that folder, so both lie under _root.
-            string configHome = Path.Combine(_root, "config");
-            Directory.CreateDirectory(configHome);
-            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", configHome);
-        }
-
-        public void Dispose()
-        {
-            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", _oldConfigHome);
-            SqliteConnection.ClearAllPools();
-            Directory.Delete(_root, true);
-        }
-
         #region Materials database upgrade
 
         [Fact]

@@ -53,25 +53,12 @@ namespace Ixritra.Tests
     }
 
     [Collection(nameof(HttpProviderTests))]
-    public sealed class HttpProviderTests : IClassFixture<StandInServerFixture>, IDisposable
+    public sealed class HttpProviderTests : UserDataTests, IClassFixture<StandInServerFixture>
     {
         private readonly StandInServerFixture _server;
-        private readonly string _root = Path.Combine(Path.GetTempPath(), "ixritra-tests-" + Guid.NewGuid().ToString("N"));
-        private readonly string _oldConfigHome = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
-
         public HttpProviderTests(StandInServerFixture server)
         {
             _server = server;
-            // Per-user data (settings, logs) under _root, as in DataProvidersTests.
-            string configHome = Path.Combine(_root, "config");
-            Directory.CreateDirectory(configHome);
-            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", configHome);
-        }
-
-        public void Dispose()
-        {
-            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", _oldConfigHome);
-            Directory.Delete(_root, true);
         }
 
         /// <summary>
@@ -169,7 +156,7 @@ namespace Ixritra.Tests
             // As NewVersionDialog does, without starting the downloaded file.
             var version = await HttpProvider.GetLatestApplicationVersionAsync(ApplicationEditions.Free);
             string name = await HttpProvider.GetRemoteFileNameAsync(version.DownloadLink);
-            string path = Path.Combine(_root, name);
+            string path = Path.Combine(Root, name);
             var progress = new ProgressRecorder();
 
             await HttpProvider.DownloadFileToLocalAsync(version.DownloadLink, path, progress);

@@ -6,10 +6,7 @@ using Ixritra.Client.CommonTools.CalculateGearParametersByModificationCoefficien
 using Ixritra.Client.CommonTools.ConvertBaseTangentLengthToMeasurementsWithPins;
 using Ixritra.Client.CommonTools.ConvertMeasurementsWithPinsToBaseTangentLength;
 using Ixritra.Client.CommonTools.CylindricalGearParametersConverter;
-using Ixritra.Client.CommonTools.InvoluteConverter;
-using Ixritra.Client.CommonTools.InvoluteFunctionFormFactor;
 using Ixritra.Client.CommonTools.MeasurementsWithPinsConversion;
-using Ixritra.Client.CommonTools.SpurGearSkinny;
 using Ixritra.Client.CommonTools.ZiWormParametersConverter;
 using Ixritra.Client.Global.Interfaces;
 using Ixritra.Client.Global.Models;

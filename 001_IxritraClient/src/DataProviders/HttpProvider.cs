@@ -87,7 +87,7 @@ namespace Ixritra.Client.DataProviders
         public static void OpenContactUsPage()
         {
             // Process.Start with a URL opens it in the default browser through the shell.
-            Process.Start(Methods.CombineUrl(Settings.Default.ServerDomain, Settings.Default.ContactUsRoute));
+            Process.Start(new ProcessStartInfo(Methods.CombineUrl(Settings.Default.ServerDomain, Settings.Default.ContactUsRoute)) { UseShellExecute = true });
         }
 
         /// <summary>
@@ -96,7 +96,7 @@ namespace Ixritra.Client.DataProviders
         /// <param name="id">资源链接对应的Id。</param>
         public static void OpenUrl(string id)
         {
-            Process.Start(Methods.CombineUrl(Settings.Default.ServerDomain, string.Format(Settings.Default.UrlResourceApiRouteFormat, id)));
+            Process.Start(new ProcessStartInfo(Methods.CombineUrl(Settings.Default.ServerDomain, string.Format(Settings.Default.UrlResourceApiRouteFormat, id))) { UseShellExecute = true });
         }
 
         /// <summary>
@@ -440,8 +440,8 @@ namespace Ixritra.Client.DataProviders
         /// <param name="id">文章Id。</param>
         public static void OpenArticlePage(int id)
         {
-            Process.Start(Methods.CombineUrl(Settings.Default.ServerDomain,
-                string.Format(Settings.Default.ArticleRouteFormat, id)));
+            Process.Start(new ProcessStartInfo(Methods.CombineUrl(Settings.Default.ServerDomain,
+                string.Format(Settings.Default.ArticleRouteFormat, id))) { UseShellExecute = true });
         }
 
         /// <summary>

@@ -98,7 +98,7 @@ namespace Ixritra.Client.Global
                 string path = Path.GetDirectoryName(fileName);
                 if (path != null && Directory.Exists(path))
                 {
-                    Process.Start(path);
+                    Process.Start(new ProcessStartInfo(path) { UseShellExecute = true });
                 }
             }
         }
@@ -134,7 +134,7 @@ namespace Ixritra.Client.Global
                 {
                     // Only Win32Exception, such as a missing file association, is caught. The user
                     // may then open the containing folder instead.
-                    Process.Start(filePath);
+                    Process.Start(new ProcessStartInfo(filePath) { UseShellExecute = true });
                 }
                 catch (System.ComponentModel.Win32Exception ex)
                 {

@@ -54,7 +54,7 @@ namespace Ixritra.Client.MainWindow
 
         private void Hyperlink_OnRequestNavigate(object sender, RequestNavigateEventArgs e)
         {
-            Process.Start(e.Uri.AbsoluteUri);
+            Process.Start(new ProcessStartInfo(e.Uri.AbsoluteUri) { UseShellExecute = true });
         }
 
         private void CancelButton_OnClick(object sender, RoutedEventArgs e)

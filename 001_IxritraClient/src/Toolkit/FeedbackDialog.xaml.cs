@@ -31,7 +31,7 @@ namespace Ixritra.Client.Toolkit
 				ModalMessageBox.Show("找不到日志文件。", MessageLevels.Error, this);
 				return;
 			}
-			System.Diagnostics.Process.Start(latestLogFilePath);
+			System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(latestLogFilePath) { UseShellExecute = true });
 		}
 
 		private async void SubmitButton_OnClick(object sender, RoutedEventArgs e)

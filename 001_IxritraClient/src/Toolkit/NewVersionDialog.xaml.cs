@@ -116,7 +116,7 @@ namespace Ixritra.Client.Toolkit
 
 					DownloadStatus = DownloadStatus.Done;
 
-					Process.Start(filePath);
+					Process.Start(new ProcessStartInfo(filePath) { UseShellExecute = true });
 					Application.Current.MainWindow?.Close();
 				}
 				catch (Exception ex)

@@ -510,7 +510,7 @@ namespace Ixritra.Client.CommonTools.CylindricalGearParametersConverter
                         dp2m = dp1;
                         m2 = Algorithm.xtom(bet * Math.PI / 180, an * Math.PI / 180, mn, z1, xn, iz, dp2m);
                         Parameters.Wk2 = Algorithm.CalculationAccuracyFunction(wk2);
-                        Parameters.Dp2 = Algorithm.ReservedSignificantDigits(dp2m);
+                        Parameters.Dp2 = Algorithm.CalculationAccuracyFunction(dp2m);
                         Parameters.M2 = Algorithm.CalculationAccuracyFunction(m2);
                         break;
                     }
@@ -530,7 +530,7 @@ namespace Ixritra.Client.CommonTools.CylindricalGearParametersConverter
                     {
                         Parameters.K2 = k1;
                         Parameters.Wk2 = Algorithm.CalculationAccuracyFunction(wk1);
-                        Parameters.Dp2 = Algorithm.ReservedSignificantDigits(dp1);
+                        Parameters.Dp2 = Algorithm.CalculationAccuracyFunction(dp1);
                         Parameters.M2 = Algorithm.CalculationAccuracyFunction(m1);
                         break;
                     }

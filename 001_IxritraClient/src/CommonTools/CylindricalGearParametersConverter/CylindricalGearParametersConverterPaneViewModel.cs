@@ -3,7 +3,6 @@ using Ixritra.Client.DataProviders;
 using Ixritra.Client.Global;
 using Ixritra.Client.Global.Models;
 using Ixritra.Client.Gui.Mvvm;
-using Ixritra.Client.Modules.CylindricalGearDevelopment.CylindricalGearParameters.Models;
 using NLog;
 using System;
 using System.IO;
@@ -30,7 +29,7 @@ namespace Ixritra.Client.CommonTools.CylindricalGearParametersConverter
                 }
                 catch (Exception e)
                 {
-                    Logger.Error(e, "无法将路径{0}的文件解析为{1}格式", RecordFilePath, typeof(ExternalCylindricalGearParameters));
+                    Logger.Error(e, "无法将路径{0}的文件解析为{1}格式", RecordFilePath, typeof(CommonToolsConversionParameters));
                 }
             }
             Model = new CylindricalGearParametersConverterPaneModel(commonToolsConversionParameters);

@@ -44,6 +44,21 @@ namespace Ixritra.Client.Global.Models
         private int _k2;
         private LeftRight _direction;
 
+        // Worm members of the ZI worm parameters converter (CommonTools).
+        private double _gama;
+        private double _q1;
+        private double _mn1;
+        private double _px;
+        private double _alphaN1;
+        private double _sn1;
+        private double _dp1;
+        private double _m1;
+        private double _sa1;
+        private double _sc1;
+        private double _gamaBase1;
+        private double _dBase1;
+        private double _pBase1;
+
         public int Z1
         {
             get => _z1;
@@ -360,6 +375,136 @@ namespace Ixritra.Client.Global.Models
             set
             {
                 _direction = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public double Gama
+        {
+            get => _gama;
+            set
+            {
+                _gama = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public double Q1
+        {
+            get => _q1;
+            set
+            {
+                _q1 = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public double Mn1
+        {
+            get => _mn1;
+            set
+            {
+                _mn1 = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public double Px
+        {
+            get => _px;
+            set
+            {
+                _px = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public double AlphaN1
+        {
+            get => _alphaN1;
+            set
+            {
+                _alphaN1 = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public double Sn1
+        {
+            get => _sn1;
+            set
+            {
+                _sn1 = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public double Dp1
+        {
+            get => _dp1;
+            set
+            {
+                _dp1 = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public double M1
+        {
+            get => _m1;
+            set
+            {
+                _m1 = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public double Sa1
+        {
+            get => _sa1;
+            set
+            {
+                _sa1 = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public double Sc1
+        {
+            get => _sc1;
+            set
+            {
+                _sc1 = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public double GamaBase1
+        {
+            get => _gamaBase1;
+            set
+            {
+                _gamaBase1 = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public double DBase1
+        {
+            get => _dBase1;
+            set
+            {
+                _dBase1 = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public double PBase1
+        {
+            get => _pBase1;
+            set
+            {
+                _pBase1 = value;
                 OnPropertyChanged();
             }
         }

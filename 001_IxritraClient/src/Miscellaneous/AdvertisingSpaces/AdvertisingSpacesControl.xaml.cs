@@ -32,7 +32,7 @@ namespace Ixritra.Client.Miscellaneous.AdvertisingSpaces
         {
             // On .NET Framework, Process.Start with a URL opens it through the shell, normally in
             // the default browser.
-            System.Diagnostics.Process.Start(e.Uri.ToString());
+            System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(e.Uri.ToString()) { UseShellExecute = true });
         }
     }
 }
