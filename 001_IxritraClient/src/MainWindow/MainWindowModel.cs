@@ -6,6 +6,7 @@ using System.Linq;
 using System.Reflection;
 using System.Runtime.CompilerServices;
 using System.Windows.Input;
+using Ixritra.Client.CommonTools;
 using Ixritra.Client.Global.Interfaces;
 using Ixritra.Client.Global.Models;
 using Ixritra.Client.Miscellaneous;
@@ -53,6 +54,7 @@ namespace Ixritra.Client.MainWindow
         public IEnumerable<IModule> Modules => _modules ?? (_modules = new List<IModule>
         {
             new MiscellaneousModule(),
+            new CommonToolsModule(),
             new ThreeDModule()
         });
 

@@ -3,7 +3,6 @@ using System.Windows.Input;
 using System.IO;
 
 using NLog;
-using NLog.Fluent;
 
 using Ixritra.Client.DataProviders;
 using Ixritra.Client.Gui.Mvvm;
