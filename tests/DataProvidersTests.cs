@@ -14,28 +14,31 @@ using Xunit;
 namespace Ixritra.Tests
 {
     /// <summary>
-    /// The client looks for its data files at CurrentDirectory + "\\Data\\*.db". On Linux that is a
-    /// file whose name holds the backslashes, beside the output folder, so the shipped Data/*.db
-    /// files are copied there before any test runs (the accuracy and hardness providers read their
-    /// file once per process).
+    /// The client looks for its shipped files at CurrentDirectory + "\\Data\\*.db" (and
+    /// "\\ReportTemplates\\", "\\Help\\"). On Linux that is a file whose name holds the
+    /// backslashes, beside the output folder, so the shipped files are copied there before any test
+    /// runs (the accuracy and hardness providers read their file once per process).
     /// </summary>
     internal static class DataFiles
     {
         [ModuleInitializer]
         internal static void Install()
         {
-            string shipped = Path.Combine(AppContext.BaseDirectory, "Data");
-            if (!Directory.Exists(shipped))
+            foreach (string folder in new[] { "Data", "ReportTemplates", "Help" })
             {
-                return;
-            }
-
-            foreach (string file in Directory.GetFiles(shipped, "*.db"))
-            {
-                string target = ConstantValues.CurrentSubDataDirectory + "\\" + Path.GetFileName(file);
-                if (Path.GetFullPath(target) != Path.GetFullPath(file))
+                string shipped = Path.Combine(AppContext.BaseDirectory, folder);
+                if (!Directory.Exists(shipped))
                 {
-                    File.Copy(file, target, true);
+                    continue;
+                }
+
+                foreach (string file in Directory.GetFiles(shipped))
+                {
+                    string target = ConstantValues.CurrentDirectory + "\\" + folder + "\\" + Path.GetFileName(file);
+                    if (Path.GetFullPath(target) != Path.GetFullPath(file))
+                    {
+                        File.Copy(file, target, true);
+                    }
                 }
             }
         }
