@@ -43,6 +43,14 @@ namespace Ixritra.Client.Miscellaneous
                 },
                 new PaneDescription
                 {
+                    Name          = "帮助手册",
+                    Title         = "帮助手册",
+                    ViewType      = typeof(Manual.ManualPane),
+                    ViewModelType = typeof(Manual.ManualPaneViewModel),
+                    IconSource    = "/Resources/Icons/Manual.png"
+                },
+                new PaneDescription
+                {
                     Name          = "关于",
                     Title         = "关于",
                     ViewType      = typeof(About.AboutPane),
