@@ -9,9 +9,11 @@ using System.Windows.Input;
 using Ixritra.Client.CommonTools;
 using Ixritra.Client.Global.Interfaces;
 using Ixritra.Client.Global.Models;
+using Ixritra.Client.InvoluteSpline;
 using Ixritra.Client.Miscellaneous;
 using Ixritra.Client.Properties;
 using Ixritra.Client.ThreeD;
+using Ixritra.Client.ZaWormWithHelicalGear;
 
 namespace Ixritra.Client.MainWindow
 {
@@ -55,6 +57,8 @@ namespace Ixritra.Client.MainWindow
         {
             new MiscellaneousModule(),
             new CommonToolsModule(),
+            new InvoluteSplineModule(),
+            new ZaWormWithHelicalGearModule(),
             new ThreeDModule()
         });
 

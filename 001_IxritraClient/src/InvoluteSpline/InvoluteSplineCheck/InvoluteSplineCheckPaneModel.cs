@@ -3,10 +3,8 @@ using System;
 using Ixritra.Client.Global;
 using Ixritra.Client.Global.Enumerations;
 using Ixritra.Client.Global.Models;
-using Ixritra.Client.Gui.DialogService;
 using Ixritra.Client.Gui.Mvvm;
 using Ixritra.Client.DataProviders;
-using Ixritra.Client.Resources;
 using System.ComponentModel;
 
 namespace Ixritra.Client.InvoluteSpline.InvoluteSplineCheck

@@ -113,7 +113,7 @@ namespace Ixritra.Client.InvoluteSpline.InvoluteSplineCheck
                     ReportFileProvider.ExportReport(Model.Parameters, fileType, dialog.FileName, "InvoluteSplineCheck");
                     // Runs only after a successful export, so the folder is never opened for a
                     // file that was not written.
-                    OpenContainingFolder(dialog.FileName);
+                    Methods.OpenContainingFolder(dialog.FileName);
                 }
                 catch (Exception exception)
                 {
@@ -149,7 +149,7 @@ namespace Ixritra.Client.InvoluteSpline.InvoluteSplineCheck
                 try
                 {
                     JsonFileProvider.WriteFile(dialog.FileName, Model.Parameters);
-                    OpenContainingFolder(dialog.FileName);
+                    Methods.OpenContainingFolder(dialog.FileName);
                 }
                 catch (Exception exception)
                 {

@@ -5,7 +5,6 @@ using System.Windows.Threading;
 using Ixritra.Client.DataProviders;
 using Ixritra.Client.Global;
 using Ixritra.Client.Global.Interfaces;
-using Ixritra.Client.Gui.Utilities;
 
 namespace Ixritra.Client.InvoluteSpline.InvoluteSplineDesign
 {

@@ -1,7 +1,7 @@
 using System;
 using System.ComponentModel;
 using Ixritra.Client.DataProviders;
-using Ixritra.Client.Global.Algorithm;
+using Ixritra.Client.Global;
 using Ixritra.Client.Global.Enumerations;
 using Ixritra.Client.Global.Models;
 using Ixritra.Client.Gui.Mvvm;

@@ -44,7 +44,8 @@ namespace Ixritra.Client.InvoluteSpline.InvoluteSplineDesign
         {
             // Parameters passed in win over the record file; the file is read only when none of
             // this type were given and it exists.
-            if (!(parameters is InvoluteSplineParameters iParameters) && File.Exists(RecordFilePath))
+            var iParameters = parameters as InvoluteSplineParameters;
+            if (iParameters == null && File.Exists(RecordFilePath))
             {
                 // A corrupt or incompatible record file is logged and skipped, so the pane still
                 // opens with whatever iParameters holds.

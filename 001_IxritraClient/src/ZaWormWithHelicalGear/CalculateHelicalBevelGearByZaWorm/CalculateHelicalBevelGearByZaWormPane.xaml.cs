@@ -1,25 +1,50 @@
-using System.Windows.Controls;
-using Ixritra.Client.DataProviders;
-using Ixritra.Client.Global;
-using Ixritra.Client.Global.Controls;
-using Ixritra.Client.Global.Enumerations;
-using Ixritra.Client.Global.Extensions;
-using Ixritra.Client.Global.Interfaces;
-using Ixritra.Client.Global.Models;
-using Ixritra.Shared.NetStandard.Enumerations;
-using Microsoft.Win32;
-using NLog;
-
 namespace Ixritra.Client.ZaWormWithHelicalGear.CalculateHelicalBevelGearByZaWorm
 {
-	public partial class CalculateHelicalBevelGearByZaWormPane
-	{
-		/// <summary>
-		/// Only builds the visual tree from XAML; this class holds no state or commands of its own.
-		/// </summary>
-		public CalculateHelicalBevelGearByZaWormPane()
-		{
-			InitializeComponent();
-		}
-	}
+    using System;
+    using System.Windows.Controls;
+    using System.Windows.Threading;
+
+    using Ixritra.Client.Gui.Mvvm;
+    using Ixritra.Client.Global.Interfaces;
+    using Ixritra.Client.Global.Models;
+
+    /// <summary>
+    /// CalculateHelicalBevelGearByZaWormPane.xaml 的交互逻辑
+    /// </summary>
+    public partial class CalculateHelicalBevelGearByZaWormPane : UserControl, IPaneView
+    {
+        #region Constructors
+
+        /// <inheritdoc />
+        public CalculateHelicalBevelGearByZaWormPane()
+            : this(null)
+        {
+        }
+
+        /// <inheritdoc />
+        public CalculateHelicalBevelGearByZaWormPane(IParameters parameters)
+        {
+            // The view model is created and set as DataContext before InitializeComponent, so the
+            // XAML bindings find it on first load. The parameterless constructor passes null
+            // parameters.
+            this.PaneViewModel = new CalculateHelicalBevelGearByZaWormPaneViewModel(parameters);
+            this.DataContext = this.PaneViewModel;
+
+            // OnLoaded is queued at Input priority so it runs after construction and initial
+            // layout.
+            this.InitializeComponent();
+
+            // 响应窗体加载后的操作
+            this.Dispatcher.BeginInvoke(DispatcherPriority.Input, (Action)(() => this.PaneViewModel.OnLoaded()));
+        }
+
+        #endregion Constructors
+
+        #region Properties
+
+        /// <inheritdoc />
+        public IPaneViewModel PaneViewModel { get; }
+
+        #endregion Properties
+    }
 }

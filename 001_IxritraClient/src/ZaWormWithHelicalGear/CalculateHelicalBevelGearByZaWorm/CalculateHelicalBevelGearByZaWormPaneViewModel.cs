@@ -26,7 +26,7 @@ namespace Ixritra.Client.ZaWormWithHelicalGear.CalculateHelicalBevelGearByZaWorm
 		/// Shared by both commands, so neither can run while the ZaWormWithHelicalGear module is
 		/// unavailable; the command argument is ignored.
 		/// </summary>
-		private static readonly Predicate<object> IsModuleAvailablePredicate = o => ConnectionStates.IsModuleAvailable(ModuleNames.ZaWormWithHelicalGear);
+		private static readonly Predicate<object> IsModuleAvailablePredicate = o => ConnectionStates.IsModuleAvailable(ModuleNames.ZaWormWithHelicalBevelGear);
 
 		public CalculateHelicalBevelGearByZaWormPaneViewModel() : this(null)
 		{

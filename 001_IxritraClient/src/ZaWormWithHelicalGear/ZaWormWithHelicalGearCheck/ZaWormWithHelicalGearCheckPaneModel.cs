@@ -350,9 +350,9 @@ namespace Ixritra.Client.ZaWormWithHelicalGear.ZaWormWithHelicalGearCheck
             switch (Option2)
             {
                 case 0:
-                    // With c = 0 the shift term vanishes, so sx1 becomes half the axial pitch,
-                    // e.g. mx = 2 gives 3.1416.
-                    sx1 = 0.5 * Math.PI * mx + 2 * c * Math.Tan(ax) * mn;
+                    // The worm shift x1 thickens the thread, e.g. mx = 2 and x1 = 0 give half the
+                    // axial pitch, 3.1416.
+                    sx1 = 0.5 * Math.PI * mx + 2 * Parameters.X1 * Math.Tan(ax) * mn;
                     Parameters.Sx1Real = Algorithm.CalculationAccuracyFunction(sx1);
                     break;
                 case 1:

@@ -47,7 +47,7 @@ namespace Ixritra.Client.ZaWormWithHelicalGear.ZaWormWithHelicalGearCheck
         /// <summary>
         /// Both commands are enabled only while the module is reported available.
         /// </summary>
-        private static readonly Predicate<object> IsModuleAvailablePredicate = o => ConnectionStates.IsModuleAvailable(ModuleNames.ZaWormWithHelicalGear);
+        private static readonly Predicate<object> IsModuleAvailablePredicate = o => ConnectionStates.IsModuleAvailable(ModuleNames.ZaWormWithHelicalBevelGear);
 
         private void Open3DModelingPane(object arg) => Events.Open3DModelingPane(this, Model.Parameters);
 

@@ -1,7 +1,4 @@
-using Ixritra.Client.Global.ConvertValidationRules.Factories;
 using Ixritra.Client.Global.Interfaces;
-using Ixritra.Client.Gui.Controls.CustomControls.PreviewControl;
-using Ixritra.Client.Resources.Strings;
 using Ixritra.Shared.NetStandard.Enumerations;
 using System.Windows;
 using System.Windows.Controls;

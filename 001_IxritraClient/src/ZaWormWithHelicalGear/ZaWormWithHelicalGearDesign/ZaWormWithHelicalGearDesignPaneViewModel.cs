@@ -73,8 +73,8 @@ namespace Ixritra.Client.ZaWormWithHelicalGear.ZaWormWithHelicalGearDesign
         public ZaWormWithHelicalGearDesignPaneModel Model { get; }
 
         /// <summary>
-        /// Saves the session parameters for the next constructor to restore; failures are only
-        /// logged because dispose must not throw.
+        /// Saves the session parameters for the next constructor to restore, then disposes the
+        /// model; save failures are only logged because dispose must not throw.
         /// </summary>
         protected override void Dispose(bool disposing)
         {
@@ -86,6 +86,8 @@ namespace Ixritra.Client.ZaWormWithHelicalGear.ZaWormWithHelicalGearDesign
             {
                 Logger.Error(e, "无法保存参数文件{0}到路径{1}", Model.Parameters, RecordFilePath);
             }
+
+            Model.Dispose();
         }
 
         public override bool CanSaveParametersFile => true;
@@ -178,6 +180,6 @@ namespace Ixritra.Client.ZaWormWithHelicalGear.ZaWormWithHelicalGearDesign
         private static readonly Logger Logger = LogManager.GetCurrentClassLogger();
 
         private static readonly Predicate<object> IsModuleAvailablePredicate =
-            _ => ConnectionStates.IsModuleAvailable(Shared.NetStandard.Enumerations.ModuleNames.ZaWormWithHelicalGear);
+            _ => ConnectionStates.IsModuleAvailable(Shared.NetStandard.Enumerations.ModuleNames.ZaWormWithHelicalBevelGear);
     }
 }

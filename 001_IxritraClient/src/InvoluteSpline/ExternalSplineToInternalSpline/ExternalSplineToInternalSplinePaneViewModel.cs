@@ -13,7 +13,7 @@ namespace Ixritra.Client.InvoluteSpline.ExternalSplineToInternalSpline
 {
     /// <summary>
     /// Pane that edits one InvoluteSplineParameters set. Every command depends on the
-    /// ExternalSplineToInternalSpline module. The parameters are written to this pane's record file
+    /// InvoluteSpline module. The parameters are written to this pane's record file
     /// on dispose and read back on construction.
     /// </summary>
     public class ExternalSplineToInternalSplinePaneViewModel : Gui.Mvvm.PaneViewModel<ExternalSplineToInternalSplinePaneModel, InvoluteSplineParameters>
@@ -172,6 +172,6 @@ namespace Ixritra.Client.InvoluteSpline.ExternalSplineToInternalSpline
         /// Static, so all panes of this type share one predicate.
         /// </summary>
         private static readonly Predicate<object> IsModuleAvailablePredicate =
-            o => ConnectionStates.IsModuleAvailable(ModuleNames.ExternalSplineToInternalSpline);
+            o => ConnectionStates.IsModuleAvailable(ModuleNames.InvoluteSpline);
     }
 }
