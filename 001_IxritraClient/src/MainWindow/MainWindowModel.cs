@@ -6,6 +6,7 @@ using System.Linq;
 using System.Reflection;
 using System.Runtime.CompilerServices;
 using System.Windows.Input;
+using Ixritra.Client.BevelGear;
 using Ixritra.Client.CommonTools;
 using Ixritra.Client.Global.Interfaces;
 using Ixritra.Client.Global.Models;
@@ -57,6 +58,7 @@ namespace Ixritra.Client.MainWindow
         {
             new MiscellaneousModule(),
             new CommonToolsModule(),
+            new BevelGearModule(),
             new InvoluteSplineModule(),
             new ZaWormWithHelicalGearModule(),
             new ThreeDModule()

@@ -15,14 +15,12 @@ namespace Ixritra.Client.BevelGear.EqualPitchBevelGear
     public sealed class EqualPitchBevelGearPaneModel : PaneModel<EqualPitchBevelGearParameters>
     {
         /// <summary>
-        /// With null, the base class is left to supply the parameter object; the handler is hooked
-        /// on whatever instance it ends up holding.
+        /// With null, the base class supplies the parameter object and forwards its changes to
+        /// OnParametersPropertyChanged, so every later write to Q, whether from the view or from
+        /// CalculateAccuracy, refills the tolerances.
         /// </summary>
         public EqualPitchBevelGearPaneModel(EqualPitchBevelGearParameters parameters = null) : base(parameters)
         {
-            // Subscribing here means every later write to Q, whether from the view or from
-            // CalculateAccuracy, refills the tolerances.
-            this.Parameters.PropertyChanged += Parameters_PropertyChanged;
         }
 
         /// <summary>
@@ -243,7 +241,7 @@ namespace Ixritra.Client.BevelGear.EqualPitchBevelGear
         /// <summary>
         /// Only a Q change is acted on; all other property changes are ignored here.
         /// </summary>
-        private void Parameters_PropertyChanged(object sender, PropertyChangedEventArgs e)
+        protected override void OnParametersPropertyChanged(object sender, PropertyChangedEventArgs e)
         {
             switch (e.PropertyName)
             {

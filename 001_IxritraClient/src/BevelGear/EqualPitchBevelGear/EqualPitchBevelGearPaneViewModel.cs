@@ -97,6 +97,8 @@ namespace Ixritra.Client.BevelGear.EqualPitchBevelGear
                 {
                     Logger.Error(ex, "无法保存参数文件{0}到路径{1}", Model.Parameters, RecordFilePath);
                 }
+
+                Model.Dispose();
             }
 
             base.Dispose(isDisposing);

@@ -97,6 +97,9 @@ namespace Ixritra.Client.BevelGear.GleasonSpiralBevelGear
             {
                 Logger.Error(exception, "无法保存参数文件{0}到路径{1}", Model.Parameters, RecordFilePath);
             }
+
+            Model.Dispose();
+            base.Dispose(isDisposing);
         }
 
         public override void ExportReportFile(ReportFileType fileType)

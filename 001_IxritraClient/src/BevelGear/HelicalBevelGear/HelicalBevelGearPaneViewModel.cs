@@ -92,10 +92,13 @@ namespace Ixritra.Client.BevelGear.HelicalBevelGear
             {
                 Logger.Error(ex, "无法保存参数文件{0}到路径{1}", this.Model.Parameters, this.RecordFilePath);
             }
+
+            this.Model.Dispose();
+            base.Dispose(isDisposing);
         }
 
         /// <summary>
-        /// Any type other than Xlsx falls back to the PDF filter and default name.
+        /// Any type other than Excel falls back to the PDF filter and default name.
         /// </summary>
         public override void ExportReportFile(ReportFileType fileType)
         {

@@ -93,12 +93,15 @@ namespace Ixritra.Client.BevelGear.StraightBevelGear
             {
                 Logger.Error(ex, "无法保存参数文件{0}到路径{1}", this.Model.Parameters, this.RecordFilePath);
             }
+
+            this.Model.Dispose();
+            base.Dispose(isDisposing);
         }
 
         public override void ExportReportFile(ReportFileType fileType)
         {
             // The dialog filter and default file name both follow the chosen report format; any
-            // type other than Xlsx is treated as PDF.
+            // type other than Excel is treated as PDF.
             var dlgSfv = new SaveFileDialog
             {
                 Filter = fileType == ReportFileType.Excel ? ConstantValues.XlsExportFileFilter : ConstantValues.PdfReportFileFilter,
