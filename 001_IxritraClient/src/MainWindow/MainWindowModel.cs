@@ -8,6 +8,8 @@ using System.Runtime.CompilerServices;
 using System.Windows.Input;
 using Ixritra.Client.BevelGear;
 using Ixritra.Client.CommonTools;
+using Ixritra.Client.CustomTools;
+using Ixritra.Client.ExternalCylindricalGear;
 using Ixritra.Client.Global.Interfaces;
 using Ixritra.Client.Global.Models;
 using Ixritra.Client.InvoluteSpline;
@@ -58,6 +60,8 @@ namespace Ixritra.Client.MainWindow
         {
             new MiscellaneousModule(),
             new CommonToolsModule(),
+            new CustomToolsModule(),
+            new ExternalCylindricalGearModule(),
             new BevelGearModule(),
             new InvoluteSplineModule(),
             new ZaWormWithHelicalGearModule(),

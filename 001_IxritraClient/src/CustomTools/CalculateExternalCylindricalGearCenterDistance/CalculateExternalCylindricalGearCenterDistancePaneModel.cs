@@ -526,12 +526,14 @@ namespace Ixritra.Client.CustomTools.CalculateExternalCylindricalGearCenterDista
             {
                 case 0:
                     // Mode 0 keeps the centre distance and writes the minimum backlash. Mode 1
-                    // keeps the backlash and writes the centre distance.
+                    // keeps the backlash and writes the centre distance. MinJans holds the normal
+                    // backlash jn = jt·cos β, as in the advanced pane; jtans and Apans work with
+                    // the transverse backlash jt.
                     jtan = Algorithm.jtans(a, b, APrime, mn, bety, xn1, xn2, an);
-                    Parameters.MinJans = jtan;
+                    Parameters.MinJans = jtan * System.Math.Cos(betr);
                     break;
                 case 1:
-                    APrime = Algorithm.Apans(a, b, jtan, mn, bety, xn1, xn2, an);
+                    APrime = Algorithm.Apans(a, b, jtan / System.Math.Cos(betr), mn, bety, xn1, xn2, an);
                     Parameters.APrime = APrime;
                     break;
             }
@@ -935,7 +937,7 @@ namespace Ixritra.Client.CustomTools.CalculateExternalCylindricalGearCenterDista
             Parameters.TBlock = settings.ExternalCylindricalGearTBlock;
             Parameters.Ka = settings.ExternalCylindricalGearKa;
             Parameters.ServiceLife = settings.ExternalCylindricalGearServiceLife;
-            Parameters.Ka = settings.ExternalCylindricalGearKa;
+            Parameters.KPrime = settings.ExternalCylindricalGearKPrime;
             Parameters.L = settings.ExternalCylindricalGearL;
             Parameters.S = settings.ExternalCylindricalGearS;
             Parameters.V40 = settings.ExternalCylindricalGearV40;

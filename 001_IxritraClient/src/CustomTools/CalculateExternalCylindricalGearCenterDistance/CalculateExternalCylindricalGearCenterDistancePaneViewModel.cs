@@ -6,7 +6,6 @@ using Ixritra.Client.Global;
 using Ixritra.Client.Global.Attributes;
 using Ixritra.Client.Global.Controls;
 using Ixritra.Client.Global.Enumerations;
-using Ixritra.Client.Global.Events;
 using Ixritra.Client.Global.Extensions;
 using Ixritra.Client.Global.Interfaces;
 using Ixritra.Client.Global.Models;
@@ -30,7 +29,7 @@ namespace Ixritra.Client.CustomTools.CalculateExternalCylindricalGearCenterDista
         /// Every command shares this predicate, so all of them are disabled together while the
         /// module is unavailable. The command argument is ignored.
         /// </summary>
-        private static readonly Predicate<object> IsModuleAvailablePredicate = o => ConnectionStates.IsModuleAvailable(ModuleNames.ExternalCylindricalGearCenterDistanceCalculation);
+        private static readonly Predicate<object> IsModuleAvailablePredicate = o => ConnectionStates.IsModuleAvailable(ModuleNames.CalculateExternalCylindricalGearCenterDistance);
 
         /// <inheritdoc />
         public CalculateExternalCylindricalGearCenterDistancePaneViewModel() : this(null)

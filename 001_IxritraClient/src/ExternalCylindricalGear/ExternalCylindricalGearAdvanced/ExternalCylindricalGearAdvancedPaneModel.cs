@@ -42,20 +42,59 @@ namespace Ixritra.Client.ExternalCylindricalGear.ExternalCylindricalGearAdvanced
             if (new ExternalCylindricalGearAdvanced.RecommendCenterDistanceDialog(Parameters).
                 ShowDialog(out double a, out double aPrime, out double xn1, out double xn2, out double recommendedMinJn))
             {
-                Parameters.A = a;
-                // Writing APrime can reach APrimeCalculatedAlfnAndXntol through the change
-                // handler, which refreshes AlphaTPrime and TotalXn before Xn1 and Xn2 are
-                // assigned.
-                Parameters.APrime = aPrime;
-                Parameters.Xn1 = xn1;
-                Parameters.Xn2 = xn2;
-                Parameters.RecommendedMinJn = recommendedMinJn;
-                Parameters.MinJans = recommendedMinJn;
-                InterfaceResultEstimate();
-                CalculateGeometricalParameters();
-                CheckGeometricalParameters();
-                CalculateAccuracyGrade();
+                ApplyCenterDistance(a, aPrime, xn1, xn2, recommendedMinJn);
             }
+        }
+
+        /// <summary>
+        /// Takes the confirmed values of the recommend-centre-distance dialog and runs the design
+        /// steps after them.
+        /// </summary>
+        public void ApplyCenterDistance(double a, double aPrime, double xn1, double xn2, double recommendedMinJn)
+        {
+            Parameters.A = a;
+            // Writing APrime can reach APrimeCalculatedAlfnAndXntol through the change
+            // handler, which refreshes AlphaTPrime and TotalXn before Xn1 and Xn2 are
+            // assigned.
+            Parameters.APrime = aPrime;
+            Parameters.Xn1 = xn1;
+            Parameters.Xn2 = xn2;
+            Parameters.RecommendedMinJn = recommendedMinJn;
+            Parameters.MinJans = recommendedMinJn;
+            InterfaceResultEstimate();
+            CalculateGeometricalParameters();
+            CheckGeometricalParameters();
+            CalculateAccuracyGrade();
+        }
+
+        /// <summary>
+        /// Takes a row of the tooth-number dialog: module, helix angle, tooth counts, the fixed
+        /// pressure angle and addendum/dedendum coefficients (the same for both gears), and the
+        /// row's centre distance, which is the standard one, into A.
+        /// </summary>
+        public void ApplyTeethNumber(CalculateTeethNumber.CalculateTeethNumberDialogOutputParameters row)
+        {
+            Parameters.Mn = row.Mn;
+            Parameters.Beta = row.Beta;
+            Parameters.Z1 = row.Z1;
+            Parameters.Z2 = row.Z2;
+            Parameters.AlphaN = row.An;
+            Parameters.HaStar1 = row.Hax;
+            Parameters.HaStar2 = row.Hax;
+            Parameters.HfStar1 = row.Hfx;
+            Parameters.HfStar2 = row.Hfx;
+            Parameters.A = row.B;
+        }
+
+        /// <summary>
+        /// Takes the pins of the pin-diameter dialog and measures over them; later checks keep
+        /// them.
+        /// </summary>
+        public void SetPinDiameters(double dp1, double dp2)
+        {
+            Parameters.Dp1 = dp1;
+            Parameters.Dp2 = dp2;
+            AdjustPinDiameter();
         }
 
         /// <summary>
@@ -544,12 +583,17 @@ namespace Ixritra.Client.ExternalCylindricalGear.ExternalCylindricalGearAdvanced
             double alpha = alphaN * pi / 180;
             double belta = beta * pi / 180;
             
-            // Pin diameters are recalculated from the checked shifts and tip diameters before
+            // Pins already chosen (recommended or from the pin-diameter dialog) are kept; only a
+            // missing one is chosen from the checked shift and tip diameter before
             // AdjustPinDiameter, which reads Dp1 and Dp2.
-            double pstmax = Algorithm.dpauto(z1, alpha, space, xn1, mn, da1, belta);
-            double pstmin = Algorithm.dpauto(z2, alpha, space, xn2, mn, da2, belta);
-            Parameters.Dp1 = pstmax;
-            Parameters.Dp2 = pstmin;
+            if (!(Parameters.Dp1 > 0))
+            {
+                Parameters.Dp1 = Algorithm.dpauto(z1, alpha, space, xn1, mn, da1, belta);
+            }
+            if (!(Parameters.Dp2 > 0))
+            {
+                Parameters.Dp2 = Algorithm.dpauto(z2, alpha, space, xn2, mn, da2, belta);
+            }
             AdjustPinDiameter();
             // Derives the basic parameters back from the checked diameters and span, so HaStar and
             // HfStar can change here.

@@ -9,7 +9,6 @@ using Ixritra.Client.ExternalCylindricalGear.ExternalCylindricalGearCheck;
 using Ixritra.Client.Global;
 using Ixritra.Client.Global.Controls;
 using Ixritra.Client.Global.Enumerations;
-using Ixritra.Client.Global.Events;
 using Ixritra.Client.Global.Extensions;
 using Ixritra.Client.Global.Interfaces;
 using Ixritra.Client.Global.Models;
@@ -33,10 +32,10 @@ namespace Ixritra.Client.ExternalCylindricalGear.ExternalCylindricalGearAdvanced
 
         /// <summary>
         /// Commands that change modification coefficients or deviations require the
-        /// ExternalCylindricalGearAdvanced module. The other commands only need a connection. Both
+        /// ExternalCylindricalGear module. The other commands only need a connection. Both
         /// predicates ignore the command argument.
         /// </summary>
-        private static readonly Predicate<object> IsModuleAvailablePredicate = o => ConnectionStates.IsModuleAvailable(ModuleNames.ExternalCylindricalGearAdvanced);
+        private static readonly Predicate<object> IsModuleAvailablePredicate = o => ConnectionStates.IsModuleAvailable(ModuleNames.ExternalCylindricalGear);
 
         private static readonly Predicate<object> ConnectedPredicate = o => ConnectionStates.IsConnected;
 
@@ -80,6 +79,8 @@ namespace Ixritra.Client.ExternalCylindricalGear.ExternalCylindricalGearAdvanced
                 Open3DModelingPane, ConnectedPredicate);
             OpenCalculateTeethNumberDialogCommand = new RelayCommand(
                 OpenCalculateTeethNumberDialog, ConnectedPredicate);
+            OpenSetPinDiameterDialogCommand = new RelayCommand(
+                OpenSetPinDiameterDialog, ConnectedPredicate);
             OpenCheckPaneCommand = new RelayCommand(
                 OpenCheckPane, ConnectedPredicate);
             OpenSettingsPaneCommand = new RelayCommand(
@@ -117,6 +118,8 @@ namespace Ixritra.Client.ExternalCylindricalGear.ExternalCylindricalGearAdvanced
         [Obfuscation]
         public ICommand OpenCheckPaneCommand { get; }
         [Obfuscation]
+        public ICommand OpenSetPinDiameterDialogCommand { get; }
+        [Obfuscation]
         public ICommand OpenSettingsPaneCommand { get; }
         [Obfuscation]
         public ICommand RecommendCenterDistanceCommand { get; }
@@ -130,8 +133,8 @@ namespace Ixritra.Client.ExternalCylindricalGear.ExternalCylindricalGearAdvanced
         public ICommand SetDeviationsToZeroCommand { get; }
 
         /// <summary>
-        /// Only persists the parameters to the record file. A write failure is logged and never
-        /// thrown, so closing the pane cannot fail here.
+        /// Persists the parameters to the record file, then disposes the model. A write failure is
+        /// logged and never thrown, so closing the pane cannot fail here.
         /// </summary>
         protected override void Dispose(bool isDisposing)
         {
@@ -143,6 +146,8 @@ namespace Ixritra.Client.ExternalCylindricalGear.ExternalCylindricalGearAdvanced
             {
                 Logger.Error(e, "无法保存参数文件{0}到路径{1}", Model.Parameters, RecordFilePath);
             }
+
+            Model.Dispose();
         }
 
         public override void ExportReportFile(ReportFileType fileType)
@@ -223,19 +228,17 @@ namespace Ixritra.Client.ExternalCylindricalGear.ExternalCylindricalGearAdvanced
             // Cancelling or closing the dialog leaves every parameter unchanged.
             if (dialog.ShowDialog() == true)
             {
-                var newParameters = dialog.OutputParameters;
-                Model.Parameters.Mn = newParameters.Mn;
-                Model.Parameters.Beta = newParameters.Beta;
-                Model.Parameters.Z1 = newParameters.Z1;
-                Model.Parameters.Z2 = newParameters.Z2;
-                // Only these nine values are taken from the chosen row. All other parameters keep
-                // their current values.
-                Model.Parameters.AlphaN = newParameters.An;
-                // The same addendum and dedendum coefficients are applied to both gears.
-                Model.Parameters.HaStar1 = newParameters.Hax;
-                Model.Parameters.HaStar2 = newParameters.Hax;
-                Model.Parameters.HfStar1 = newParameters.Hfx;
-                Model.Parameters.HfStar2 = newParameters.Hfx;
+                Model.ApplyTeethNumber(dialog.OutputParameters);
+            }
+        }
+
+        private void OpenSetPinDiameterDialog(object arg)
+        {
+            // The dialog works on its own copy; only the chosen pins come back.
+            var dialog = new SetPinDiameterDialog(Model.Parameters);
+            if (dialog.ShowDialog() == true)
+            {
+                Model.SetPinDiameters(dialog.ExternalCylindricalGear.Dp1, dialog.ExternalCylindricalGear.Dp2);
             }
         }
 

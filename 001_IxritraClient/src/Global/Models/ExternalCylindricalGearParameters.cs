@@ -2,6 +2,8 @@ using System;
 using System.ComponentModel;
 using System.Reflection;
 using System.Runtime.CompilerServices;
+using Ixritra.Client.Global.Attributes;
+using Ixritra.Client.Global.Converters;
 using Ixritra.Client.Global.Enumerations;
 using Ixritra.Client.Global.Interfaces;
 using Ixritra.Client.Properties;
@@ -77,6 +79,99 @@ namespace Ixritra.Client.Global.Models
         private CylindricalGearAccuracyGrades _q;
         private Material _material1 = new Material();
         private Material _material2 = new Material();
+        private double _a;
+        private double _alphaTPrime;
+        private double _totalXn;
+        private double _minJans;
+        private double _recommendedMinJn;
+        private double _u;
+        private double _cnStar1;
+        private double _cnStar2;
+        private double _sn1;
+        private double _sn2;
+        private double _st1;
+        private double _st2;
+        private double _recommendedDa1;
+        private double _recommendedDa2;
+        private double _recommendedDf1;
+        private double _recommendedDf2;
+        private int _recommendedK1;
+        private int _recommendedK2;
+        private double _recommendedWk1;
+        private double _recommendedWk2;
+        private double _epsilonAlpha;
+        private double _maxEpsilonAlpha;
+        private double _minEpsilonAlpha;
+        private double _epsilonBeta;
+        private double _maxEpsilonBeta;
+        private double _minEpsilonBeta;
+        private double _totalEpsilon;
+        private double _maxTotalEpsilon;
+        private double _minTotalEpsilon;
+        private double _jt;
+        private double _maxJt;
+        private double _minJt;
+        private double _jn;
+        private double _maxJn;
+        private double _minJn;
+        private double _undercut1;
+        private double _undercut2;
+        private double _maxUndercut1;
+        private double _maxUndercut2;
+        private double _minUndercut1;
+        private double _minUndercut2;
+        private double _sna1;
+        private double _sna2;
+        private double _maxSna1;
+        private double _maxSna2;
+        private double _minSna1;
+        private double _minSna2;
+        private double _interference1;
+        private double _interference2;
+        private double _maxInterference1;
+        private double _maxInterference2;
+        private double _minInterference1;
+        private double _minInterference2;
+        private double _eta1;
+        private double _eta2;
+        private double _maxEta1;
+        private double _maxEta2;
+        private double _minEta1;
+        private double _minEta2;
+        private double _cn1;
+        private double _cn2;
+        private double _maxCn1;
+        private double _maxCn2;
+        private double _minCn1;
+        private double _minCn2;
+        private double _sigmaH1;
+        private double _sigmaH2;
+        private double _sigmaHst1;
+        private double _sigmaHst2;
+        private double _sigmaHp1;
+        private double _sigmaHp2;
+        private double _sigmaHpst1;
+        private double _sigmaHpst2;
+        private double _sh1;
+        private double _sh2;
+        private double _sHst1;
+        private double _sHst2;
+        private double _sigmaF1;
+        private double _sigmaF2;
+        private double _sigmaFst1;
+        private double _sigmaFst2;
+        private double _sigmaFp1;
+        private double _sigmaFp2;
+        private double _sigmaFpst1;
+        private double _sigmaFpst2;
+        private double _sf1;
+        private double _sf2;
+        private double _sFst1;
+        private double _sFst2;
+        private Regions _region;
+        private double _n;
+        private double _ft;
+        private double _fBlock;
 
         public int Z1
         {
@@ -278,6 +373,7 @@ namespace Ixritra.Client.Global.Models
             }
         }
 
+        [ValueConverter(typeof(EnumToDisplayNameConverter), typeof(StraightLeftRight))]
         public StraightLeftRight Direction1
         {
             get => _direction1;
@@ -288,6 +384,7 @@ namespace Ixritra.Client.Global.Models
             }
         }
 
+        [ValueConverter(typeof(EnumToDisplayNameConverter), typeof(StraightLeftRight))]
         public StraightLeftRight Direction2
         {
             get => _direction2;
@@ -708,6 +805,7 @@ namespace Ixritra.Client.Global.Models
             }
         }
 
+        [ValueConverter(typeof(EnumToDisplayNameConverter), typeof(CylindricalGearAccuracyGrades))]
         public CylindricalGearAccuracyGrades Q
         {
             get => _q;
@@ -738,23 +836,954 @@ namespace Ixritra.Client.Global.Models
             }
         }
 
-        public Deviation APrimeDeviation { get; } = new Deviation();
+        public double A
+        {
+            get => _a;
+            set
+            {
+                _a = value;
+                OnPropertyChanged();
+            }
+        }
 
-        public Deviation Da1Deviation { get; } = new Deviation();
+        public double AlphaTPrime
+        {
+            get => _alphaTPrime;
+            set
+            {
+                _alphaTPrime = value;
+                OnPropertyChanged();
+            }
+        }
 
-        public Deviation Da2Deviation { get; } = new Deviation();
+        public double TotalXn
+        {
+            get => _totalXn;
+            set
+            {
+                _totalXn = value;
+                OnPropertyChanged();
+            }
+        }
 
-        public Deviation Df1Deviation { get; } = new Deviation();
+        public double MinJans
+        {
+            get => _minJans;
+            set
+            {
+                _minJans = value;
+                OnPropertyChanged();
+            }
+        }
 
-        public Deviation Df2Deviation { get; } = new Deviation();
+        public double RecommendedMinJn
+        {
+            get => _recommendedMinJn;
+            set
+            {
+                _recommendedMinJn = value;
+                OnPropertyChanged();
+            }
+        }
 
-        public Deviation Wk1Deviation { get; } = new Deviation();
+        public double U
+        {
+            get => _u;
+            set
+            {
+                _u = value;
+                OnPropertyChanged();
+            }
+        }
 
-        public Deviation Wk2Deviation { get; } = new Deviation();
+        public double CnStar1
+        {
+            get => _cnStar1;
+            set
+            {
+                _cnStar1 = value;
+                OnPropertyChanged();
+            }
+        }
 
-        public Deviation M1Deviation { get; } = new Deviation();
+        public double CnStar2
+        {
+            get => _cnStar2;
+            set
+            {
+                _cnStar2 = value;
+                OnPropertyChanged();
+            }
+        }
 
-        public Deviation M2Deviation { get; } = new Deviation();
+        public double Sn1
+        {
+            get => _sn1;
+            set
+            {
+                _sn1 = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public double Sn2
+        {
+            get => _sn2;
+            set
+            {
+                _sn2 = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public double St1
+        {
+            get => _st1;
+            set
+            {
+                _st1 = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public double St2
+        {
+            get => _st2;
+            set
+            {
+                _st2 = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public double RecommendedDa1
+        {
+            get => _recommendedDa1;
+            set
+            {
+                _recommendedDa1 = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public double RecommendedDa2
+        {
+            get => _recommendedDa2;
+            set
+            {
+                _recommendedDa2 = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public double RecommendedDf1
+        {
+            get => _recommendedDf1;
+            set
+            {
+                _recommendedDf1 = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public double RecommendedDf2
+        {
+            get => _recommendedDf2;
+            set
+            {
+                _recommendedDf2 = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public int RecommendedK1
+        {
+            get => _recommendedK1;
+            set
+            {
+                _recommendedK1 = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public int RecommendedK2
+        {
+            get => _recommendedK2;
+            set
+            {
+                _recommendedK2 = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public double RecommendedWk1
+        {
+            get => _recommendedWk1;
+            set
+            {
+                _recommendedWk1 = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public double RecommendedWk2
+        {
+            get => _recommendedWk2;
+            set
+            {
+                _recommendedWk2 = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public double EpsilonAlpha
+        {
+            get => _epsilonAlpha;
+            set
+            {
+                _epsilonAlpha = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public double MaxEpsilonAlpha
+        {
+            get => _maxEpsilonAlpha;
+            set
+            {
+                _maxEpsilonAlpha = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public double MinEpsilonAlpha
+        {
+            get => _minEpsilonAlpha;
+            set
+            {
+                _minEpsilonAlpha = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public double EpsilonBeta
+        {
+            get => _epsilonBeta;
+            set
+            {
+                _epsilonBeta = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public double MaxEpsilonBeta
+        {
+            get => _maxEpsilonBeta;
+            set
+            {
+                _maxEpsilonBeta = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public double MinEpsilonBeta
+        {
+            get => _minEpsilonBeta;
+            set
+            {
+                _minEpsilonBeta = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public double TotalEpsilon
+        {
+            get => _totalEpsilon;
+            set
+            {
+                _totalEpsilon = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public double MaxTotalEpsilon
+        {
+            get => _maxTotalEpsilon;
+            set
+            {
+                _maxTotalEpsilon = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public double MinTotalEpsilon
+        {
+            get => _minTotalEpsilon;
+            set
+            {
+                _minTotalEpsilon = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public double Jt
+        {
+            get => _jt;
+            set
+            {
+                _jt = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public double MaxJt
+        {
+            get => _maxJt;
+            set
+            {
+                _maxJt = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public double MinJt
+        {
+            get => _minJt;
+            set
+            {
+                _minJt = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public double Jn
+        {
+            get => _jn;
+            set
+            {
+                _jn = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public double MaxJn
+        {
+            get => _maxJn;
+            set
+            {
+                _maxJn = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public double MinJn
+        {
+            get => _minJn;
+            set
+            {
+                _minJn = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public double Undercut1
+        {
+            get => _undercut1;
+            set
+            {
+                _undercut1 = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public double Undercut2
+        {
+            get => _undercut2;
+            set
+            {
+                _undercut2 = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public double MaxUndercut1
+        {
+            get => _maxUndercut1;
+            set
+            {
+                _maxUndercut1 = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public double MaxUndercut2
+        {
+            get => _maxUndercut2;
+            set
+            {
+                _maxUndercut2 = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public double MinUndercut1
+        {
+            get => _minUndercut1;
+            set
+            {
+                _minUndercut1 = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public double MinUndercut2
+        {
+            get => _minUndercut2;
+            set
+            {
+                _minUndercut2 = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public double Sna1
+        {
+            get => _sna1;
+            set
+            {
+                _sna1 = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public double Sna2
+        {
+            get => _sna2;
+            set
+            {
+                _sna2 = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public double MaxSna1
+        {
+            get => _maxSna1;
+            set
+            {
+                _maxSna1 = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public double MaxSna2
+        {
+            get => _maxSna2;
+            set
+            {
+                _maxSna2 = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public double MinSna1
+        {
+            get => _minSna1;
+            set
+            {
+                _minSna1 = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public double MinSna2
+        {
+            get => _minSna2;
+            set
+            {
+                _minSna2 = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public double Interference1
+        {
+            get => _interference1;
+            set
+            {
+                _interference1 = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public double Interference2
+        {
+            get => _interference2;
+            set
+            {
+                _interference2 = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public double MaxInterference1
+        {
+            get => _maxInterference1;
+            set
+            {
+                _maxInterference1 = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public double MaxInterference2
+        {
+            get => _maxInterference2;
+            set
+            {
+                _maxInterference2 = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public double MinInterference1
+        {
+            get => _minInterference1;
+            set
+            {
+                _minInterference1 = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public double MinInterference2
+        {
+            get => _minInterference2;
+            set
+            {
+                _minInterference2 = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public double Eta1
+        {
+            get => _eta1;
+            set
+            {
+                _eta1 = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public double Eta2
+        {
+            get => _eta2;
+            set
+            {
+                _eta2 = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public double MaxEta1
+        {
+            get => _maxEta1;
+            set
+            {
+                _maxEta1 = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public double MaxEta2
+        {
+            get => _maxEta2;
+            set
+            {
+                _maxEta2 = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public double MinEta1
+        {
+            get => _minEta1;
+            set
+            {
+                _minEta1 = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public double MinEta2
+        {
+            get => _minEta2;
+            set
+            {
+                _minEta2 = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public double Cn1
+        {
+            get => _cn1;
+            set
+            {
+                _cn1 = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public double Cn2
+        {
+            get => _cn2;
+            set
+            {
+                _cn2 = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public double MaxCn1
+        {
+            get => _maxCn1;
+            set
+            {
+                _maxCn1 = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public double MaxCn2
+        {
+            get => _maxCn2;
+            set
+            {
+                _maxCn2 = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public double MinCn1
+        {
+            get => _minCn1;
+            set
+            {
+                _minCn1 = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public double MinCn2
+        {
+            get => _minCn2;
+            set
+            {
+                _minCn2 = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public double SigmaH1
+        {
+            get => _sigmaH1;
+            set
+            {
+                _sigmaH1 = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public double SigmaH2
+        {
+            get => _sigmaH2;
+            set
+            {
+                _sigmaH2 = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public double SigmaHst1
+        {
+            get => _sigmaHst1;
+            set
+            {
+                _sigmaHst1 = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public double SigmaHst2
+        {
+            get => _sigmaHst2;
+            set
+            {
+                _sigmaHst2 = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public double SigmaHp1
+        {
+            get => _sigmaHp1;
+            set
+            {
+                _sigmaHp1 = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public double SigmaHp2
+        {
+            get => _sigmaHp2;
+            set
+            {
+                _sigmaHp2 = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public double SigmaHpst1
+        {
+            get => _sigmaHpst1;
+            set
+            {
+                _sigmaHpst1 = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public double SigmaHpst2
+        {
+            get => _sigmaHpst2;
+            set
+            {
+                _sigmaHpst2 = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public double Sh1
+        {
+            get => _sh1;
+            set
+            {
+                _sh1 = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public double Sh2
+        {
+            get => _sh2;
+            set
+            {
+                _sh2 = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public double SHst1
+        {
+            get => _sHst1;
+            set
+            {
+                _sHst1 = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public double SHst2
+        {
+            get => _sHst2;
+            set
+            {
+                _sHst2 = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public double SigmaF1
+        {
+            get => _sigmaF1;
+            set
+            {
+                _sigmaF1 = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public double SigmaF2
+        {
+            get => _sigmaF2;
+            set
+            {
+                _sigmaF2 = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public double SigmaFst1
+        {
+            get => _sigmaFst1;
+            set
+            {
+                _sigmaFst1 = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public double SigmaFst2
+        {
+            get => _sigmaFst2;
+            set
+            {
+                _sigmaFst2 = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public double SigmaFp1
+        {
+            get => _sigmaFp1;
+            set
+            {
+                _sigmaFp1 = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public double SigmaFp2
+        {
+            get => _sigmaFp2;
+            set
+            {
+                _sigmaFp2 = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public double SigmaFpst1
+        {
+            get => _sigmaFpst1;
+            set
+            {
+                _sigmaFpst1 = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public double SigmaFpst2
+        {
+            get => _sigmaFpst2;
+            set
+            {
+                _sigmaFpst2 = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public double Sf1
+        {
+            get => _sf1;
+            set
+            {
+                _sf1 = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public double Sf2
+        {
+            get => _sf2;
+            set
+            {
+                _sf2 = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public double SFst1
+        {
+            get => _sFst1;
+            set
+            {
+                _sFst1 = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public double SFst2
+        {
+            get => _sFst2;
+            set
+            {
+                _sFst2 = value;
+                OnPropertyChanged();
+            }
+        }
+
+        [ValueConverter(typeof(EnumToDisplayNameConverter), typeof(Regions))]
+        public Regions Region
+        {
+            get => _region;
+            set
+            {
+                _region = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public double N
+        {
+            get => _n;
+            set
+            {
+                _n = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public double Ft
+        {
+            get => _ft;
+            set
+            {
+                _ft = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public double FBlock
+        {
+            get => _fBlock;
+            set
+            {
+                _fBlock = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public Deviation APrimeDeviation { get; set; } = new Deviation();
+
+        public Deviation Da1Deviation { get; set; } = new Deviation();
+
+        public Deviation Da2Deviation { get; set; } = new Deviation();
+
+        public Deviation Df1Deviation { get; set; } = new Deviation();
+
+        public Deviation Df2Deviation { get; set; } = new Deviation();
+
+        public Deviation Wk1Deviation { get; set; } = new Deviation();
+
+        public Deviation Wk2Deviation { get; set; } = new Deviation();
+
+        public Deviation M1Deviation { get; set; } = new Deviation();
+
+        public Deviation M2Deviation { get; set; } = new Deviation();
 
         public string TypeName => nameof(ExternalCylindricalGearParameters);
 
