@@ -14,6 +14,7 @@ using Ixritra.Client.Global.Interfaces;
 using Ixritra.Client.Global.Models;
 using Ixritra.Client.InvoluteSpline;
 using Ixritra.Client.Miscellaneous;
+using Ixritra.Client.OneToothDifferenceCycloidalGear;
 using Ixritra.Client.Properties;
 using Ixritra.Client.ThreeD;
 using Ixritra.Client.ZaWormWithHelicalGear;
@@ -65,6 +66,7 @@ namespace Ixritra.Client.MainWindow
             new BevelGearModule(),
             new InvoluteSplineModule(),
             new ZaWormWithHelicalGearModule(),
+            new OneToothDifferenceCycloidalGearModule(),
             new ThreeDModule()
         });
 

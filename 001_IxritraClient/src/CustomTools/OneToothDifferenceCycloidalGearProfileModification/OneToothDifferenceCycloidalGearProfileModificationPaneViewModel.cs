@@ -20,10 +20,11 @@ namespace Ixritra.Client.CustomTools.OneToothDifferenceCycloidalGearProfileModif
         private static readonly Logger Logger = LogManager.GetCurrentClassLogger();
 
         /// <summary>
-        /// Both commands can execute only while the CustomTools module is reported available.
+        /// Both commands can execute only while the profile modification module is reported
+        /// available.
         /// </summary>
         private static readonly Predicate<object> IsCurrentModuleAvailablePredicate =
-            o => ConnectionStates.IsModuleAvailable(ModuleNames.CustomTools);
+            o => ConnectionStates.IsModuleAvailable(ModuleNames.OneToothDifferenceCycloidalGearProfileModification);
 
         public OneToothDifferenceCycloidalGearProfileModificationPaneViewModel() : this(null)
         {

@@ -4,7 +4,7 @@ using Ixritra.Client.Global;
 using Ixritra.Client.Global.Models;
 using System;
 using System.Runtime.CompilerServices;
-using Ixritra.Client.Annotations;
+using Ixritra.Client.Properties;
 using OxyPlot;
 using OxyPlot.Series;
 

@@ -2,8 +2,9 @@ using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Linq;
 using System.Runtime.CompilerServices;
-using Ixritra.Client.Annotations;
+using Ixritra.Client.Properties;
 using Ixritra.Client.Global.Models;
+using OxyPlot.Axes;
 using OxyPlot.Series;
 
 namespace Ixritra.Client.CustomTools.OneToothDifferenceCycloidalGearProfileModification
@@ -192,6 +193,26 @@ namespace Ixritra.Client.CustomTools.OneToothDifferenceCycloidalGearProfileModif
         protected void RefreshLineSeries(LineSeries lineSeries)
         {
             lineSeries.PlotModel.InvalidatePlot(true);
+        }
+
+        /// <summary>
+        /// Fits the axes to the new points and redraws. The left axis spans at least
+        /// MinimumRangeOfLeftAxis, so an almost flat error curve is not blown up to full height.
+        /// </summary>
+        private void RescaleLineSeries(LineSeries lineSeries)
+        {
+            var plotModel = lineSeries.PlotModel;
+            lock (plotModel.SyncRoot)
+            {
+                if (!plotModel.Axes.Any(axis => axis.Position == AxisPosition.Left))
+                {
+                    plotModel.Axes.Add(new LinearAxis { Position = AxisPosition.Left, MinimumRange = MinimumRangeOfLeftAxis });
+                }
+
+                plotModel.ResetAllAxes();
+            }
+
+            plotModel.InvalidatePlot(true);
         }
     }
 }

@@ -53,10 +53,10 @@ namespace Ixritra.Client.Global.Models
         private OTDCG_DSP_CalculationAccuracy _oTC_DSP_CalculationAccuracy = OTDCG_DSP_CalculationAccuracy.Tenth;
         public OTDCG_DSP_CalculationAccuracy OTC_DSP_CalculationAccuracy { get => _oTC_DSP_CalculationAccuracy; set => Set(ref _oTC_DSP_CalculationAccuracy, value); }
 
-        private double _oTC_DSP_Coefficient = 0.5;
+        private double _oTC_DSP_Coefficient = 0.78;
         public double OTC_DSP_Coefficient { get => _oTC_DSP_Coefficient; set => Set(ref _oTC_DSP_Coefficient, value); }
 
-        private double _oTC_DSW_Coefficient = 0.5;
+        private double _oTC_DSW_Coefficient = 0.8;
         public double OTC_DSW_Coefficient { get => _oTC_DSW_Coefficient; set => Set(ref _oTC_DSW_Coefficient, value); }
 
         private double _oTC_SigmaHP = 1000;

@@ -690,7 +690,7 @@ namespace Ixritra.Client.OneToothDifferenceCycloidalGear.OneToothDifferenceCyclo
         /// Keeps A, RRP and ZC in step with K1, K2 and ZP. The names written here (A, RRP, ZC) are
         /// not handled, so these writes do not re-enter the switch.
         /// </summary>
-        private void Parameters_PropertyChanged(object sender, PropertyChangedEventArgs e)
+        protected override void OnParametersPropertyChanged(object sender, PropertyChangedEventArgs e)
         {
             switch (e.PropertyName)
             {

@@ -220,6 +220,19 @@ namespace Ixritra.Client.OneToothDifferenceCycloidalGear.OneToothDifferenceCyclo
             lineSeries.PlotModel.InvalidatePlot(true);
         }
 
+        /// <summary>
+        /// Fits the axes to the new points (any zoom is dropped) and redraws with the data re-read.
+        /// </summary>
+        private void RescaleLineSeries(LineSeries lineSeries)
+        {
+            lock (lineSeries.PlotModel.SyncRoot)
+            {
+                lineSeries.PlotModel.ResetAllAxes();
+            }
+
+            RefreshLineSeries(lineSeries);
+        }
+
         #endregion // 计算一齿差摆线针轮啮合过程的受力情况
 
         #endregion //方法

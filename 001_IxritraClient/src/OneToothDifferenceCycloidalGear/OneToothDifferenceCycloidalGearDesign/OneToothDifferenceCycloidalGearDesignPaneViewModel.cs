@@ -32,11 +32,10 @@ namespace Ixritra.Client.OneToothDifferenceCycloidalGear.OneToothDifferenceCyclo
         private static readonly Logger Logger = LogManager.GetCurrentClassLogger();
 
         /// <summary>
-        /// Hides the base member of the same name so this pane's commands are gated on the
-        /// cycloidal gear module specifically; the predicate is re-evaluated each time a command's
-        /// CanExecute is queried.
+        /// Gates this pane's commands on the cycloidal gear module specifically; the predicate is
+        /// re-evaluated each time a command's CanExecute is queried.
         /// </summary>
-        private new static readonly Predicate<object> IsCurrentModuleAvailablePredicate =
+        private static readonly Predicate<object> IsCurrentModuleAvailablePredicate =
                 o => ConnectionStates.IsModuleAvailable(ModuleNames.OneToothDifferenceCycloidalGear);
 
         /// <summary>
@@ -179,40 +178,40 @@ namespace Ixritra.Client.OneToothDifferenceCycloidalGear.OneToothDifferenceCyclo
 
         public override bool CanExportReportFile     => true;
 
-        public new ICommand OpenForceAnalysisDialogCommand { get; }
+        public ICommand OpenForceAnalysisDialogCommand { get; }
 
         public ICommand OpenPinForceAnalysisDialogCommand { get; }
 
         public ICommand OpenSettingsPaneCommand { get; }
 
 
-        public new ICommand RecommendRPCommand { get; }
+        public ICommand RecommendRPCommand { get; }
 
-        public new ICommand RecommendBCCommand { get; }
+        public ICommand RecommendBCCommand { get; }
 
-        public new ICommand RecommendK1Command { get; }
+        public ICommand RecommendK1Command { get; }
 
-        public new ICommand RecommendK2Command { get; }
+        public ICommand RecommendK2Command { get; }
 
-        public new ICommand RecommendACommand { get; }
+        public ICommand RecommendACommand { get; }
 
-        public new ICommand RecommendRRPCommand { get; }
+        public ICommand RecommendRRPCommand { get; }
 
         public ICommand RecommendProfileModificationCommand { get; }
 
 
         public ICommand CalculateParametersWithOneClickCommand { get; }
 
-        public new ICommand CalculateParametersCommand { get; }
+        public ICommand CalculateParametersCommand { get; }
 
-        public new ICommand CalculateWStructureParametersCommand { get; }
+        public ICommand CalculateWStructureParametersCommand { get; }
 
 
-        public new ICommand OpenParameterSpecificationInStep2Command { get; }
+        public ICommand OpenParameterSpecificationInStep2Command { get; }
 
-        public new ICommand OpenParameterSpecificationInStep3Command { get; }
+        public ICommand OpenParameterSpecificationInStep3Command { get; }
 
-        public new ICommand CalculateWStructureParametersByD1Command { get; }
+        public ICommand CalculateWStructureParametersByD1Command { get; }
 
         public override void ExportReportFile(ReportFileType fileType)
         {
