@@ -18,6 +18,7 @@ using Ixritra.Client.OneToothDifferenceCycloidalGear;
 using Ixritra.Client.Properties;
 using Ixritra.Client.ThreeD;
 using Ixritra.Client.ZaWormWithHelicalGear;
+using Ixritra.Client.ZiWormWithHelicalGear;
 
 namespace Ixritra.Client.MainWindow
 {
@@ -66,6 +67,7 @@ namespace Ixritra.Client.MainWindow
             new BevelGearModule(),
             new InvoluteSplineModule(),
             new ZaWormWithHelicalGearModule(),
+            new ZiWormWithHelicalGearModule(),
             new OneToothDifferenceCycloidalGearModule(),
             new ThreeDModule()
         });

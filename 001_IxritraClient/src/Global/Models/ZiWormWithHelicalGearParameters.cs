@@ -59,6 +59,131 @@ namespace Ixritra.Client.Global.Models
         private double _dBase1;
         private double _pBase1;
 
+        // Members of the ZI worm panes: pair geometry, checks, efficiency and accuracy.
+        private double _jnStar;
+        private double _n1;
+        private double _d1Prime;
+        private double _d2;
+        private double _gamaPrime;
+        private double _x1;
+        private double _h1;
+        private double _h2;
+        private double _ha2;
+        private double _hf2;
+        private double _sx1;
+        private double _st1;
+        private double _sat1;
+        private double _beta1;
+        private double _sa2;
+        private bool _selfLocking;
+        private double _epsilonA;
+        private double _interference;
+        private double _cn1;
+        private double _cn2;
+        private double _jt;
+        private double _vs;
+        private double _vsPrime;
+        private double _drivingEfficiency;
+        private double _drivenEfficiency;
+        private WormAccuracyGrades _qualityGrade1;
+        private CylindricalGearAccuracyGrades _qualityGrade2;
+        private double? _ff1;
+        private double? _fhL1;
+        private double? _fpx1;
+        private double? _fr1;
+        private double _fa1;
+        private double _fb1;
+        private double _fpt1;
+        private double _fp1;
+        private double _ffa1;
+        private double _fa2;
+        private double _fb2;
+        private double _fpt2;
+        private double _fp2;
+        private double _ffa2;
+        private double _fr2;
+
+        /// <summary>
+        /// A sample pair worked out by GeartoZiWorm: the gear z2 = 27, mn = 1, 20°, beta = 9.97°,
+        /// x2 = 0, ha2* 1, hf2* 1.25 with a single-start worm and jn = 0.07 at 5000 rpm.
+        /// </summary>
+        public ZiWormWithHelicalGearParameters()
+        {
+            Z1 = 1;
+            Z2 = 27;
+            Mn = 1;
+            AlphaN = 20;
+            Beta = 9.97;
+            Beta1 = 80.03;
+            X2 = 0;
+            JnStar = 0.07;
+            N1 = 5000;
+            APrime = 16.5949;
+            Mn1 = 1;
+            AlphaN1 = 20;
+            Mx = 1.0153;
+            AlphaX = 20.2818;
+            Px = 3.1898;
+            Gama = 9.97;
+            GamaPrime = 9.97;
+            Q1 = 5.6887;
+            D1 = 5.7759;
+            D1Prime = 5.7759;
+            Da1 = 7.7759;
+            Df1 = 3.2759;
+            Ha1 = 1;
+            Hf1 = 1.25;
+            H1 = 2.25;
+            HaStar1 = 0.9849;
+            HfStar1 = 1.2311;
+            X1 = -0.1023;
+            Sx1 = 1.5949;
+            Sx1Real = 1.5192;
+            Sn1 = 1.4963;
+            St1 = 8.6425;
+            Sa1 = 0.759;
+            Sc1 = 0.8331;
+            Dp1 = 1.8;
+            M1 = 8.3184;
+            B1 = 13.42;
+            GamaBase1 = 22.2559;
+            DBase1 = 2.4811;
+            PBase1 = 2.9521;
+            D2 = 27.414;
+            Da2 = 29.414;
+            Df2 = 24.914;
+            Ha2 = 1;
+            Hf2 = 1.25;
+            H2 = 2.25;
+            HaStar2 = 1;
+            HfStar2 = 1.25;
+            CnStar2 = 0.25;
+            K2 = 4;
+            Wk2 = 10.7274;
+            St2 = 1.5949;
+            Sn2 = 1.5708;
+            Sa2 = 0.732;
+            B2 = 6.798;
+            Rf2 = 0.38 * Mn;
+            Direction = LeftRight.Right;
+            QualityGrade1 = WormAccuracyGrades.Q9;
+            QualityGrade2 = CylindricalGearAccuracyGrades.Q9;
+            Ff1 = 32;
+            FhL1 = 0;
+            Fpx1 = 20;
+            Fr1 = 28;
+            Fa2 = 21;
+            Fb2 = 25;
+            Ffa2 = 16;
+            Fp2 = 57;
+            Fpt2 = 20;
+            Fr2 = 46;
+
+            // Runs last because it reads the geometry above: EpsilonA, Interference, Cn1, Cn2, Jt,
+            // Vs, VsPrime and both efficiencies.
+            CalculateReportParameters();
+        }
+
         public int Z1
         {
             get => _z1;
@@ -509,6 +634,426 @@ namespace Ixritra.Client.Global.Models
             }
         }
 
+        public double JnStar
+        {
+            get => _jnStar;
+            set
+            {
+                _jnStar = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public double N1
+        {
+            get => _n1;
+            set
+            {
+                _n1 = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public double D1Prime
+        {
+            get => _d1Prime;
+            set
+            {
+                _d1Prime = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public double D2
+        {
+            get => _d2;
+            set
+            {
+                _d2 = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public double GamaPrime
+        {
+            get => _gamaPrime;
+            set
+            {
+                _gamaPrime = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public double X1
+        {
+            get => _x1;
+            set
+            {
+                _x1 = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public double H1
+        {
+            get => _h1;
+            set
+            {
+                _h1 = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public double H2
+        {
+            get => _h2;
+            set
+            {
+                _h2 = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public double Ha2
+        {
+            get => _ha2;
+            set
+            {
+                _ha2 = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public double Hf2
+        {
+            get => _hf2;
+            set
+            {
+                _hf2 = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public double Sx1
+        {
+            get => _sx1;
+            set
+            {
+                _sx1 = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public double St1
+        {
+            get => _st1;
+            set
+            {
+                _st1 = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public double Sat1
+        {
+            get => _sat1;
+            set
+            {
+                _sat1 = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public double Beta1
+        {
+            get => _beta1;
+            set
+            {
+                _beta1 = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public double Sa2
+        {
+            get => _sa2;
+            set
+            {
+                _sa2 = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public bool SelfLocking
+        {
+            get => _selfLocking;
+            set
+            {
+                _selfLocking = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public double EpsilonA
+        {
+            get => _epsilonA;
+            set
+            {
+                _epsilonA = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public double Interference
+        {
+            get => _interference;
+            set
+            {
+                _interference = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public double Cn1
+        {
+            get => _cn1;
+            set
+            {
+                _cn1 = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public double Cn2
+        {
+            get => _cn2;
+            set
+            {
+                _cn2 = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public double Jt
+        {
+            get => _jt;
+            set
+            {
+                _jt = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public double Vs
+        {
+            get => _vs;
+            set
+            {
+                _vs = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public double VsPrime
+        {
+            get => _vsPrime;
+            set
+            {
+                _vsPrime = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public double DrivingEfficiency
+        {
+            get => _drivingEfficiency;
+            set
+            {
+                _drivingEfficiency = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public double DrivenEfficiency
+        {
+            get => _drivenEfficiency;
+            set
+            {
+                _drivenEfficiency = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public WormAccuracyGrades QualityGrade1
+        {
+            get => _qualityGrade1;
+            set
+            {
+                _qualityGrade1 = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public CylindricalGearAccuracyGrades QualityGrade2
+        {
+            get => _qualityGrade2;
+            set
+            {
+                _qualityGrade2 = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public double? Ff1
+        {
+            get => _ff1;
+            set
+            {
+                _ff1 = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public double? FhL1
+        {
+            get => _fhL1;
+            set
+            {
+                _fhL1 = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public double? Fpx1
+        {
+            get => _fpx1;
+            set
+            {
+                _fpx1 = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public double? Fr1
+        {
+            get => _fr1;
+            set
+            {
+                _fr1 = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public double Fa1
+        {
+            get => _fa1;
+            set
+            {
+                _fa1 = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public double Fb1
+        {
+            get => _fb1;
+            set
+            {
+                _fb1 = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public double Fpt1
+        {
+            get => _fpt1;
+            set
+            {
+                _fpt1 = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public double Fp1
+        {
+            get => _fp1;
+            set
+            {
+                _fp1 = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public double Ffa1
+        {
+            get => _ffa1;
+            set
+            {
+                _ffa1 = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public double Fa2
+        {
+            get => _fa2;
+            set
+            {
+                _fa2 = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public double Fb2
+        {
+            get => _fb2;
+            set
+            {
+                _fb2 = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public double Fpt2
+        {
+            get => _fpt2;
+            set
+            {
+                _fpt2 = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public double Fp2
+        {
+            get => _fp2;
+            set
+            {
+                _fp2 = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public double Ffa2
+        {
+            get => _ffa2;
+            set
+            {
+                _ffa2 = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public double Fr2
+        {
+            get => _fr2;
+            set
+            {
+                _fr2 = value;
+                OnPropertyChanged();
+            }
+        }
+
         public string TypeName => nameof(ZiWormWithHelicalGearParameters);
 
         public int VersionNumber => 1;
@@ -516,10 +1061,28 @@ namespace Ixritra.Client.Global.Models
         public DateTime Time => DateTime.Now;
 
         /// <summary>
-        /// The report shows the values the panes have worked out; nothing is left to work out here.
+        /// The mesh check and the efficiency of the pair, worked out again from the stored geometry
+        /// with the worm functions the ZI panes use as well (ZaWormGeometricCheck,
+        /// ZawormEfficiencyCalculation); angles are stored in degrees.
         /// </summary>
         public void CalculateReportParameters()
         {
+            double an = AlphaN * Math.PI / 180;
+            double beta = Beta * Math.PI / 180;
+            Algorithm.ZaWormGeometricCheck(Z1, Z2, Mn, an, beta, Da1, Da2, Df1, Df2, APrime, D1, Sx1Real, X2,
+                out var epsilonA, out var interference, out var cn1, out var cn2, out var jt);
+            EpsilonA = epsilonA;
+            Interference = interference;
+            Cn1 = cn1;
+            Cn2 = cn2;
+            Jt = jt;
+
+            Algorithm.ZawormEfficiencyCalculation(N1, D1, D1Prime, beta, out var vs, out var vsPrime,
+                out var drivingEfficiency, out var drivenEfficiency);
+            Vs = vs;
+            VsPrime = vsPrime;
+            DrivingEfficiency = drivingEfficiency;
+            DrivenEfficiency = drivenEfficiency;
         }
 
         public event PropertyChangedEventHandler PropertyChanged;

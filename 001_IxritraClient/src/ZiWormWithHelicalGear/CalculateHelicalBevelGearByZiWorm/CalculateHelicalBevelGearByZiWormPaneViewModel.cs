@@ -11,6 +11,7 @@ using System.IO;
 using System.Windows.Input;
 using Microsoft.Win32;
 using Ixritra.Client.Gui.Mvvm;
+using Ixritra.Client.ZiWormWithHelicalGear.CalculateTeethNumber;
 
 namespace Ixritra.Client.ZiWormWithHelicalGear.CalculateHelicalBevelGearByZiWorm
 {
@@ -48,6 +49,20 @@ namespace Ixritra.Client.ZiWormWithHelicalGear.CalculateHelicalBevelGearByZiWorm
 
             CalculateCommand = new RelayCommand(Calculate);
             Open3DModelingPaneCommand = new RelayCommand(Open3DModelingPane);
+            // The tooth-number dialog only proposes inputs, so it opens without the module.
+            OpenCalculateTeethNumberDialogCommand = new RelayCommand(OpenCalculateTeethNumberDialog);
+        }
+
+        /// <summary>
+        /// Cancelling the dialog leaves the parameters unchanged.
+        /// </summary>
+        private void OpenCalculateTeethNumberDialog(object arg)
+        {
+            var dialog = new CalculateTeethNumberDialog();
+            if (dialog.ShowDialog() == true)
+            {
+                Model.UseTeethNumber(dialog.OutputParameters);
+            }
         }
 
         private void Open3DModelingPane(object arg)
@@ -89,6 +104,8 @@ namespace Ixritra.Client.ZiWormWithHelicalGear.CalculateHelicalBevelGearByZiWorm
 
         public override bool CanExportReportFile => true;
         public ICommand Open3DModelingPaneCommand { get; }
+
+        public ICommand OpenCalculateTeethNumberDialogCommand { get; }
 
         public override void ExportReportFile(ReportFileType fileType)
         {

@@ -83,7 +83,7 @@ namespace Ixritra.Client.ZiWormWithHelicalGear.CalculateTeethNumber
                     {
                         AlphaN = 20.0,
                         Mn = mn,
-                        Beta = (beta * 180 / PI).CalculationAccuracyFunction(),
+                        Beta = Algorithm.CalculationAccuracyFunction(beta * 180 / PI),
                         Z1 = i,
                         Z2 = z2,
                         B = aPrime,
