@@ -14,6 +14,7 @@ using Ixritra.Client.Global.Interfaces;
 using Ixritra.Client.Global.Models;
 using Ixritra.Client.InvoluteSpline;
 using Ixritra.Client.Miscellaneous;
+using Ixritra.Client.NgwPlanetaryGearTrain;
 using Ixritra.Client.OneToothDifferenceCycloidalGear;
 using Ixritra.Client.Properties;
 using Ixritra.Client.ThreeD;
@@ -64,6 +65,7 @@ namespace Ixritra.Client.MainWindow
             new CommonToolsModule(),
             new CustomToolsModule(),
             new ExternalCylindricalGearModule(),
+            new NgwPlanetaryGearTrainModule(),
             new BevelGearModule(),
             new InvoluteSplineModule(),
             new ZaWormWithHelicalGearModule(),

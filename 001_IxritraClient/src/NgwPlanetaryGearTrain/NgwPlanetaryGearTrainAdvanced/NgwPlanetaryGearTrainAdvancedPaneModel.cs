@@ -467,6 +467,40 @@ namespace Ixritra.Client.NgwPlanetaryGearTrain.NgwPlanetaryGearTrainAdvanced
         }
 
         /// <summary>
+        /// Takes a row of the tooth-number dialog into the design. Mn is the standard normal module
+        /// chosen by the dialog. Pressure angle and tooth-height factors are fixed there, so all
+        /// three gears get the same addendum and dedendum factors; Cs receives the planet count.
+        /// </summary>
+        public void ApplyTeethNumber(CalculateTeethNumber.CalculateTeethNumberDialogOutputParameters values)
+        {
+            Parameters.Mn = values.Mn;
+            Parameters.Beta = values.Beta;
+            Parameters.Z1 = values.Z1;
+            Parameters.Z2 = values.Z2;
+            Parameters.Z3 = values.Z3;
+            Parameters.Cs = values.PlanetGearNumber;
+            Parameters.AlphaN = values.An;
+            Parameters.HaStar1 = values.Hax;
+            Parameters.HaStar2 = values.Hax;
+            Parameters.HaStar3 = values.Hax;
+            Parameters.HfStar1 = values.Hfx;
+            Parameters.HfStar2 = values.Hfx;
+            Parameters.HfStar3 = values.Hfx;
+        }
+
+        /// <summary>
+        /// Takes the pins chosen in the pin-diameter dialog and works out the measurements over
+        /// them and their deviations again.
+        /// </summary>
+        public void SetPinDiameters(double dp1, double dp2, double dp3)
+        {
+            Parameters.Dp1 = dp1;
+            Parameters.Dp2 = dp2;
+            Parameters.Dp3 = dp3;
+            AdjustPinDiameter();
+        }
+
+        /// <summary>
         /// 将偏差设置为默认值。
         /// </summary>
         public void SetDeviationsToDefault()
@@ -651,12 +685,12 @@ namespace Ixritra.Client.NgwPlanetaryGearTrain.NgwPlanetaryGearTrainAdvanced
             // stored with the new coefficients.
             var a = Algorithm.CalculatedNgwModificationCoefficients2(z1, z2, z3, alphan, beta, mn, ha1star, aprm, minjtta, minjttb, out var xn1, out var xn3, out var totalxnac, out var totalxnbc,
                 out var alfntaprmac, out var alfntaprmbc);
-            // bc1 removes the returned sun coefficient from the sun–planet total.
+            // The first two outputs are the shifts the backlashes take: bc1 is the sun–planet
+            // total xn1 + xn2 less its share, bc2 the planet–ring total xn3 − xn2 plus its share.
             var bc1 = totalxnac - xn1;
             var bc2 = totalxnbc + xn3;
-            // With the planet coefficient fixed, bc3 = totalxnac − xn1 − xn2. For example, a total
-            // of 0.5, a returned xn1 of 0.3 and an input xn2 of 0.1 give 0.1. bc4 adds xn2 back
-            // onto the planet–ring term.
+            // With the planet coefficient fixed, xn1 = bc1 − xn2 and xn3 = bc2 + xn2. For example,
+            // bc1 = 0.5 and an input xn2 of 0.1 give xn1 = 0.4.
             var bc3 = bc1 - xn2;
             var bc4 = bc2 + xn2;
             Parameters.TotalXnAc=(totalxnac);
@@ -818,9 +852,9 @@ namespace Ixritra.Client.NgwPlanetaryGearTrain.NgwPlanetaryGearTrainAdvanced
             // The starting working pressure angle for the sun–planet mesh comes from the
             // application settings, not from Parameters.
             var alfntaprm = ApplicationSettingsProvider.ApplicationSettings.NgwPlanetaryGearTrainAlphaTPrimeAc;
-            // Whether the Core module is available is passed into the calculation, so results can
+            // Whether the NGW module is available is passed into the calculation, so results can
             // depend on the connection state.
-            var connected = ConnectionStates.IsModuleAvailable(ModuleNames.Core);
+            var connected = ConnectionStates.IsModuleAvailable(ModuleNames.NgwPlanetaryGearTrain);
             var totalxnac = Algorithm.NgwPlanetaryGearTrainCenterDistanceCalculation(alfntaprm, connected, z1, z2, z3, alphan, beta, mn, ha1star, out var aprm, out var a,
                 out var recominjt, out _, out var xn1, out var xn2, out var xn3, out var alphatprmAc, out var alphatprmBc, out var totalxnbc);
             Parameters.TotalXnAc=(totalxnac);

@@ -27,11 +27,11 @@ namespace Ixritra.Client.NgwPlanetaryGearTrain.NgwPlanetaryGearTrainAdvanced
         private static readonly Logger Logger = LogManager.GetCurrentClassLogger();
 
         /// <summary>
-        /// The profile-shift and deviation commands need the advanced calculation module. The other
+        /// The profile-shift and deviation commands need the NGW module. The other
         /// commands only need a connection.
         /// </summary>
         private static readonly Predicate<object> IsModuleAvailablePredicate =
-            o => ConnectionStates.IsModuleAvailable(ModuleNames.AdvancedCalculate);
+            o => ConnectionStates.IsModuleAvailable(ModuleNames.NgwPlanetaryGearTrain);
 
         private static readonly Predicate<object> ConnectedPredicate = o => ConnectionStates.IsConnected;
 
@@ -69,6 +69,7 @@ namespace Ixritra.Client.NgwPlanetaryGearTrain.NgwPlanetaryGearTrainAdvanced
             OpenCalculateTeethNumberDialogCommand =
                 new RelayCommand(OpenCalculateTeethNumberDialog, ConnectedPredicate);
             OpenCheckPaneCommand = new RelayCommand(OpenCheckPane, ConnectedPredicate);
+            OpenSetPinDiameterDialogCommand = new RelayCommand(OpenSetPinDiameterDialog, ConnectedPredicate);
             OpenSettingsPaneCommand = new RelayCommand(OpenSettingsPane, ConnectedPredicate);
             RecommendCenterDistanceCommand = new RelayCommand(RecommendCenterDistance, ConnectedPredicate);
             RecommendGeometricalParametersCommand =
@@ -107,6 +108,9 @@ namespace Ixritra.Client.NgwPlanetaryGearTrain.NgwPlanetaryGearTrainAdvanced
 
         [Obfuscation]
         public ICommand OpenCheckPaneCommand { get; }
+
+        [Obfuscation]
+        public ICommand OpenSetPinDiameterDialogCommand { get; }
 
         [Obfuscation]
         public ICommand OpenSettingsPaneCommand { get; }
@@ -227,30 +231,24 @@ namespace Ixritra.Client.NgwPlanetaryGearTrain.NgwPlanetaryGearTrainAdvanced
             var result = dialog.ShowDialog();
             // Nothing changes unless the user confirms a row in the dialog.
             if (result != true) return;
-            var values = dialog.OutputParameters;
-            // Mn is the standard normal module chosen by the dialog. Pressure angle and
-            // tooth-height factors are fixed there, so all three gears get the same addendum and
-            // dedendum factors.
-            Model.Parameters.Mn = values.Mn;
-            Model.Parameters.Beta = values.Beta;
-            Model.Parameters.Z1 = values.Z1;
-            Model.Parameters.Z2 = values.Z2;
-            Model.Parameters.Z3 = values.Z3;
-            // Cs receives the planet count.
-            Model.Parameters.Cs = values.PlanetGearNumber;
-            Model.Parameters.AlphaN = values.An;
-            Model.Parameters.HaStar1 = values.Hax;
-            Model.Parameters.HaStar2 = values.Hax;
-            Model.Parameters.HaStar3 = values.Hax;
-            Model.Parameters.HfStar1 = values.Hfx;
-            Model.Parameters.HfStar2 = values.Hfx;
-            Model.Parameters.HfStar3 = values.Hfx;
+            Model.ApplyTeethNumber(dialog.OutputParameters);
         }
 
         private void OpenCheckPane(object arg)
         {
             Events.OpenPane(this,
                 new OpenPaneEventArgs(typeof(NgwPlanetaryGearTrainCheckPane), Model.Parameters));
+        }
+
+        private void OpenSetPinDiameterDialog(object arg)
+        {
+            // The dialog works on its own copy; only the chosen pins come back.
+            var dialog = new SetPinDiameterDialog(Model.Parameters);
+            if (dialog.ShowDialog() == true)
+            {
+                var pins = dialog.NgwPlanetaryGearTrain;
+                Model.SetPinDiameters(pins.Dp1, pins.Dp2, pins.Dp3);
+            }
         }
 
         private void OpenSettingsPane(object arg)

@@ -1,6 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using Ixritra.Client.Global.Helpers;
 using Ixritra.Client.Global.Interfaces;
 using Application = System.Windows.Application;
 

@@ -35,7 +35,7 @@ namespace Ixritra.Client.NgwPlanetaryGearTrain.NgwPlanetaryGearTrainCheck
         ///     模块是否在线有效的断言.
         /// </summary>
         private static readonly Predicate<object>
-            IsModuleAvailablePredicate = o => ConnectionStates.IsModuleAvailable(ModuleNames.Strength);
+            IsModuleAvailablePredicate = o => ConnectionStates.IsModuleAvailable(ModuleNames.NgwPlanetaryGearTrain);
 
         /// <summary>
         ///     日志记录器.
@@ -94,7 +94,7 @@ namespace Ixritra.Client.NgwPlanetaryGearTrain.NgwPlanetaryGearTrainCheck
             Model = new NgwPlanetaryGearTrainCheckPaneModel(ngwPlanetaryGeartrainParameters, configurations);
 
             // Most commands are enabled only while the client is connected; the two deviation
-            // commands below instead require the Strength module to be available.
+            // commands below instead require the NGW module to be available.
             CalculateGeometricParametersCommand = new RelayCommand(CalculateGeometricParameters, ConnectedPredicate);
             Open3DModelingPaneCommand = new RelayCommand(Open3DModelingPane, ConnectedPredicate);
             OpenSettingsPaneCommand = new RelayCommand(OpenSettingsPane, ConnectedPredicate);
@@ -105,7 +105,7 @@ namespace Ixritra.Client.NgwPlanetaryGearTrain.NgwPlanetaryGearTrainCheck
             SelectRingGearMaterialCommand = new RelayCommand(SelectRingGearMaterial, ConnectedPredicate);
             SelectSunGearHardnessCommand = new RelayCommand(SelectSunGearHardness, ConnectedPredicate);
             SelectSunGearMaterialCommand = new RelayCommand(SelectSunGearMaterial, ConnectedPredicate);
-            // Resetting or zeroing deviations depends on the Strength module being online, not
+            // Resetting or zeroing deviations depends on the NGW module being online, not
             // merely on a connection.
             SetDeviationsToDefaultCommand = new RelayCommand(SetDeviationsToDefaut, IsModuleAvailablePredicate);
             SetDeviationsToZeroCommand = new RelayCommand(SetDeviationsToZero, IsModuleAvailablePredicate);

@@ -625,7 +625,7 @@ namespace Ixritra.Client.NgwPlanetaryGearTrain.NgwPlanetaryGearTrainIntelligent
             double alphaTPrimeBc; // 外齿轮2和内齿轮3的啮合角 
             // This flag decides whether the meshing angle from application settings is used by the
             // center distance calculation.
-            bool available = ConnectionStates.IsModuleAvailable(ModuleNames.NgwPlanetaryGearTrainAlphaTPrimeAc);
+            bool available = ConnectionStates.IsModuleAvailable(ModuleNames.NgwPlanetaryGearTrain);
             double totalXnBc;
             xt0 = Algorithm.NgwPlanetaryGearTrainCenterDistanceCalculation(DataProviders.ApplicationSettingsProvider.ApplicationSettings.NgwPlanetaryGearTrainAlphaTPrimeAc,
                                                   available,
