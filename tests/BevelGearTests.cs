@@ -1,22 +1,16 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Text;
-using System.Threading;
 using Ixritra.Client.BevelGear.EqualPitchBevelGear;
 using Ixritra.Client.BevelGear.GleasonSpiralBevelGear;
 using Ixritra.Client.BevelGear.HelicalBevelGear;
 using Ixritra.Client.BevelGear.StraightBevelGear;
-using Ixritra.Client.DataProviders;
 using Ixritra.Client.Global;
 using Ixritra.Client.Global.Enumerations;
 using Ixritra.Client.Global.Interfaces;
 using Ixritra.Client.Global.Models;
-using Ixritra.Client.ThreeD.ThreeDView;
-using NPOI.HSSF.UserModel;
-using NPOI.SS.UserModel;
 using Xunit;
 
 namespace Ixritra.Tests
@@ -231,8 +225,8 @@ namespace Ixritra.Tests
         {
             var parameters = (IParameters)Activator.CreateInstance(type);
 
-            var model = Build(parameters);
-            var step = Export(model, "BevelGearStpout");
+            var model = ThreeDModels.Build(parameters);
+            var step = ThreeDModels.Export(model, "BevelGearStpout");
 
             // Each tooth space is split out of the turned blank of its gear by a cutter bounded
             // by the two flank surfaces.
@@ -252,32 +246,13 @@ namespace Ixritra.Tests
                 new StraightBevelGearParameters(), new HelicalBevelGearParameters(),
                 new GleasonSpiralBevelGearParameters(), new EqualPitchBevelGearParameters(),
             };
-            var dir = Directory.CreateTempSubdirectory().FullName;
-            try
+            foreach (var report in reports)
             {
-                foreach (var report in reports)
-                {
-                    var xls = Path.Combine(dir, report.GetType().Name + ".xls");
-                    var pdf = Path.Combine(dir, report.GetType().Name + ".pdf");
-                    ReportFileProvider.ExportReport(report, ReportFileType.Excel, xls);
-                    ReportFileProvider.ExportReport(report, ReportFileType.Pdf, pdf);
+                var (sheet, pdf) = Reports.Export(report);
 
-                    ISheet sheet;
-                    using (var stream = File.OpenRead(xls))
-                    {
-                        sheet = new HSSFWorkbook(stream).GetSheetAt(0);
-                    }
-                    var row = Enumerable.Range(0, sheet.LastRowNum + 1).Select(sheet.GetRow)
-                        .Single(r => r.GetCell(0).StringCellValue == "外锥距 Re (mm)");
-                    Assert.Equal(Re, row.GetCell(1).NumericCellValue, 4);
-                    Assert.DoesNotContain(Enumerable.Range(0, sheet.LastRowNum + 1),
-                        i => sheet.GetRow(i).GetCell(1)?.ToString().Contains("{") == true);
-                    Assert.Equal("%PDF", Encoding.ASCII.GetString(File.ReadAllBytes(pdf), 0, 4));
-                }
-            }
-            finally
-            {
-                Directory.Delete(dir, true);
+                Assert.Equal(Re, Reports.Value(sheet, "外锥距 Re (mm)").NumericCellValue, 4);
+                Reports.AssertFilled(sheet);
+                Assert.Equal("%PDF", Encoding.ASCII.GetString(pdf, 0, 4));
             }
         }
 
@@ -320,40 +295,5 @@ namespace Ixritra.Tests
 
         private static void Invoke(object vm, string method) =>
             vm.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(vm, new object[] { null });
-
-        // The 3D pane's background build, as in ThreeDTests.
-        private static ThreeDPaneModel Build(IParameters parameters)
-        {
-            var model = new ThreeDPaneModel();
-            using (var built = new ManualResetEventSlim())
-            {
-                model.PropertyChanged += (sender, e) =>
-                {
-                    if (e.PropertyName == nameof(ThreeDPaneModel.IsBusy) && !model.IsBusy)
-                    {
-                        built.Set();
-                    }
-                };
-                model.OpenParameters(parameters, null);
-                Assert.True(built.Wait(TimeSpan.FromMinutes(1)));
-            }
-
-            return model;
-        }
-
-        private static string[] Export(ThreeDPaneModel model, string method)
-        {
-            var path = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
-            try
-            {
-                typeof(ThreeDPaneModel).GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic)
-                    .Invoke(model, new object[] { path });
-                return File.ReadAllLines(path);
-            }
-            finally
-            {
-                File.Delete(path);
-            }
-        }
     }
 }

@@ -1,19 +1,12 @@
 using System;
-using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Threading;
 using Ixritra.Client.CustomTools.OneToothDifferenceCycloidalGearProfileModification;
-using Ixritra.Client.DataProviders;
 using Ixritra.Client.Global;
-using Ixritra.Client.Global.Enumerations;
 using Ixritra.Client.Global.Models;
 using Ixritra.Client.OneToothDifferenceCycloidalGear.OneToothDifferenceCycloidalGearDesign;
 using Ixritra.Client.OneToothDifferenceCycloidalGear.OneToothDifferenceCycloidalGearPinForceAnalysis;
 using Ixritra.Client.ThreeD.OneToothDifferenceCycloidalGear3DModeling;
-using Ixritra.Client.ThreeD.ThreeDView;
-using NPOI.HSSF.UserModel;
-using PdfSharp.Pdf.IO;
 using Xunit;
 
 namespace Ixritra.Tests
@@ -228,24 +221,9 @@ namespace Ixritra.Tests
         public void CycloidalGearIsBuiltAndExportedAsStep()
         {
             var parameters = Design().Parameters;
-            var model = new ThreeDPaneModel();
-            using (var built = new ManualResetEventSlim())
-            {
-                model.PropertyChanged += (sender, e) =>
-                {
-                    if (e.PropertyName == nameof(ThreeDPaneModel.IsBusy) && !model.IsBusy)
-                    {
-                        built.Set();
-                    }
-                };
-                model.OpenParameters(parameters, null);
-                Assert.True(built.Wait(TimeSpan.FromMinutes(1)));
-            }
+            var model = ThreeDModels.Build(parameters);
 
-            var path = Path.Combine(Root, "cycloid.step");
-            typeof(ThreeDPaneModel).GetMethod("OneToothDifferenceCycloidalGearStpout", BindingFlags.Instance | BindingFlags.NonPublic)
-                .Invoke(model, new object[] { path });
-            var step = File.ReadAllLines(path);
+            var step = ThreeDModels.Export(model, "OneToothDifferenceCycloidalGearStpout");
 
             // The disc (extruded profile less bore and zw holes), zw output pins and zp pins.
             Assert.Contains(step, x => x.TrimStart().StartsWith("Extrude"));
@@ -270,23 +248,14 @@ namespace Ixritra.Tests
         public void DesignReportIsExportedToXlsAndPdf()
         {
             var p = Design().Parameters;
-            var xls = Path.Combine(Root, "report.xls");
-            var pdf = Path.Combine(Root, "report.pdf");
 
-            ReportFileProvider.ExportReport(p, ReportFileType.Excel, xls, "OneToothDifferenceCycloidalGearParameters_Design");
-            ReportFileProvider.ExportReport(p, ReportFileType.Pdf, pdf, "OneToothDifferenceCycloidalGearParameters_Design");
+            var (sheet, pdf) = Reports.Export(p, "OneToothDifferenceCycloidalGearParameters_Design");
 
-            using (var stream = File.OpenRead(xls))
-            {
-                var sheet = new HSSFWorkbook(stream).GetSheetAt(0);
-                var cells = Enumerable.Range(0, sheet.LastRowNum + 1).Select(sheet.GetRow).ToDictionary(r => r.GetCell(0).StringCellValue, r => r.GetCell(1));
-                Assert.Equal(26, cells["针齿数 zp"].NumericCellValue);
-                Assert.Equal(Math.Round(K1, 4), cells["短幅系数 K1"].NumericCellValue, 10);
-                Assert.Equal("GCr15", cells["摆线轮材料"].StringCellValue);
-                Assert.DoesNotContain(cells.Values, c => c != null && c.CellType == NPOI.SS.UserModel.CellType.String && c.StringCellValue.Contains('{'));
-            }
-
-            Assert.Equal(2, PdfReader.Open(pdf, PdfDocumentOpenMode.Import).PageCount);
+            Assert.Equal(26, Reports.Value(sheet, "针齿数 zp").NumericCellValue);
+            Assert.Equal(Math.Round(K1, 4), Reports.Value(sheet, "短幅系数 K1").NumericCellValue, 10);
+            Assert.Equal("GCr15", Reports.Value(sheet, "摆线轮材料").StringCellValue);
+            Reports.AssertFilled(sheet);
+            Assert.Equal(2, Reports.PageCount(pdf));
         }
 
         [Theory]

@@ -1,24 +1,15 @@
 using System;
-using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Text;
-using System.Threading;
 using Ixritra.Client.CustomTools.CalculateExternalCylindricalGearCenterDistance;
-using Ixritra.Client.DataProviders;
 using Ixritra.Client.ExternalCylindricalGear.CalculateTeethNumber;
 using Ixritra.Client.ExternalCylindricalGear.ExternalCylindricalGearAdvanced;
 using Ixritra.Client.ExternalCylindricalGear.ExternalCylindricalGearCheck;
 using Ixritra.Client.Global;
 using Ixritra.Client.Global.Enumerations;
-using Ixritra.Client.Global.Interfaces;
 using Ixritra.Client.Global.Models;
 using Ixritra.Client.ThreeD.ExternalCylindricalGear3DModeling;
 using Ixritra.Client.ThreeD.SingleCylindricalGear3DModeling;
-using Ixritra.Client.ThreeD.ThreeDView;
-using NPOI.HSSF.UserModel;
-using NPOI.SS.UserModel;
-using PdfSharp.Pdf.IO;
 using Xunit;
 
 namespace Ixritra.Tests
@@ -180,29 +171,6 @@ namespace Ixritra.Tests
         }
 
         /// <summary>
-        /// A case-hardened steel (20CrMnTi of the materials table).
-        /// </summary>
-        private static Material CaseHardenedSteel() => new Material
-        {
-            Name = "20CrMnTi",
-            HeatTreatment = "渗碳淬火",
-            Density = 7.85,
-            ElasticModulus = 206000,
-            PoissonsRatio = 0.3,
-            SigmaHlim = 1500,
-            SigmaFlim = 500,
-            SigmaS = 850,
-            Sigma02 = 850,
-            Ya = YaOptions.Sixth,
-            YDeltaRelT = YDeltaRelTOptions.Third,
-            Ynt = YntOptions.Second,
-            YRrelT = YRrelTOptions.First,
-            Yx = YxOptions.Second,
-            Znt = ZntOptions.Second,
-            Zx = ZxOptions.Third,
-        };
-
-        /// <summary>
         /// The known pair unshifted at a = 60 with x = 0: da 44/84, df 35/75, W3 and W5 of xn = 0.
         /// </summary>
         private static ExternalCylindricalGearParameters MadePair()
@@ -217,8 +185,8 @@ namespace Ixritra.Tests
             p.K2 = 5;
             p.Wk1 = Algorithm.xtowk(0, 20 * Math.PI / 180, 0, 20, 3, 2);
             p.Wk2 = Algorithm.xtowk(0, 20 * Math.PI / 180, 0, 40, 5, 2);
-            p.Material1 = CaseHardenedSteel();
-            p.Material2 = CaseHardenedSteel();
+            p.Material1 = Materials.CaseHardenedSteel();
+            p.Material2 = Materials.CaseHardenedSteel();
             p.InputPower = 10;
             p.Ka = 1.25;
             p.ServiceLife = 20000;
@@ -262,9 +230,10 @@ namespace Ixritra.Tests
             Assert.True(p.SigmaF2 < p.SigmaF1);
             Assert.Equal(Regions.SubcriticalRegion, p.Region);
 
-            var sheet = ExportAndRead(p, "ExternalCylindricalGearParameters_Check", out _);
-            Assert.Equal(Math.Round(p.Sh1, 4), Value(sheet, "接触安全系数 SH (主动轮)").NumericCellValue, 6);
-            Assert.Equal("亚临界区", Value(sheet, "区间").StringCellValue);
+            var (sheet, pdf) = Reports.Export(p, "ExternalCylindricalGearParameters_Check");
+            Assert.True(Reports.PageCount(pdf) >= 1);
+            Assert.Equal(Math.Round(p.Sh1, 4), Reports.Value(sheet, "接触安全系数 SH (主动轮)").NumericCellValue, 6);
+            Assert.Equal("亚临界区", Reports.Value(sheet, "区间").StringCellValue);
         }
 
         [Fact]
@@ -317,6 +286,18 @@ namespace Ixritra.Tests
             Assert.Equal(0.683920, p.Rf1, 6);
         }
 
+        /// <summary>
+        /// The known pair at a' = 61 with the shifts designed for it.
+        /// </summary>
+        private static ExternalCylindricalGearParameters ShiftedPair()
+        {
+            var p = KnownPair();
+            p.APrime = 61;
+            p.Xn1 = Xn1;
+            p.Xn2 = Xn2;
+            return p;
+        }
+
         private static CalculateExternalCylindricalGearCenterDistancePaneModel CenterDistance(ExternalCylindricalGearParameters p, int option3)
         {
             return new CalculateExternalCylindricalGearCenterDistancePaneModel(p) { Option0 = 0, Option1 = 1, Option2 = 1, Option3 = option3, Option4 = 0 };
@@ -327,10 +308,7 @@ namespace Ixritra.Tests
         {
             // Option0 0: the shifts of the designed pair at a' = 61 give jn = 0.1 (beta = 0, so
             // jn = jt); da and df follow from ha* and hf* (Option1 1, Option2 1).
-            var p = KnownPair();
-            p.APrime = 61;
-            p.Xn1 = Xn1;
-            p.Xn2 = Xn2;
+            var p = ShiftedPair();
             var model = CenterDistance(p, 0);
             model.CalculateGeometricParameters();
             Assert.Equal(0.1, p.MinJans, 5);
@@ -363,10 +341,7 @@ namespace Ixritra.Tests
         [InlineData(4)]
         public void CentreDistanceToolSolvesTheShiftFromEachThicknessInput(int option3)
         {
-            var p = KnownPair();
-            p.APrime = 61;
-            p.Xn1 = Xn1;
-            p.Xn2 = Xn2;
+            var p = ShiftedPair();
             CenterDistance(p, 0).CalculateGeometricParameters();
             p.Xn1 = 0;
             p.Xn2 = 0;
@@ -381,10 +356,7 @@ namespace Ixritra.Tests
         [Fact]
         public void CentreDistanceToolTipRootAndLoadOptions()
         {
-            var p = KnownPair();
-            p.APrime = 61;
-            p.Xn1 = Xn1;
-            p.Xn2 = Xn2;
+            var p = ShiftedPair();
             p.Da1 = 45.5;
             p.Df1 = 36;
             p.CnStar1 = 0.35;
@@ -424,16 +396,14 @@ namespace Ixritra.Tests
         [Fact]
         public void CentreDistanceReportIsExported()
         {
-            var p = KnownPair();
-            p.APrime = 61;
-            p.Xn1 = Xn1;
-            p.Xn2 = Xn2;
+            var p = ShiftedPair();
             CenterDistance(p, 0).CalculateGeometricParameters();
 
-            var sheet = ExportAndRead(p, "ExternalCylindricalGearParameters_Check", out _);
+            var (sheet, pdf) = Reports.Export(p, "ExternalCylindricalGearParameters_Check");
+            Assert.True(Reports.PageCount(pdf) >= 1);
 
-            Assert.Equal(61, Value(sheet, "中心距 a'").NumericCellValue);
-            Assert.Equal(0.1, Value(sheet, "最小法向侧隙 jn").NumericCellValue, 4);
+            Assert.Equal(61, Reports.Value(sheet, "中心距 a'").NumericCellValue);
+            Assert.Equal(0.1, Reports.Value(sheet, "最小法向侧隙 jn").NumericCellValue, 4);
         }
 
         [Fact]
@@ -442,83 +412,15 @@ namespace Ixritra.Tests
             var p = DesignedPair();
             p.Direction1 = StraightLeftRight.Straight;
 
-            var sheet = ExportAndRead(p, "ExternalCylindricalGearParameters_Advanced", out byte[] pdf);
+            var (sheet, pdf) = Reports.Export(p, "ExternalCylindricalGearParameters_Advanced");
+            Assert.True(Reports.PageCount(pdf) >= 1);
 
-            Assert.Equal(20, Value(sheet, "齿数 z1").NumericCellValue);
-            Assert.Equal(0.1, Value(sheet, "端面侧隙 jt").NumericCellValue, 4);
-            Assert.Equal(0.3207, Value(sheet, "变位系数 xn (主动轮)").NumericCellValue, 4);
-            Assert.Equal("直齿", Value(sheet, "旋向 (主动轮)").StringCellValue);
-            Assert.Equal("8级 ISO 1328", Value(sheet, "精度等级").StringCellValue);
+            Assert.Equal(20, Reports.Value(sheet, "齿数 z1").NumericCellValue);
+            Assert.Equal(0.1, Reports.Value(sheet, "端面侧隙 jt").NumericCellValue, 4);
+            Assert.Equal(0.3207, Reports.Value(sheet, "变位系数 xn (主动轮)").NumericCellValue, 4);
+            Assert.Equal("直齿", Reports.Value(sheet, "旋向 (主动轮)").StringCellValue);
+            Assert.Equal("8级 ISO 1328", Reports.Value(sheet, "精度等级").StringCellValue);
             Assert.Equal("%PDF", Encoding.ASCII.GetString(pdf, 0, 4));
-        }
-
-        private static ISheet ExportAndRead(IReport report, string template, out byte[] pdf)
-        {
-            var dir = Directory.CreateTempSubdirectory().FullName;
-            try
-            {
-                var xlsPath = Path.Combine(dir, "report.xls");
-                var pdfPath = Path.Combine(dir, "report.pdf");
-                ReportFileProvider.ExportReport(report, ReportFileType.Excel, xlsPath, template);
-                ReportFileProvider.ExportReport(report, ReportFileType.Pdf, pdfPath, template);
-                pdf = File.ReadAllBytes(pdfPath);
-                Assert.True(PdfReader.Open(pdfPath, PdfDocumentOpenMode.Import).PageCount >= 1);
-                using (var stream = File.OpenRead(xlsPath))
-                {
-                    return new HSSFWorkbook(stream).GetSheetAt(0);
-                }
-            }
-            finally
-            {
-                Directory.Delete(dir, true);
-            }
-        }
-
-        private static ICell Value(ISheet sheet, string label)
-        {
-            for (int r = 0; r <= sheet.LastRowNum; r++)
-            {
-                if (sheet.GetRow(r)?.GetCell(0)?.StringCellValue == label)
-                {
-                    return sheet.GetRow(r).GetCell(1);
-                }
-            }
-            throw new InvalidOperationException(label);
-        }
-
-        /// <summary>
-        /// As the 3D pane opens a gear's parameters (see ThreeDTests).
-        /// </summary>
-        private static ThreeDPaneModel Build(IParameters parameters)
-        {
-            var model = new ThreeDPaneModel();
-            using (var built = new ManualResetEventSlim())
-            {
-                model.PropertyChanged += (sender, e) =>
-                {
-                    if (e.PropertyName == nameof(ThreeDPaneModel.IsBusy) && !model.IsBusy)
-                    {
-                        built.Set();
-                    }
-                };
-                model.OpenParameters(parameters, null);
-                Assert.True(built.Wait(TimeSpan.FromMinutes(1)));
-            }
-            return model;
-        }
-
-        private static string[] ExportStep(ThreeDPaneModel model, string method)
-        {
-            var path = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
-            try
-            {
-                typeof(ThreeDPaneModel).GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(model, new object[] { path });
-                return File.ReadAllLines(path);
-            }
-            finally
-            {
-                File.Delete(path);
-            }
         }
 
         [Fact]
@@ -532,7 +434,7 @@ namespace Ixritra.Tests
             pane.CheckParameters();
             Assert.Equal(0.76, p.Rf, 6);
 
-            var step = ExportStep(Build(p), "SingleCylindricalGearStpout");
+            var step = ThreeDModels.Export(ThreeDModels.Build(p), "SingleCylindricalGearStpout");
 
             Assert.Equal(2 * 17 + 1, step.Count(x => x.TrimStart().StartsWith("Spline ")));
         }
@@ -546,7 +448,7 @@ namespace Ixritra.Tests
             pane.CheckParameters();
             Assert.Equal(0.76, p.Rf1, 6);
 
-            var step = ExportStep(Build(p), "ExternalCylindricalGearStpout");
+            var step = ThreeDModels.Export(ThreeDModels.Build(p), "ExternalCylindricalGearStpout");
 
             // Both gears: each tooth's two flanks are splines; spur teeth need no helix.
             Assert.Equal(2 * (20 + 40), step.Count(x => x.TrimStart().StartsWith("Spline ")));

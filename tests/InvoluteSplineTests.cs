@@ -1,20 +1,14 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
-using System.Threading;
-using Ixritra.Client.DataProviders;
 using Ixritra.Client.Global;
 using Ixritra.Client.Global.Enumerations;
-using Ixritra.Client.Global.Interfaces;
 using Ixritra.Client.Global.Models;
 using Ixritra.Client.InvoluteSpline.ExternalSplineToInternalSpline;
 using Ixritra.Client.InvoluteSpline.InternalSplineToExternalSpline;
 using Ixritra.Client.InvoluteSpline.InvoluteSplineCheck;
 using Ixritra.Client.InvoluteSpline.InvoluteSplineDesign;
 using Ixritra.Client.ThreeD.InvoluteSpline3DModeling;
-using Ixritra.Client.ThreeD.ThreeDView;
-using NPOI.HSSF.UserModel;
 using Xunit;
 
 namespace Ixritra.Tests
@@ -461,38 +455,15 @@ namespace Ixritra.Tests
             var (errors, _) = new InvoluteSpline3DModelingPaneModel(p).CheckParameters();
             Assert.Empty(errors);
 
-            var model = new ThreeDPaneModel();
-            using (var built = new ManualResetEventSlim())
-            {
-                model.PropertyChanged += (sender, e) =>
-                {
-                    if (e.PropertyName == nameof(ThreeDPaneModel.IsBusy) && !model.IsBusy)
-                    {
-                        built.Set();
-                    }
-                };
-                model.OpenParameters(p, null);
-                Assert.True(built.Wait(TimeSpan.FromMinutes(1)));
-            }
+            var step = ThreeDModels.Export(ThreeDModels.Build(p), "InvoluteSplineStpOut");
 
-            var path = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
-            try
-            {
-                typeof(ThreeDPaneModel).GetMethod("InvoluteSplineStpOut", BindingFlags.Instance | BindingFlags.NonPublic)
-                    .Invoke(model, new object[] { path });
-                var step = File.ReadAllLines(path);
-                // The shaft and the hub (a ring less the toothed outline), each an end face of 2·24
-                // flanks and 2·24 root and tip arcs extruded over b = 30.
-                Assert.StartsWith("Compound", step[1]);
-                Assert.Equal(2, step.Count(x => x.StartsWith("  Extrude args=[30]")));
-                Assert.Single(step, x => x.TrimStart().StartsWith("Cut"));
-                Assert.Equal(4 * 24, step.Count(x => x.TrimStart().StartsWith("Spline ")));
-                Assert.Equal(4 * 24, step.Count(x => x.TrimStart().StartsWith("Arc ")));
-            }
-            finally
-            {
-                File.Delete(path);
-            }
+            // The shaft and the hub (a ring less the toothed outline), each an end face of 2·24
+            // flanks and 2·24 root and tip arcs extruded over b = 30.
+            Assert.StartsWith("Compound", step[1]);
+            Assert.Equal(2, step.Count(x => x.StartsWith("  Extrude args=[30]")));
+            Assert.Single(step, x => x.TrimStart().StartsWith("Cut"));
+            Assert.Equal(4 * 24, step.Count(x => x.TrimStart().StartsWith("Spline ")));
+            Assert.Equal(4 * 24, step.Count(x => x.TrimStart().StartsWith("Arc ")));
         }
 
         [Fact]
@@ -514,30 +485,14 @@ namespace Ixritra.Tests
             var p = CheckedPair();
             p.da1LowerDeviation = -0.1;
             new InvoluteSplineCheckPaneModel(p).Calculate();
-            var xlsPath = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".xls");
-            var pdfPath = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".pdf");
-            try
-            {
-                ReportFileProvider.ExportReport(p, ReportFileType.Excel, xlsPath, template);
-                ReportFileProvider.ExportReport(p, ReportFileType.Pdf, pdfPath, template);
 
-                NPOI.SS.UserModel.ISheet sheet;
-                using (var stream = File.OpenRead(xlsPath))
-                {
-                    sheet = new HSSFWorkbook(stream).GetSheetAt(0);
-                }
-                var rows = Enumerable.Range(0, sheet.LastRowNum + 1).Select(sheet.GetRow).ToList();
-                var tipMinimum = rows.Single(r => r.GetCell(0).StringCellValue == "齿顶圆直径最小值");
-                Assert.Equal(49.7, tipMinimum.GetCell(1).NumericCellValue, 4);
-                Assert.Equal(46.2, tipMinimum.GetCell(2).NumericCellValue, 4);
-                Assert.DoesNotContain(rows.SelectMany(r => r.Cells), c => c.CellType == NPOI.SS.UserModel.CellType.String && c.StringCellValue.Contains("{"));
-                Assert.StartsWith("%PDF", File.ReadAllText(pdfPath));
-            }
-            finally
-            {
-                File.Delete(xlsPath);
-                File.Delete(pdfPath);
-            }
+            var (sheet, pdf) = Reports.Export(p, template);
+
+            var tipMinimum = Reports.Row(sheet, "齿顶圆直径最小值");
+            Assert.Equal(49.7, tipMinimum.GetCell(1).NumericCellValue, 4);
+            Assert.Equal(46.2, tipMinimum.GetCell(2).NumericCellValue, 4);
+            Reports.AssertFilled(sheet);
+            Assert.Equal("%PDF", System.Text.Encoding.ASCII.GetString(pdf, 0, 4));
         }
 
         #endregion

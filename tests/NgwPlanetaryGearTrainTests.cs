@@ -1,23 +1,16 @@
 using System;
-using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Text;
-using System.Threading;
 using Ixritra.Client.DataProviders;
 using Ixritra.Client.Global;
 using Ixritra.Client.Global.Enumerations;
-using Ixritra.Client.Global.Interfaces;
 using Ixritra.Client.Global.Models;
 using Ixritra.Client.NgwPlanetaryGearTrain.CalculateTeethNumber;
 using Ixritra.Client.NgwPlanetaryGearTrain.NgwPlanetaryGearTrainAdvanced;
 using Ixritra.Client.NgwPlanetaryGearTrain.NgwPlanetaryGearTrainCheck;
 using Ixritra.Client.NgwPlanetaryGearTrain.NgwPlanetaryGearTrainIntelligent;
 using Ixritra.Client.ThreeD.NgwPlanetaryGearTrain3DModeling;
-using Ixritra.Client.ThreeD.ThreeDView;
-using NPOI.HSSF.UserModel;
-using NPOI.SS.UserModel;
-using PdfSharp.Pdf.IO;
 using Xunit;
 
 namespace Ixritra.Tests
@@ -197,37 +190,14 @@ namespace Ixritra.Tests
         }
 
         /// <summary>
-        /// A case-hardened steel (20CrMnTi of the materials table).
-        /// </summary>
-        private static Material CaseHardenedSteel() => new Material
-        {
-            Name = "20CrMnTi",
-            HeatTreatment = "渗碳淬火",
-            Density = 7.85,
-            ElasticModulus = 206000,
-            PoissonsRatio = 0.3,
-            SigmaHlim = 1500,
-            SigmaFlim = 500,
-            SigmaS = 850,
-            Sigma02 = 850,
-            Ya = YaOptions.Sixth,
-            YDeltaRelT = YDeltaRelTOptions.Third,
-            Ynt = YntOptions.Second,
-            YRrelT = YRrelTOptions.First,
-            Yx = YxOptions.Second,
-            Znt = ZntOptions.Second,
-            Zx = ZxOptions.Third,
-        };
-
-        /// <summary>
         /// The designed train as made, with the strength inputs.
         /// </summary>
         private static NgwPlanetaryGearTrainParameters MadeTrain()
         {
             var p = DesignedTrain();
-            p.Material1 = CaseHardenedSteel();
-            p.Material2 = CaseHardenedSteel();
-            p.Material3 = CaseHardenedSteel();
+            p.Material1 = Materials.CaseHardenedSteel();
+            p.Material2 = Materials.CaseHardenedSteel();
+            p.Material3 = Materials.CaseHardenedSteel();
             p.InputPower = 10;
             p.Ka = 1.25;
             p.ServiceLife = 20000;
@@ -344,11 +314,12 @@ namespace Ixritra.Tests
         {
             var p = DesignedTrain();
 
-            var sheet = ExportAndRead(p, "NgwPlanetaryGearTrainParameters_Advanced", out byte[] pdf);
+            var (sheet, pdf) = Reports.Export(p, "NgwPlanetaryGearTrainParameters_Advanced");
+            Assert.True(Reports.PageCount(pdf) >= 1);
 
-            Assert.Equal(70, Value(sheet, "齿数 z3").NumericCellValue);
-            Assert.Equal(Math.Round(Xn1, 4), Value(sheet, "变位系数 xn1").NumericCellValue, 4);
-            Assert.Equal("8级 ISO 1328", Value(sheet, "精度等级").StringCellValue);
+            Assert.Equal(70, Reports.Value(sheet, "齿数 z3").NumericCellValue);
+            Assert.Equal(Math.Round(Xn1, 4), Reports.Value(sheet, "变位系数 xn1").NumericCellValue, 4);
+            Assert.Equal("8级 ISO 1328", Reports.Value(sheet, "精度等级").StringCellValue);
             Assert.Equal("%PDF", Encoding.ASCII.GetString(pdf, 0, 4));
         }
 
@@ -358,10 +329,11 @@ namespace Ixritra.Tests
             var p = MadeTrain();
             new NgwPlanetaryGearTrainCheckPaneModel(p, null).CalculateGeometricParameters();
 
-            var sheet = ExportAndRead(p, "NgwPlanetaryGearTrainParameters_Check", out byte[] pdf);
+            var (sheet, pdf) = Reports.Export(p, "NgwPlanetaryGearTrainParameters_Check");
+            Assert.True(Reports.PageCount(pdf) >= 1);
 
-            Assert.Equal(Math.Round(p.Sh3, 4), Value(sheet, "接触安全系数 SH3 (内齿圈)").NumericCellValue, 6);
-            Assert.Equal("亚临界区", Value(sheet, "区间").StringCellValue);
+            Assert.Equal(Math.Round(p.Sh3, 4), Reports.Value(sheet, "接触安全系数 SH3 (内齿圈)").NumericCellValue, 6);
+            Assert.Equal("亚临界区", Reports.Value(sheet, "区间").StringCellValue);
             Assert.Equal("%PDF", Encoding.ASCII.GetString(pdf, 0, 4));
         }
 
@@ -374,7 +346,7 @@ namespace Ixritra.Tests
             pane.CheckParameters();
             Assert.Equal(0.76, p.Rf1, 6);
 
-            var step = ExportStep(Build(p), "NgwPlanetGearStpout");
+            var step = ThreeDModels.Export(ThreeDModels.Build(p), "NgwPlanetGearStpout");
 
             // Sun, three planets and the ring: each tooth's two flanks are splines.
             Assert.Equal(2 * (20 + 3 * 25 + 70), step.Count(x => x.TrimStart().StartsWith("Spline ")));
@@ -447,75 +419,6 @@ namespace Ixritra.Tests
             Assert.False(p.IsMountable);
             Assert.StartsWith("不均布", p.MountableDetail);
             Assert.False(p.IsAdjacent);
-        }
-
-        private static ISheet ExportAndRead(IReport report, string template, out byte[] pdf)
-        {
-            var dir = Directory.CreateTempSubdirectory().FullName;
-            try
-            {
-                var xlsPath = Path.Combine(dir, "report.xls");
-                var pdfPath = Path.Combine(dir, "report.pdf");
-                ReportFileProvider.ExportReport(report, ReportFileType.Excel, xlsPath, template);
-                ReportFileProvider.ExportReport(report, ReportFileType.Pdf, pdfPath, template);
-                pdf = File.ReadAllBytes(pdfPath);
-                Assert.True(PdfReader.Open(pdfPath, PdfDocumentOpenMode.Import).PageCount >= 1);
-                using (var stream = File.OpenRead(xlsPath))
-                {
-                    return new HSSFWorkbook(stream).GetSheetAt(0);
-                }
-            }
-            finally
-            {
-                Directory.Delete(dir, true);
-            }
-        }
-
-        private static ICell Value(ISheet sheet, string label)
-        {
-            for (int r = 0; r <= sheet.LastRowNum; r++)
-            {
-                if (sheet.GetRow(r)?.GetCell(0)?.StringCellValue == label)
-                {
-                    return sheet.GetRow(r).GetCell(1);
-                }
-            }
-            throw new InvalidOperationException(label);
-        }
-
-        /// <summary>
-        /// As the 3D pane opens a gear's parameters (see ThreeDTests).
-        /// </summary>
-        private static ThreeDPaneModel Build(IParameters parameters)
-        {
-            var model = new ThreeDPaneModel();
-            using (var built = new ManualResetEventSlim())
-            {
-                model.PropertyChanged += (sender, e) =>
-                {
-                    if (e.PropertyName == nameof(ThreeDPaneModel.IsBusy) && !model.IsBusy)
-                    {
-                        built.Set();
-                    }
-                };
-                model.OpenParameters(parameters, null);
-                Assert.True(built.Wait(TimeSpan.FromMinutes(1)));
-            }
-            return model;
-        }
-
-        private static string[] ExportStep(ThreeDPaneModel model, string method)
-        {
-            var path = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
-            try
-            {
-                typeof(ThreeDPaneModel).GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(model, new object[] { path });
-                return File.ReadAllLines(path);
-            }
-            finally
-            {
-                File.Delete(path);
-            }
         }
     }
 }

@@ -6,7 +6,6 @@ using Ixritra.Client.Global.Enumerations;
 using Ixritra.Client.Global.Models;
 using NPOI.HSSF.UserModel;
 using NPOI.SS.UserModel;
-using PdfSharp.Pdf.IO;
 using Xunit;
 
 namespace Ixritra.Tests
@@ -19,9 +18,6 @@ namespace Ixritra.Tests
             // With no template name the report's class name picks the template. On Linux the
             // Windows-style path is one file name with backslashes in the output folder.
             var templatePath = ConstantValues.CurrentReportTemplatesDirectory + "\\" + nameof(SingleCylindricalGearParameters) + ".xls";
-            var dir = Directory.CreateTempSubdirectory().FullName;
-            var xlsPath = Path.Combine(dir, "report.xls");
-            var pdfPath = Path.Combine(dir, "report.pdf");
             var report = new SingleCylindricalGearParameters { Mn = 2.5, Z = 23, B = 12, Direction = StraightLeftRight.Right };
             try
             {
@@ -35,14 +31,8 @@ namespace Ixritra.Tests
                     new[] { "未知", "[{NoSuchProperty}]" },
                     new[] { "时间", "{Time:HH:mm}" });
 
-                ReportFileProvider.ExportReport(report, ReportFileType.Excel, xlsPath);
-                ReportFileProvider.ExportReport(report, ReportFileType.Pdf, pdfPath);
+                var (sheet, pdf) = Reports.Export(report);
 
-                ISheet sheet;
-                using (var stream = File.OpenRead(xlsPath))
-                {
-                    sheet = new HSSFWorkbook(stream).GetSheetAt(0);
-                }
                 Assert.Equal("单圆柱齿轮报告", sheet.GetRow(0).GetCell(0).StringCellValue);
                 // A cell that holds only a number after replacement becomes a numeric cell.
                 Assert.Equal(CellType.Numeric, Cell(sheet, 1).CellType);
@@ -58,14 +48,12 @@ namespace Ixritra.Tests
                 // A format holding ':' is rejected, so that cell keeps its placeholder.
                 Assert.Equal("{Time:HH:mm}", Cell(sheet, 7).StringCellValue);
 
-                var pdf = File.ReadAllBytes(pdfPath);
                 Assert.Equal("%PDF", Encoding.ASCII.GetString(pdf, 0, 4));
-                Assert.Equal(1, PdfReader.Open(pdfPath, PdfDocumentOpenMode.Import).PageCount);
+                Assert.Equal(1, Reports.PageCount(pdf));
             }
             finally
             {
                 File.Delete(templatePath);
-                Directory.Delete(dir, true);
             }
         }
 

@@ -1,8 +1,4 @@
 using System;
-using System.IO;
-using System.Linq;
-using System.Threading;
-using Ixritra.Client.DataProviders;
 using Ixritra.Client.Global;
 using Ixritra.Client.Global.Enumerations;
 using Ixritra.Client.Global.Models;
@@ -12,7 +8,6 @@ using Ixritra.Client.ZaWormWithHelicalGear.CalculateHelicalBevelGearByZaWorm;
 using Ixritra.Client.ZaWormWithHelicalGear.CalculateTeethNumber;
 using Ixritra.Client.ZaWormWithHelicalGear.ZaWormWithHelicalGearCheck;
 using Ixritra.Client.ZaWormWithHelicalGear.ZaWormWithHelicalGearDesign;
-using NPOI.HSSF.UserModel;
 using Xunit;
 
 namespace Ixritra.Tests
@@ -241,33 +236,13 @@ namespace Ixritra.Tests
         [Fact]
         public void WormPairIsBuiltAndExportedAsStep()
         {
-            var model = new ThreeDPaneModel();
-            using (var built = new ManualResetEventSlim())
-            {
-                model.PropertyChanged += (sender, e) =>
-                {
-                    if (e.PropertyName == nameof(ThreeDPaneModel.IsBusy) && !model.IsBusy)
-                    {
-                        built.Set();
-                    }
-                };
-                model.OpenParameters(new ZaWormWithHelicalGearParameters(), null);
-                Assert.True(built.Wait(TimeSpan.FromMinutes(1)));
-            }
+            var model = ThreeDModels.Build(new ZaWormWithHelicalGearParameters());
 
-            var path = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
-            try
-            {
-                model.ZaWormWithHelicalGearStepOut(path);
-                var step = File.ReadAllLines(path);
-                Assert.StartsWith("Compound", step[1]);
-                Assert.Contains(step, x => x.TrimStart().StartsWith("Sweep"));
-                Assert.Contains(step, x => x.TrimStart().StartsWith("Cylinder"));
-            }
-            finally
-            {
-                File.Delete(path);
-            }
+            var step = ThreeDModels.Export(model, nameof(ThreeDPaneModel.ZaWormWithHelicalGearStepOut));
+
+            Assert.StartsWith("Compound", step[1]);
+            Assert.Contains(step, x => x.TrimStart().StartsWith("Sweep"));
+            Assert.Contains(step, x => x.TrimStart().StartsWith("Cylinder"));
         }
 
         /// <summary>
@@ -278,32 +253,11 @@ namespace Ixritra.Tests
         [InlineData("ZaWormWithHelicalGearParameters")]
         public void ReportIsExportedFromTheShippedTemplate(string template)
         {
-            var parameters = new ZaWormWithHelicalGearParameters();
-            var dir = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
-            Directory.CreateDirectory(dir);
-            try
-            {
-                var xls = Path.Combine(dir, "report.xls");
-                var pdf = Path.Combine(dir, "report.pdf");
-                ReportFileProvider.ExportReport(parameters, ReportFileType.Excel, xls, template);
-                ReportFileProvider.ExportReport(parameters, ReportFileType.Pdf, pdf, template);
+            var (sheet, pdf) = Reports.Export(new ZaWormWithHelicalGearParameters(), template);
 
-                using (var stream = File.OpenRead(xls))
-                {
-                    var sheet = new HSSFWorkbook(stream).GetSheetAt(0);
-                    var cells = Enumerable.Range(0, sheet.LastRowNum + 1).Select(sheet.GetRow)
-                        .SelectMany(r => r.Cells).ToList();
-                    Assert.DoesNotContain(cells, c => c.ToString().Contains("{"));
-                    var z2 = cells.First(c => c.ToString() == "齿轮齿数 z2");
-                    Assert.Equal(27, sheet.GetRow(z2.RowIndex).GetCell(1).NumericCellValue);
-                }
-
-                Assert.True(new FileInfo(pdf).Length > 0);
-            }
-            finally
-            {
-                Directory.Delete(dir, true);
-            }
+            Reports.AssertFilled(sheet);
+            Assert.Equal(27, Reports.Value(sheet, "齿轮齿数 z2").NumericCellValue);
+            Assert.True(pdf.Length > 0);
         }
 
         /// <summary>

@@ -1,9 +1,5 @@
 using System;
-using System.IO;
-using System.Linq;
-using System.Threading;
 using Ixritra.Client.CommonTools.ZiWormParametersConverter;
-using Ixritra.Client.DataProviders;
 using Ixritra.Client.Global;
 using Ixritra.Client.Global.Enumerations;
 using Ixritra.Client.Global.Models;
@@ -12,7 +8,6 @@ using Ixritra.Client.ThreeD.ZiWormWithHelicalGear3DModeling;
 using Ixritra.Client.ZiWormWithHelicalGear.CalculateHelicalBevelGearByZiWorm;
 using Ixritra.Client.ZiWormWithHelicalGear.CalculateTeethNumber;
 using Ixritra.Client.ZiWormWithHelicalGear.CalculateZiWormByHelicalBevelGear;
-using NPOI.HSSF.UserModel;
 using Xunit;
 
 namespace Ixritra.Tests
@@ -348,33 +343,13 @@ namespace Ixritra.Tests
         [Fact]
         public void WormPairIsBuiltAndExportedAsStep()
         {
-            var model = new ThreeDPaneModel();
-            using (var built = new ManualResetEventSlim())
-            {
-                model.PropertyChanged += (sender, e) =>
-                {
-                    if (e.PropertyName == nameof(ThreeDPaneModel.IsBusy) && !model.IsBusy)
-                    {
-                        built.Set();
-                    }
-                };
-                model.OpenParameters(new ZiWormWithHelicalGearParameters(), null);
-                Assert.True(built.Wait(TimeSpan.FromMinutes(1)));
-            }
+            var model = ThreeDModels.Build(new ZiWormWithHelicalGearParameters());
 
-            var path = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
-            try
-            {
-                model.ZaWormWithHelicalGearStepOut(path);
-                var step = File.ReadAllLines(path);
-                Assert.StartsWith("Compound", step[1]);
-                Assert.Contains(step, x => x.TrimStart().StartsWith("Sweep"));
-                Assert.Contains(step, x => x.TrimStart().StartsWith("Cylinder"));
-            }
-            finally
-            {
-                File.Delete(path);
-            }
+            var step = ThreeDModels.Export(model, nameof(ThreeDPaneModel.ZaWormWithHelicalGearStepOut));
+
+            Assert.StartsWith("Compound", step[1]);
+            Assert.Contains(step, x => x.TrimStart().StartsWith("Sweep"));
+            Assert.Contains(step, x => x.TrimStart().StartsWith("Cylinder"));
         }
 
         /// <summary>
@@ -385,34 +360,12 @@ namespace Ixritra.Tests
         [InlineData("ZiWormWithHelicalGearParameters_Design")]
         public void ReportIsExportedFromTheShippedTemplate(string template)
         {
-            var parameters = new ZiWormWithHelicalGearParameters();
-            var dir = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
-            Directory.CreateDirectory(dir);
-            try
-            {
-                var xls = Path.Combine(dir, "report.xls");
-                var pdf = Path.Combine(dir, "report.pdf");
-                ReportFileProvider.ExportReport(parameters, ReportFileType.Excel, xls, template);
-                ReportFileProvider.ExportReport(parameters, ReportFileType.Pdf, pdf, template);
+            var (sheet, pdf) = Reports.Export(new ZiWormWithHelicalGearParameters(), template);
 
-                using (var stream = File.OpenRead(xls))
-                {
-                    var sheet = new HSSFWorkbook(stream).GetSheetAt(0);
-                    var cells = Enumerable.Range(0, sheet.LastRowNum + 1).Select(sheet.GetRow)
-                        .SelectMany(r => r.Cells).ToList();
-                    Assert.DoesNotContain(cells, c => c.ToString().Contains("{"));
-                    var db1 = cells.First(c => c.ToString() == "基圆直径 db1");
-                    Assert.Equal(2.4811, sheet.GetRow(db1.RowIndex).GetCell(1).NumericCellValue);
-                    var jt = cells.First(c => c.ToString() == "圆周侧隙 jt");
-                    Assert.Equal(0.0756, sheet.GetRow(jt.RowIndex).GetCell(1).NumericCellValue, 4);
-                }
-
-                Assert.True(new FileInfo(pdf).Length > 0);
-            }
-            finally
-            {
-                Directory.Delete(dir, true);
-            }
+            Reports.AssertFilled(sheet);
+            Assert.Equal(2.4811, Reports.Value(sheet, "基圆直径 db1").NumericCellValue);
+            Assert.Equal(0.0756, Reports.Value(sheet, "圆周侧隙 jt").NumericCellValue, 4);
+            Assert.True(pdf.Length > 0);
         }
     }
 }
