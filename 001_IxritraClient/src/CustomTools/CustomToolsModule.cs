@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using Ixritra.Client.CustomTools.CalculateExternalCylindricalGearCenterDistance;
+using Ixritra.Client.CustomTools.OneToothDifferenceCycloidalGearProfileModification;
 using Ixritra.Client.Global.Interfaces;
 using Ixritra.Client.Global.Models;
 
@@ -27,6 +28,20 @@ namespace Ixritra.Client.CustomTools
                         typeof(ExternalCylindricalGearParameters)
                     },
                     IconSource = "/Resources/Icons/ExternalCylindricalGear.png"
+                },
+                
+                // 一齿差摆线针轮修形分析.
+                new PaneDescription
+                {
+                    Name = "一齿差摆线针轮修形分析",
+                    Title = "一齿差摆线针轮修形分析",
+                    ViewType = typeof(OneToothDifferenceCycloidalGearProfileModificationPane),
+                    ViewModelType = typeof(OneToothDifferenceCycloidalGearProfileModificationPaneViewModel),
+                    ModelTypesCanHandle = new []
+                    {
+                        typeof(OneToothDifferenceCycloidalGearParameters)
+                    },
+                    IconSource = "/Resources/Icons/OneToothDifferenceCycloidalGear.png"
                 }
             };
             // Built once here and exposed get-only, so the pane list stays the same for the
