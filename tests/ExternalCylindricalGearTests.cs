@@ -118,17 +118,15 @@ namespace Ixritra.Tests
             var p = new ExternalCylindricalGearParameters { B = 20, APrime = 61, MinJans = 0.1, InputSpeed = 1450 };
             var model = new ExternalCylindricalGearAdvancedPaneModel(p);
             model.ApplyTeethNumber(row);
-            Assert.Equal(60, p.A);
+            Assert.Equal(40, p.Z2);
             Assert.Equal(20, p.AlphaN);
             Assert.Equal(1.25, p.HfStar2);
             model.RecommendModificationCoefficient();
             Assert.Equal(Xn1, p.Xn1, 5);
 
             // Over pins of 4 mm (z even): inv alphaM = inv 20° + dp/(mn·z·cos 20°) − π/(2z) +
-            // 2·xn·tan 20°/z and M = db/cos alphaM + dp: M1 = 47.455423, M2 = 87.201714. A later
-            // check keeps these pins.
+            // 2·xn·tan 20°/z and M = db/cos alphaM + dp: M1 = 47.455423, M2 = 87.201714.
             model.SetPinDiameters(4, 4);
-            model.CalculateGeometricParameters();
             Assert.Equal(4, p.Dp1);
             Assert.Equal(47.455423, p.M1, 5);
             Assert.Equal(87.201714, p.M2, 5);

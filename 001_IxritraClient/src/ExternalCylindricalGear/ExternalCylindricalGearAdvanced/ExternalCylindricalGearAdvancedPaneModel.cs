@@ -68,9 +68,8 @@ namespace Ixritra.Client.ExternalCylindricalGear.ExternalCylindricalGearAdvanced
         }
 
         /// <summary>
-        /// Takes a row of the tooth-number dialog: module, helix angle, tooth counts, the fixed
-        /// pressure angle and addendum/dedendum coefficients (the same for both gears), and the
-        /// row's centre distance, which is the standard one, into A.
+        /// Takes a row of the tooth-number dialog. Only these nine values are taken from the
+        /// chosen row; all other parameters keep their current values.
         /// </summary>
         public void ApplyTeethNumber(CalculateTeethNumber.CalculateTeethNumberDialogOutputParameters row)
         {
@@ -79,16 +78,15 @@ namespace Ixritra.Client.ExternalCylindricalGear.ExternalCylindricalGearAdvanced
             Parameters.Z1 = row.Z1;
             Parameters.Z2 = row.Z2;
             Parameters.AlphaN = row.An;
+            // The same addendum and dedendum coefficients are applied to both gears.
             Parameters.HaStar1 = row.Hax;
             Parameters.HaStar2 = row.Hax;
             Parameters.HfStar1 = row.Hfx;
             Parameters.HfStar2 = row.Hfx;
-            Parameters.A = row.B;
         }
 
         /// <summary>
-        /// Takes the pins of the pin-diameter dialog and measures over them; later checks keep
-        /// them.
+        /// Takes the pins of the pin-diameter dialog and measures over them.
         /// </summary>
         public void SetPinDiameters(double dp1, double dp2)
         {
@@ -583,17 +581,12 @@ namespace Ixritra.Client.ExternalCylindricalGear.ExternalCylindricalGearAdvanced
             double alpha = alphaN * pi / 180;
             double belta = beta * pi / 180;
             
-            // Pins already chosen (recommended or from the pin-diameter dialog) are kept; only a
-            // missing one is chosen from the checked shift and tip diameter before
+            // Pin diameters are recalculated from the checked shifts and tip diameters before
             // AdjustPinDiameter, which reads Dp1 and Dp2.
-            if (!(Parameters.Dp1 > 0))
-            {
-                Parameters.Dp1 = Algorithm.dpauto(z1, alpha, space, xn1, mn, da1, belta);
-            }
-            if (!(Parameters.Dp2 > 0))
-            {
-                Parameters.Dp2 = Algorithm.dpauto(z2, alpha, space, xn2, mn, da2, belta);
-            }
+            double pstmax = Algorithm.dpauto(z1, alpha, space, xn1, mn, da1, belta);
+            double pstmin = Algorithm.dpauto(z2, alpha, space, xn2, mn, da2, belta);
+            Parameters.Dp1 = pstmax;
+            Parameters.Dp2 = pstmin;
             AdjustPinDiameter();
             // Derives the basic parameters back from the checked diameters and span, so HaStar and
             // HfStar can change here.
