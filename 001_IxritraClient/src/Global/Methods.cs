@@ -83,6 +83,11 @@ namespace Ixritra.Client.Global
             return extension != null ? $"{info}{DateTime.Now:yyyyMMddHHmmss}.{extension}" : $"{info}{DateTime.Now:yyyyMMddHHmmss}";
         }
 
+        /// <summary>
+        /// The value rounded to the calculation accuracy set in the native core.
+        /// </summary>
+        public static double CalculationAccuracyFunction(this double data) => Algorithm.CalculationAccuracyFunction(data);
+
         // 参考: https://www.codeproject.com/Articles/19806/Select-File-in-Explorer-from-net/
         public static void OpenContainingFolder(this string fileName)
         {

@@ -430,15 +430,15 @@ namespace Ixritra.Client.ZiWormWithHelicalGear.CalculateHelicalBevelGearByZiWorm
             Parameters.D1 = d11;
             Parameters.Q1 = q1;
             // Mx is stored as the transverse module mt, not the mx output.
-            Parameters.Mx = Algorithm.CalculationAccuracyFunction(mt);
-            Parameters.AlphaX = Algorithm.CalculationAccuracyFunction(alphax * 180 / Math.PI);
-            Parameters.D1Prime = Algorithm.CalculationAccuracyFunction(d1P);
-            Parameters.Gama = Algorithm.CalculationAccuracyFunction(gama * 180 / Math.PI);
-            Parameters.GamaPrime = Algorithm.CalculationAccuracyFunction(gamaP * 180 / Math.PI);
+            Parameters.Mx = mt.CalculationAccuracyFunction();
+            Parameters.AlphaX = (alphax * 180 / Math.PI).CalculationAccuracyFunction();
+            Parameters.D1Prime = d1P.CalculationAccuracyFunction();
+            Parameters.Gama = (gama * 180 / Math.PI).CalculationAccuracyFunction();
+            Parameters.GamaPrime = (gamaP * 180 / Math.PI).CalculationAccuracyFunction();
             Parameters.Ha1 = ha1;
             Parameters.Hf1 = hf1;
-            Parameters.HaStar1 = Algorithm.CalculationAccuracyFunction(ha1 / mx);
-            Parameters.HfStar1 = Algorithm.CalculationAccuracyFunction(hf1 / mx);
+            Parameters.HaStar1 = (ha1 / mx).CalculationAccuracyFunction();
+            Parameters.HfStar1 = (hf1 / mx).CalculationAccuracyFunction();
             Parameters.H1 = h1;
             Parameters.Da1 = da1;
             Parameters.Df1 = df1;
@@ -448,14 +448,14 @@ namespace Ixritra.Client.ZiWormWithHelicalGear.CalculateHelicalBevelGearByZiWorm
             Parameters.Sx1Real = sx1Prime;
             // The worm's normal module and pressure angle are taken at its lead angle gama, which
             // is in radians here.
-            Parameters.Mn1 = Algorithm.CalculationAccuracyFunction(mt * Math.Cos(gama));
-            Parameters.AlphaN1 = Algorithm.CalculationAccuracyFunction(Math.Atan(Math.Tan(alphax) * Math.Cos(gama)) * 180 / Math.PI);
+            Parameters.Mn1 = (mt * Math.Cos(gama)).CalculationAccuracyFunction();
+            Parameters.AlphaN1 = (Math.Atan(Math.Tan(alphax) * Math.Cos(gama)) * 180 / Math.PI).CalculationAccuracyFunction();
             double a2Star = sx1Prime * Math.Cos(gama);
             double stTheory = a2Star / Math.Cos(Math.PI / 2 - gama);
-            double st21 = Algorithm.CalculationAccuracyFunction((a2Star - Math.PI / 2 * mt * Math.Cos(gama)) * 0.5 /
-                           (mt * Math.Cos(gama) * Math.Tan(Math.Atan(Math.Tan(alphax) * Math.Cos(gama)))));
+            double st21 = ((a2Star - Math.PI / 2 * mt * Math.Cos(gama)) * 0.5 /
+                           (mt * Math.Cos(gama) * Math.Tan(Math.Atan(Math.Tan(alphax) * Math.Cos(gama))))).CalculationAccuracyFunction();
             double calculateA2 = Algorithm.snaans(z1, Parameters.Mn1, 90 - beta, Parameters.AlphaN1, st21, da1);
-            Parameters.St1 = Algorithm.CalculationAccuracyFunction(stTheory);
+            Parameters.St1 = stTheory.CalculationAccuracyFunction();
             Parameters.Sat1 = calculateA2;
             Parameters.X1 = st21;
             Parameters.Dp1 = dp1;
@@ -463,7 +463,7 @@ namespace Ixritra.Client.ZiWormWithHelicalGear.CalculateHelicalBevelGearByZiWorm
             Parameters.B1 = b1;
             Parameters.D2 = d2;
             Parameters.X2 = xn;
-            Parameters.Beta = Algorithm.CalculationAccuracyFunction(bt * 180 / Math.PI);
+            Parameters.Beta = (bt * 180 / Math.PI).CalculationAccuracyFunction();
             // The worm helix angle is the complement of the wheel helix angle for crossed axes at
             // 90 degrees.
             Parameters.Beta1 = 90 - Parameters.Beta;
@@ -474,8 +474,8 @@ namespace Ixritra.Client.ZiWormWithHelicalGear.CalculateHelicalBevelGearByZiWorm
             Parameters.Df2 = df;
             // The coefficients are recomputed from the final heights so they match the values
             // GeartoZiWorm returned.
-            Parameters.HfStar2 = Algorithm.CalculationAccuracyFunction(hf2 / mn + xn);
-            Parameters.HaStar2 = Algorithm.CalculationAccuracyFunction(ha2 / mn - xn);
+            Parameters.HfStar2 = (hf2 / mn + xn).CalculationAccuracyFunction();
+            Parameters.HaStar2 = (ha2 / mn - xn).CalculationAccuracyFunction();
             Parameters.CnStar2 = Parameters.HfStar2 - Parameters.HaStar2;
             Parameters.K2 = (int)k;
             Parameters.Wk2 = wk;

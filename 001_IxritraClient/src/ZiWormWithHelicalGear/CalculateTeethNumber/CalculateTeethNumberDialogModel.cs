@@ -83,7 +83,7 @@ namespace Ixritra.Client.ZiWormWithHelicalGear.CalculateTeethNumber
                     {
                         AlphaN = 20.0,
                         Mn = mn,
-                        Beta = Algorithm.CalculationAccuracyFunction(beta * 180 / PI),
+                        Beta = (beta * 180 / PI).CalculationAccuracyFunction(),
                         Z1 = i,
                         Z2 = z2,
                         B = aPrime,
