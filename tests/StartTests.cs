@@ -1,13 +1,16 @@
+using System;
 using System.IO;
 using System.Linq;
 using System.Reflection;
 using Ixritra.Client.DataProviders;
 using Ixritra.Client.DataUpgrade.MaterialsDb;
+using Ixritra.Client.Global;
 using Ixritra.Client.Global.Enumerations;
 using Ixritra.Client.Global.Interfaces;
 using Ixritra.Client.Global.Models;
 using Ixritra.Client.MainWindow;
 using Ixritra.Client.Miscellaneous.Settings;
+using NLog;
 using Xunit;
 
 namespace Ixritra.Tests
@@ -86,6 +89,23 @@ namespace Ixritra.Tests
             Assert.Equal(shipped + 1, MaterialsProvider.Materials.Count());
             Assert.Contains(MaterialsProvider.Materials, x => x.Name == "QT600-3");
             Assert.Equal(CalculationAccuracy._2, ApplicationSettingsProvider.ApplicationSettings.CalculationAccuracy);
+        }
+
+        [Fact]
+        public void ShippedLoggingConfigurationWritesTheLogFileThatFeedbackUploads()
+        {
+            LogManager.Setup().LoadConfigurationFromFile(Path.Combine(AppContext.BaseDirectory, "NLog.config"));
+            try
+            {
+                LogManager.GetCurrentClassLogger().Error("计算失败");
+                LogManager.Flush();
+
+                Assert.Contains("计算失败", File.ReadAllText(ConstantValues.LatestLogFilePath));
+            }
+            finally
+            {
+                LogManager.Configuration = null;
+            }
         }
     }
 }

@@ -107,10 +107,10 @@ namespace Ixritra.Client.Global.Models
         private double _externalCylindricalGearRa2 = 1.6;
         public double ExternalCylindricalGearRa2 { get => _externalCylindricalGearRa2; set => Set(ref _externalCylindricalGearRa2, value); }
 
-        private double _externalCylindricalGearRf1 = 3.2;
+        private double _externalCylindricalGearRf1 = 0.95;
         public double ExternalCylindricalGearRf1 { get => _externalCylindricalGearRf1; set => Set(ref _externalCylindricalGearRf1, value); }
 
-        private double _externalCylindricalGearRf2 = 3.2;
+        private double _externalCylindricalGearRf2 = 0.95;
         public double ExternalCylindricalGearRf2 { get => _externalCylindricalGearRf2; set => Set(ref _externalCylindricalGearRf2, value); }
 
         private double _externalCylindricalGearDi1 = 0;
@@ -206,13 +206,13 @@ namespace Ixritra.Client.Global.Models
         private double _ngwPlanetaryGearTrainRa3 = 1.6;
         public double NgwPlanetaryGearTrainRa3 { get => _ngwPlanetaryGearTrainRa3; set => Set(ref _ngwPlanetaryGearTrainRa3, value); }
 
-        private double _ngwPlanetaryGearTrainRf1 = 3.2;
+        private double _ngwPlanetaryGearTrainRf1 = 0.76;
         public double NgwPlanetaryGearTrainRf1 { get => _ngwPlanetaryGearTrainRf1; set => Set(ref _ngwPlanetaryGearTrainRf1, value); }
 
-        private double _ngwPlanetaryGearTrainRf2 = 3.2;
+        private double _ngwPlanetaryGearTrainRf2 = 0.76;
         public double NgwPlanetaryGearTrainRf2 { get => _ngwPlanetaryGearTrainRf2; set => Set(ref _ngwPlanetaryGearTrainRf2, value); }
 
-        private double _ngwPlanetaryGearTrainRf3 = 3.2;
+        private double _ngwPlanetaryGearTrainRf3 = 0.76;
         public double NgwPlanetaryGearTrainRf3 { get => _ngwPlanetaryGearTrainRf3; set => Set(ref _ngwPlanetaryGearTrainRf3, value); }
 
         private double _ngwPlanetaryGearTrainDi1 = 0;
