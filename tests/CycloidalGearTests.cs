@@ -191,6 +191,48 @@ namespace Ixritra.Tests
         }
 
         [Fact]
+        public void PinForceRowsCarryTheTorqueWhenNoOutputPinSitsAt90Degrees()
+        {
+            var model = new OneToothDifferenceCycloidalGearDesignPaneModel(new OneToothDifferenceCycloidalGearParameters()) { Option0 = 1, Option1 = 1 };
+            var p = model.Parameters;
+            p.ZP = 12;
+            p.RP = 60;
+            p.A = 2;
+            p.RRP = 5;
+            p.DSP = 7.8;
+            p.BC = 10;
+            p.InputTorque = 220000;
+            Run(model, "CalculateParameters");
+
+            var rows = new OneToothDifferenceCycloidalGearPinForceAnalysisDialogModel(p).Calculate();
+
+            // zw = 10: pins at 36° steps, none at 90°; one disc's share 0.55·220000·11 = 1331000 N·mm
+            // = Σ Q Rw sin α.
+            Assert.Equal(10, p.ZW);
+            Assert.Equal(0.55 * p.OutputTorque, rows.Sum(x => x.Fi * p.CapitalDW / 2 * Math.Sin(x.Phi * Math.PI / 180)), 3);
+        }
+
+        [Fact]
+        public void OneClickRecommendationForANewPinCountIgnoresThePreviousPinDiameter()
+        {
+            // The fresh pane holds the zp 26 sample (DSP 29.6); P 0.75 kW at 1500 r/min, i = 11
+            // gives zp 12 and rp 40.3. CN and JN are zeroed by the edition gate.
+            var model = new OneToothDifferenceCycloidalGearDesignPaneModel(new OneToothDifferenceCycloidalGearParameters()) { Option0 = 0, Option1 = 0 };
+            var p = model.Parameters;
+            p.InputPower = 0.75;
+            p.Ratio = 11;
+            p.CN = 0.05;
+            p.JN = 3;
+
+            Run(model, "CalculateParametersWithOneClick");
+
+            Assert.Equal(12, p.ZP);
+            Assert.Equal(40.3, p.RP, 10);
+            Assert.All(new[] { p.A, p.K1, p.K2, p.RRP, p.DSP }, x => Assert.True(double.IsFinite(x) && x > 0));
+            Assert.True(p.RRP < p.MinRho0);
+        }
+
+        [Fact]
         public void ProfileModificationAnalysesTheTheoreticalRecommendedAndSelfDefinedSolutions()
         {
             var model = new OneToothDifferenceCycloidalGearProfileModificationPaneModel(new OneToothDifferenceCycloidalGearParameters());

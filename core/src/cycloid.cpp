@@ -319,7 +319,8 @@ namespace
     // Forces of the zw output (W mechanism) pins under torque tp on the disc pair (one disc 0.55 tp):
     // pin j at alpha = 2 pi j / zw has the radial clearance deltadw / 2, deforms by
     // (wmax + deltadw / 2) sin(alpha) and carries qmax (deformation - clearance) / wmax when positive;
-    // qmax is iterated until sum(q Rw sin alpha) balances the torque.
+    // qmax, the force of a pin at 90 degrees (the largest when a pin sits there), is iterated until
+    // sum(q Rw sin alpha) balances the torque.
     OutputPinForces SolveOutputPins(double tp, double bigdw, int zw, double drw, double u, double e, double bc, double a, double deltadw)
     {
         OutputPinForces result;
@@ -351,6 +352,7 @@ namespace
             }
         }
         wmax = OutputPinApproach(qmax, bc, drw, dw, u, e);
+        result.qmax = qmax;
         for (int j = 0; j < zw; ++j)
         {
             double s = std::sin(2 * Pi * j / zw);
@@ -363,7 +365,6 @@ namespace
                     result.first = j;
                 }
                 result.last = j;
-                result.qmax = std::max(result.qmax, q);
             }
         }
         return result;
@@ -669,23 +670,25 @@ IXRITRA_EXPORT void CycloidalWheelGeometricParameter(double tin, double zp, doub
 }
 
 // Recommended eccentricity for the output torque tp: the K1 of the recommended range (0.001 steps)
-// whose design (pin radius dsp / (2 dspcoefficient), modification for jn and cn) has the smallest
-// largest contact stress while its pin bending stress stays within sigmafp and its profile is not
+// whose design (trial pin sleeve rrp = rp sin(pi/zp) / K2 with K2 the middle of its recommended
+// range, pin diameter 2 dspcoefficient rrp, modification for jn and cn) has the smallest largest
+// contact stress while its pin bending stress stays within sigmafp and its profile is not
 // undercut; a = K1 rp / zp rounded to 1/accuracy, or to the R20 preferred numbers when accuracy is
-// -1. sigmamin is that smallest stress; NaN for both when no K1 gives a design. sigmahp is not
-// used: the smallest stress is taken whether or not it is within it.
+// -1. sigmamin is that smallest stress; NaN for both when no K1 gives a design. dsp is not used
+// (the pin it belongs to may be that of an earlier gear; the pin is chosen after a), nor sigmahp:
+// the smallest stress is taken whether or not it is within it.
 IXRITRA_EXPORT double CycloidalWheelAstrCalculation(double dspcoefficient, double zp, double zc, double rp, double jn, double cn, double uw, double e, double bc, double dsp, double tp, int accuracy, double sigmafp, double sigmahp, double* sigmamin)
 {
     double k1Max, k2Max, k1Min, k2Min;
     K1K2Ranges(zp, &k1Max, &k2Max, &k1Min, &k2Min);
-    double rrp = dsp / (2 * dspcoefficient);
+    double rrp = rp * std::sin(Pi / zp) / ((k2Min + k2Max) / 2);
     double bestA = NAN;
     *sigmamin = NAN;
     for (double k1 = k1Min; k1 <= k1Max + 1e-9; k1 += 0.001)
     {
         double a = k1 * rp / zp;
         double sigmaH, sigmaF;
-        TrialStresses(a, zp, zc, rp, rrp, jn, cn, uw, e, bc, dsp, tp, &sigmaH, &sigmaF);
+        TrialStresses(a, zp, zc, rp, rrp, jn, cn, uw, e, bc, 2 * dspcoefficient * rrp, tp, &sigmaH, &sigmaF);
         if (std::isfinite(sigmaH) && sigmaF <= sigmafp && !(sigmaH >= *sigmamin))
         {
             *sigmamin = sigmaH;
@@ -742,9 +745,9 @@ IXRITRA_EXPORT double CycloidalWheelWStructurePinStress(double dswcoefficient, d
 }
 
 // Check of the output mechanism under the output torque tp: engaged pins (count, first m and last
-// n index), the largest pin force qmax (SolveOutputPins), the webs delta1 = (Dw - d1 - dw) / 2
-// between the holes and the bearing bore and delta2 = Dw sin(pi/zw) - dw between holes, and the
-// pins' bending stress sigmaw = qmax 1.5 bc / (0.1 dsw^3).
+// n index), the force qmax of a pin at 90 degrees (SolveOutputPins), the webs
+// delta1 = (Dw - d1 - dw) / 2 between the holes and the bearing bore and delta2 = Dw sin(pi/zw) - dw
+// between holes, and the pins' bending stress sigmaw = qmax 1.5 bc / (0.1 dsw^3).
 IXRITRA_EXPORT void CycloidalWheelWStructureGeometricParameter(double tp, double d1, double dw, double bigdw, int zw, double drw, double u, double e, double bc, double atr, double dsw, double deltadw, int* numberofengagementteeths, int* m, int* n, double* qmax, double* delta1, double* delta2, double* sigmaw)
 {
     OutputPinForces forces = SolveOutputPins(tp, bigdw, zw, drw, u, e, bc, atr, deltadw);
@@ -757,10 +760,10 @@ IXRITRA_EXPORT void CycloidalWheelWStructureGeometricParameter(double tp, double
     *sigmaw = OutputPinBendingStress(forces.qmax, bc, dsw);
 }
 
-// Force of output pin i (alpha = 2 pi i / zw) when the largest is qmax: alphai (rad), deltawi its
-// radial clearance deltadw / 2, sigmai its deformation (wmax + deltadw / 2) sin(alpha) and qi its
-// force qmax (deformation - clearance) / wmax (0 when negative), wmax the contact approach of qmax
-// of the sleeve drw in the hole drw + 2 a + deltadw. bigdw and dsw are not used.
+// Force of output pin i (alpha = 2 pi i / zw) when a pin at 90 degrees carries qmax: alphai (rad),
+// deltawi its radial clearance deltadw / 2, sigmai its deformation (wmax + deltadw / 2) sin(alpha)
+// and qi its force qmax (deformation - clearance) / wmax (0 when negative), wmax the contact
+// approach of qmax of the sleeve drw in the hole drw + 2 a + deltadw. bigdw and dsw are not used.
 IXRITRA_EXPORT void CycloidalWheelQCalculation(int i, double zw, double u, double e, double qmax, double drw, double bigdw, double bc, double atr, double dsw, double deltadw, double* alphai, double* deltawi, double* sigmai, double* qi)
 {
     double clearance = deltadw / 2;
