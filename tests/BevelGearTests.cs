@@ -251,6 +251,11 @@ namespace Ixritra.Tests
                 var (sheet, pdf) = Reports.Export(report);
 
                 Assert.Equal(Re, Reports.Value(sheet, "外锥距 Re (mm)").NumericCellValue, 4);
+                if (report is EqualPitchBevelGearParameters equalPitch)
+                {
+                    // The equal-pitch pane's mean spiral angle is its Beta.
+                    Assert.Equal(equalPitch.Beta, Reports.Value(sheet, "中点螺旋角 βm (°)").NumericCellValue, 4);
+                }
                 Reports.AssertFilled(sheet);
                 Assert.Equal("%PDF", Encoding.ASCII.GetString(pdf, 0, 4));
             }

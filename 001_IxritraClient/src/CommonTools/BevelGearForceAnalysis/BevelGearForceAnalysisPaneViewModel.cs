@@ -50,8 +50,6 @@ namespace Ixritra.Client.CommonTools.BevelGearForceAnalysis
         [Obfuscation]
         public ICommand CalculateCommand { get; }
 
-        public override bool CanSaveParametersFile => true;
-
         [Obfuscation]
         public BevelGearForceAnalysisPaneModel Model { get; }
 
