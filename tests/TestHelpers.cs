@@ -136,6 +136,14 @@ namespace Ixritra.Tests
         }
 
         /// <summary>
+        /// The labels of the sheet's rows, in order.
+        /// </summary>
+        internal static IEnumerable<string> Labels(ISheet sheet)
+        {
+            return Rows(sheet).Select(r => r.GetCell(0)?.ToString());
+        }
+
+        /// <summary>
         /// The value beside a label.
         /// </summary>
         internal static ICell Value(ISheet sheet, string label)

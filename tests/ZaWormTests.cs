@@ -257,6 +257,11 @@ namespace Ixritra.Tests
 
             Reports.AssertFilled(sheet);
             Assert.Equal(27, Reports.Value(sheet, "齿轮齿数 z2").NumericCellValue);
+            if (template == "ZaWormWithHelicalGearParameters")
+            {
+                // The check pane does not set h2.
+                Assert.DoesNotContain("齿轮齿高 h2", Reports.Labels(sheet));
+            }
             Assert.True(pdf.Length > 0);
         }
 

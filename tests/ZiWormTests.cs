@@ -365,6 +365,11 @@ namespace Ixritra.Tests
             Reports.AssertFilled(sheet);
             Assert.Equal(2.4811, Reports.Value(sheet, "基圆直径 db1").NumericCellValue);
             Assert.Equal(0.0756, Reports.Value(sheet, "圆周侧隙 jt").NumericCellValue, 4);
+            if (template == "ZiWormWithHelicalGearParameters")
+            {
+                // Neither pane that exports with it sets ρf2.
+                Assert.DoesNotContain("齿轮齿根圆角半径 ρf2", Reports.Labels(sheet));
+            }
             Assert.True(pdf.Length > 0);
         }
     }
