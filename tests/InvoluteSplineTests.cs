@@ -491,6 +491,11 @@ namespace Ixritra.Tests
             var tipMinimum = Reports.Row(sheet, "齿顶圆直径最小值");
             Assert.Equal(49.7, tipMinimum.GetCell(1).NumericCellValue, 4);
             Assert.Equal(46.2, tipMinimum.GetCell(2).NumericCellValue, 4);
+            if (template == "InvoluteSplineDesign")
+            {
+                // The conversion panes that export with it set no maximum working depth.
+                Assert.DoesNotContain("工作齿高最大值 hwmax", Reports.Labels(sheet));
+            }
             Reports.AssertFilled(sheet);
             Assert.Equal("%PDF", System.Text.Encoding.ASCII.GetString(pdf, 0, 4));
         }
