@@ -157,6 +157,30 @@ namespace Ixritra.Tests
         }
 
         [Fact]
+        public void AdvancedRecommendedGeometryIsTheSameAtEachPress()
+        {
+            // z 18/36/90, mn 2.5, beta 12° at a' = 71: the sun's tip is shortened to keep the rack's
+            // clearance, da1 = 2·71 − df2 − 2·0.25·2.5 = 53.0981, and its as-made ha* = 0.9774 goes
+            // back into the next press, which must give the same tips.
+            var p = new NgwPlanetaryGearTrainParameters
+            {
+                Z1 = 18, Z2 = 36, Z3 = 90, Mn = 2.5, AlphaN = 20, Beta = 12, Cs = 3, B = 30, InputSpeed = 1450,
+                HaStar1 = 1, HfStar1 = 1.25, APrime = 71, InputMinJnAc = 0.1, InputMinJnBc = 0.12,
+            };
+            var model = new NgwPlanetaryGearTrainAdvancedPaneModel(p);
+            model.CalculateXn1Xn2Xn3();
+            model.RecommendGeometricalParameters();
+            var (da1, da2, da3) = (p.Da1, p.Da2, p.Da3);
+
+            model.RecommendGeometricalParameters();
+
+            Assert.Equal(53.0981, da1, 4);
+            Assert.Equal(da1, p.Da1, 9);
+            Assert.Equal(da2, p.Da2, 9);
+            Assert.Equal(da3, p.Da3, 9);
+        }
+
+        [Fact]
         public void AdvancedDesignTakesTheTeethNumberRowAndThePins()
         {
             // Ratio 4.5 ± 5 % from z1 = 20: z3 = 66 to 73 with z2 = (z3 − 20)/2 truncated, one row

@@ -392,15 +392,17 @@ IXRITRA_EXPORT void CalculatedNgwAlfnAndXntol(int z1, int z2, int z3, double an,
 
 // Gear sizes: da = d + 2*mn*(hax + xn) and df = d - 2*mn*(hfx - xn) for the sun and the planet,
 // da3 = d3 - 2*mn*(hax - xn3) and df3 = d3 + 2*mn*(hfx + xn3) for the ring. At centre distance ap
-// each tip is then kept the basic rack's clearance c = (hfx - hax)*mn off its mates' roots (tip
-// shortening, ISO 21771): da1 <= 2*ap - df2 - 2c, da2 <= 2*ap - df1 - 2c and da2 <= df3 - 2*ap - 2c,
-// da3 >= 2*ap + df2 + 2c. Span counts k (over spaces for the ring) and base tangent lengths Wk.
+// each tip is then kept the basic rack's clearance c = (hfx - 1)*mn off its mates' roots (tip
+// shortening, ISO 21771; the rack's addendum is 1*mn, ISO 53): da1 <= 2*ap - df2 - 2c, da2 <= 2*ap -
+// df1 - 2c and da2 <= df3 - 2*ap - 2c, da3 >= 2*ap + df2 + 2c. c is not taken from hax: the callers
+// may hand back an as-made, already shortened addendum, which would widen c and shorten the tips
+// again. Span counts k (over spaces for the ring) and base tangent lengths Wk.
 IXRITRA_EXPORT void NgwGeometricCalculation(int z1, int z2, int z3, double an, double bety, double mn, double hax, double hfx, double xn1,
                                             double xn2, double xn3, double ap, double* da1, double* da2, double* da3, double* df1,
                                             double* df2, double* df3, int* k1, int* k2, int* k3, double* wk1, double* wk2, double* wk3)
 {
     Train train(z1, z2, z3, an, bety, mn);
-    double c = (hfx - hax) * mn;
+    double c = (hfx - 1) * mn;
     *df1 = train.d1 - 2 * mn * (hfx - xn1);
     *df2 = train.d2 - 2 * mn * (hfx - xn2);
     *df3 = train.d3 + 2 * mn * (hfx + xn3);
