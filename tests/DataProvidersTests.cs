@@ -183,13 +183,14 @@ namespace Ixritra.Tests
         }
 
         [Fact]
-        public void WormAccuracy_WithoutACoveringRow_IsNull()
+        public void WormAccuracy_IsReadFromTheGbt10089Rows()
         {
-            // The GB/T 10089 tables ship empty and this provider has no formulas.
-            Assert.Null(WormAccuracyGradesProvider.GetFf1(4, WormAccuracyGrades.Q7));
-            Assert.Null(WormAccuracyGradesProvider.GetFhL(4, WormAccuracyGrades.Q7));
-            Assert.Null(WormAccuracyGradesProvider.GetFpx(4, WormAccuracyGrades.Q7));
-            Assert.Null(WormAccuracyGradesProvider.GetFr(4, 40, WormAccuracyGrades.Q7));
+            // mx 4 lies in 3.5 < mx <= 6.3, d1 40 in 31.5 < d <= 50 (modules 1 to 10); grade 7.
+            Assert.Equal(22.0, WormAccuracyGradesProvider.GetFf1(4, WormAccuracyGrades.Q7));
+            Assert.Equal(40.0, WormAccuracyGradesProvider.GetFhL(4, WormAccuracyGrades.Q7));
+            Assert.Equal(14.0, WormAccuracyGradesProvider.GetFpx(4, WormAccuracyGrades.Q7));
+            Assert.Equal(17.0, WormAccuracyGradesProvider.GetFr(4, 40, WormAccuracyGrades.Q7));
+            Assert.Null(WormAccuracyGradesProvider.GetFf1(30, WormAccuracyGrades.Q7));
         }
 
         #endregion

@@ -71,6 +71,10 @@ namespace Ixritra.Tests
             Assert.False(p.SelfLocking);
             Assert.Equal(CylindricalGearAccuracyGrades.Q9, p.QualityGrade2);
             Assert.Equal(WormAccuracyGrades.Q9, p.QualityGrade1);
+            // GB/T 10089 rows for mx 1 to 3.5 and d1 up to 10, grade 9.
+            Assert.Equal(32.0, p.Ff1);
+            Assert.Equal(20.0, p.Fpx1);
+            Assert.Equal(28.0, p.Fr1);
         }
 
         /// <summary>
