@@ -300,6 +300,31 @@ namespace Ixritra.Tests
             Assert.Equal(2, Reports.PageCount(pdf));
         }
 
+        /// <summary>
+        /// The report's recalculation keeps the pane's count of output pins under force, not the
+        /// engaged pin-wheel teeth (14 for this gear).
+        /// </summary>
+        [Fact]
+        public void DesignReportShowsTheOutputPinsUnderForceOfThePane()
+        {
+            var model = new OneToothDifferenceCycloidalGearDesignPaneModel(new OneToothDifferenceCycloidalGearParameters()) { Option0 = 1, Option1 = 1 };
+            var p = model.Parameters;
+            p.ZP = 30;
+            p.RP = 90;
+            p.A = 1.5;
+            p.RRP = 4;
+            p.BC = 12;
+            p.DSP = 6.24;
+            p.InputTorque = 8000;
+            Run(model, "CalculateParameters");
+            Assert.Equal(5, p.PinCountUnderForce);
+
+            var (sheet, _) = Reports.Export(p, "OneToothDifferenceCycloidalGearParameters_Design");
+
+            Assert.Equal(5, Reports.Value(sheet, "受力销轴数").NumericCellValue);
+            Assert.Equal(5, p.PinCountUnderForce);
+        }
+
         [Theory]
         [InlineData(11, 0.42, 0.55, 2.85, 3.85)]
         [InlineData(12, 0.48, 0.74, 2.0, 2.8)]

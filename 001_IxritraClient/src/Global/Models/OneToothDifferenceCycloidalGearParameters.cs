@@ -1440,7 +1440,7 @@ namespace Ixritra.Client.Global.Models {
                                                                  a,
                                                                  dSW,
                                                                  delta,
-                                                                 out _,
+                                                                 out var pinCountUnderForce,
                                                                  out _,
                                                                  out _,
                                                                  out var maxQ,
@@ -1452,8 +1452,7 @@ namespace Ixritra.Client.Global.Models {
             this.DRW = DRW;
             Delta1 = delta1;
             Delta2 = delta2;
-            // The same count as EngagementTeethCount, stored as a double.
-            PinCountUnderForce = z;
+            PinCountUnderForce = pinCountUnderForce;
             MaxQ = maxQ;
             SigmaW = sigmaW;
         }
