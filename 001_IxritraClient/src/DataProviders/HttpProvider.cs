@@ -549,7 +549,7 @@ namespace Ixritra.Client.DataProviders
         {
             try
             {
-                var response = await Client.GetAsync(remoteUrl, HttpCompletionOption.ResponseHeadersRead, token);
+                using (var response = await Client.GetAsync(remoteUrl, HttpCompletionOption.ResponseHeadersRead, token))
                 // With no Content-Disposition header this throws and the method returns null. Null
                 // therefore means either no suggested name or a failed request.
                 return response.Content.Headers.ContentDisposition.FileName;
