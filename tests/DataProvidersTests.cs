@@ -78,6 +78,10 @@ namespace Ixritra.Tests
             new MaterialsDbUpgradeManagement().Upgrade();
 
             Assert.Equal(1450, MaterialsProvider.Materials.Single(x => x.Name == "20CrMnTi").SigmaHlim);
+
+            // A save that fails on its new rows (a material without a name) keeps the stored ones.
+            Assert.ThrowsAny<Exception>(() => MaterialsProvider.Save(new[] { new Material { Name = null } }));
+            Assert.Equal(materials.Count, MaterialsProvider.Materials.Count());
         }
 
         [Fact]

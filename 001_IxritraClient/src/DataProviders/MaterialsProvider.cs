@@ -45,13 +45,15 @@ namespace Ixritra.Client.DataProviders
             try
             {
                 using (var context = new MaterialsDbContext())
+                using (var transaction = context.Database.BeginTransaction())
                 {
-                    // All existing rows are deleted and committed before the new set is added, so
-                    // if AddRange or the second save fails the table stays empty.
+                    // All existing rows are deleted before the new set is added, inside one
+                    // transaction, so if AddRange or the second save fails the old rows remain.
                     context.Materials.RemoveRange(context.Materials);
                     context.SaveChanges();
                     context.Materials.AddRange(materials);
                     context.SaveChanges();
+                    transaction.Commit();
                 }
             }
             catch (Exception ex)
