@@ -47,6 +47,7 @@ namespace Ixritra.Client.DataUpgrade
                     {
                         Logger.Error(exception, "Failed to Execute the upgrade process.");
                         transaction.Rollback();
+                        throw;
                     }
                 }
             }

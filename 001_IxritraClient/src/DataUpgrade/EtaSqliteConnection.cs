@@ -4,11 +4,12 @@ using Microsoft.Data.Sqlite;
 namespace Ixritra.Client.DataUpgrade
 {
     /// <summary>
-    /// SQLite connection opened by file name. Disposing it also waits for pending finalizers.
+    /// SQLite connection opened by file name and not pooled, so disposing it closes the file.
+    /// Disposing it also waits for pending finalizers.
     /// </summary>
     public class EtaSqliteConnection : SqliteConnection
     {
-        public EtaSqliteConnection(string filename) : base($"Filename = {filename}")
+        public EtaSqliteConnection(string filename) : base($"Filename = {filename};Pooling=False")
         {
         }
 
