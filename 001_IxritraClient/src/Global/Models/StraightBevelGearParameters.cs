@@ -1131,17 +1131,13 @@ namespace Ixritra.Client.Global.Models
         /// <summary>
         ///     中点最小侧隙。
         /// </summary>
-        [ValueRange(0, double.PositiveInfinity, true, true)]
         public double JtM
         {
             get => _jtM;
             set
             {
-                if (ValidateValue(value))
-                {
-                    _jtM = value;
-                    OnPropertyChanged();
-                }
+                _jtM = value;
+                OnPropertyChanged();
             }
         }
 
@@ -2088,9 +2084,6 @@ namespace Ixritra.Client.Global.Models
             this.EtaS2 = EtaS2;
             this.JtE = JtE;
             this.JtM = JtM;
-            // JtM is the only result assigned here whose setter validates. A negative computed
-            // backlash is dropped silently, so the JtM property can disagree with the local used
-            // by the checks below.
             this.JtS = JtS;
             this.CnE1 = CnE1;
             this.CnE2 = CnE2;
@@ -2447,8 +2440,7 @@ namespace Ixritra.Client.Global.Models
             }
 
             // JtM here is the local filled by the geometry call, not the property. A negative
-            // result is still reported, even though the JtM setter will not store a value below
-            // zero and the property keeps its earlier value.
+            // result is reported, and the property holds the same value.
             if (JtM <= 0)
             {
                 count++;
