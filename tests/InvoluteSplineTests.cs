@@ -97,6 +97,11 @@ namespace Ixritra.Tests
             model.FinallyCalculate();
             Assert.Equal(49.6, p.da1, 4);
             Assert.Equal(1.8, p.hwMax, 4);
+
+            // A new tooth count gives the mating spline the tolerances of the new diameter too.
+            p.z1 = 60;
+            model.Calculate();
+            Assert.Equal(p.Fp1, p.Fp2);
         }
 
         #endregion

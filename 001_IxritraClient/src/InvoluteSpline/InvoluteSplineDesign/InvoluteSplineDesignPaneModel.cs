@@ -155,7 +155,7 @@ namespace Ixritra.Client.InvoluteSpline.InvoluteSplineDesign
         private void CalculateAccuracyParameters()
         {
             int z1 = Parameters.z1;
-            int z2 = Parameters.z2;
+            int z2 = Parameters.z1;
             var beta = Parameters.Beta;
             var mn = Parameters.mn;
             var b1 = Parameters.b1;
