@@ -408,9 +408,21 @@ namespace Ixritra.Client.MainWindow
             catch (Exception e)
             {
                 // Reads the file again only to log its content. If the file cannot be read at all,
-                // this call throws out of the handler.
-                Logger.Error(e, "无法解析路径{0}的文件, 文件内容{1}.", path, File.ReadAllText(path));
+                // the content is logged as empty.
+                Logger.Error(e, "无法解析路径{0}的文件, 文件内容{1}.", path, ReadFileContentForLog(path));
                 ModalMessageBox.Show("您打开的不是有效的参数文件.", MessageLevels.Error);
+            }
+        }
+
+        private static string ReadFileContentForLog(string path)
+        {
+            try
+            {
+                return File.ReadAllText(path);
+            }
+            catch (Exception)
+            {
+                return string.Empty;
             }
         }
 
