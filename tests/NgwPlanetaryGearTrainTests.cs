@@ -211,6 +211,12 @@ namespace Ixritra.Tests
             Assert.Equal(46.666388, p.M1, 5);
             Assert.Equal(56.181673, p.M2, 5);
             Assert.Equal(132.388863, p.M3, 5);
+
+            // A minimum module between table values takes the next one up for every ring count.
+            dialog.InputParameters.MinMn = 2.1;
+            dialog.Calculate();
+            Assert.Equal(11, dialog.OutputParametersCollection.Count);
+            Assert.All(dialog.OutputParametersCollection, x => Assert.Equal(2.25, x.Mn));
         }
 
         /// <summary>

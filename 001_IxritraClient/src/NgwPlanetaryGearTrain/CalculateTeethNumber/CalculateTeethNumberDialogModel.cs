@@ -73,13 +73,16 @@ namespace Ixritra.Client.NgwPlanetaryGearTrain.CalculateTeethNumber
                 var z2 = (int)(0.5 * (z3 - tmpZ));
                 double mn;
                 // With a given center distance the transverse module is 2a/(z1 + z2). Otherwise
-                // the rounded normal module is the standard value nearest MinMn.
+                // the rounded normal module is the standard value nearest MinMn, raised to the
+                // next standard value when the nearest one lies below MinMn.
                 if (UseAPrime)
                     mn = 2 * aPrime / (z2 + tmpZ);
                 else
                     mn = mnMin / Math.Cos(beta * Math.PI / 180.0);
                 var tmpMnt = mn * Math.Cos(beta * Math.PI / 180.0);
                 tmpMnt = GetTheNearestModules(tmpMnt);
+                if (!UseAPrime && tmpMnt < mnMin)
+                    tmpMnt = _standardModules.Where(m => m >= mnMin).DefaultIfEmpty(tmpMnt).First();
                 mn = tmpMnt / Math.Cos(beta * Math.PI / 180.0);
                 // Reference center distance scaled by cos αt / cos αt'. Example at β 0, z1 17, z2
                 // 23, mn 2: 40 × cos20°/cos24° ≈ 41.15.
@@ -120,6 +123,8 @@ namespace Ixritra.Client.NgwPlanetaryGearTrain.CalculateTeethNumber
                         mn = mnMin / Math.Cos(beta * Math.PI / 180.0);
                     tmpMnt = mn * Math.Cos(beta * Math.PI / 180.0);
                     tmpMnt = GetTheNearestModules(tmpMnt);
+                    if (!UseAPrime && tmpMnt < mnMin)
+                        tmpMnt = _standardModules.Where(m => m >= mnMin).DefaultIfEmpty(tmpMnt).First();
                     // In this loop a row is kept only when the rounded normal module is at least
                     // MinMn.
                     if (tmpMnt >= mnMin)
