@@ -211,6 +211,7 @@ namespace Ixritra.Client.OneToothDifferenceCycloidalGear.OneToothDifferenceCyclo
             Application.Current.Dispatcher.BeginInvoke(
                 new Action(() =>
                 {
+                    ForceResults.Clear();
                     forceResults.ForEach(ForceResults.Add);
                 }));
         }
