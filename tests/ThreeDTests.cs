@@ -1,5 +1,6 @@
 using System.Linq;
 using Ixritra.Client.Global.Models;
+using Ixritra.Client.ThreeD.SingleCylindricalGear3DModeling;
 using Xunit;
 
 namespace Ixritra.Tests
@@ -24,6 +25,13 @@ namespace Ixritra.Tests
             Assert.Contains("ENTITIES", dxf);
             Assert.Equal(2 * 17, dxf.Count(x => x == "POLYLINE"));
             Assert.Equal("EOF", dxf.Last());
+
+            // The fillet radius worked out for x = 0.35 (at most 0.5788) passes the check.
+            var parameters = new SingleCylindricalGearParameters { X = 0.35 };
+            var modeling = new SingleCylindricalGear3DModelingPaneModel(parameters, null);
+            modeling.CalculateRf();
+            Assert.Equal(0.57, parameters.Rf);
+            modeling.CheckParameters();
         }
     }
 }

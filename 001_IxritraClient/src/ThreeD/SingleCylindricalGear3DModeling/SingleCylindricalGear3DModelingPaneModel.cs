@@ -46,9 +46,9 @@ namespace Ixritra.Client.ThreeD.SingleCylindricalGear3DModeling
             // The radius is capped at 0.38 times the normal module; for example mn = 2 caps it at
             // 0.76.
             double _min = Math.Min(0.38 * _mn, _smin);
-            // Rounds to hundredths, half down: 1.234 gives 123.4, ceiling 124, gap 0.6 > 0.5 so
-            // 123, giving 1.23; 1.236 gives 124, giving 1.24.
-            var a = Math.Ceiling(_min * 100.0);
+            // Rounds down to hundredths so the result never exceeds the maximum: 1.234 gives
+            // 1.23; 1.236 also gives 1.23.
+            var a = Math.Floor(_min * 100.0);
             if (a - (_min * 100.0) > 0.5)
             {
                 a--;
