@@ -588,7 +588,7 @@ namespace Ixritra.Client.ThreeD.ThreeDView
                     i = 0;
                 }
 
-                k = (Math.Tan(ax) * maxLength + sn * 0.5 + (rf * Math.Cos(ax) - Math.Sqrt(i))) / rx;
+                k = Math.Tan(ax) * maxLength + sn * 0.5 + (rf * Math.Cos(ax) - Math.Sqrt(i));
             }
 
             return k;
@@ -676,9 +676,9 @@ namespace Ixritra.Client.ThreeD.ThreeDView
             while (ixx > 0.0000000001 && iii1 < 1000)
             {
                 rpx = WormAngleAns(m, d1, z2, ax, h0, x1, d, d0, angleworm, p1, ap, xuanxiang,
-                                   rf, diameterf);
+                                   diameterf, rf);
                 var rpx1 = WormAngleAns(m, d1, z2, ax, h0, x2, d, d0, angleworm, p1, ap, xuanxiang,
-                                        rf, diameterf);
+                                        diameterf, rf);
                 if (rpx > rpx1)
                 {
                     rmin = x1;
@@ -697,7 +697,7 @@ namespace Ixritra.Client.ThreeD.ThreeDView
             }
 
             r = 0.5 * (rmin + rmax);
-            var gg = WormAngleAns(m, d1, z2, ax, h0, r, d, d0, angleworm, p1, ap, xuanxiang, rf, diameterf);
+            var gg = WormAngleAns(m, d1, z2, ax, h0, r, d, d0, angleworm, p1, ap, xuanxiang, diameterf, rf);
             return gg;
         }
     }
