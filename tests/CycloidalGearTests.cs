@@ -270,6 +270,9 @@ namespace Ixritra.Tests
             // The disc (extruded profile less bore and zw holes), zw output pins and zp pins.
             Assert.Contains(step, x => x.TrimStart().StartsWith("Extrude"));
             Assert.Equal(parameters.ZW + parameters.ZP, step.Count(x => x.TrimStart().StartsWith("Cylinder")));
+            // The output pins have the shaft diameter dw; the holes around them are drw.
+            Assert.Equal(parameters.ZW, step.Count(x => x.TrimStart().StartsWith(FormattableString.Invariant($"Cylinder args=[{0.5 * parameters.DW:0.######}, "))));
+            Assert.Equal(parameters.ZW, step.Count(x => x.TrimStart().StartsWith(FormattableString.Invariant($"Circle args=[{0.5 * parameters.DRW:0.######}]"))));
         }
 
         [Fact]

@@ -607,15 +607,15 @@ namespace Ixritra.Client.ThreeD.ThreeDView
                 double jiao = i * 2 * PI / zw;
                 double x = bigdw * 0.5 * Cos(jiao);
                 double y = bigdw * 0.5 * Sin(jiao);
-                TopoShape sideCircleShape2 = GlobalInstance.BrepTools.MakeCircle(new Vector3(x, y, 0), 0.5 * dw, new Vector3(0, 0, 1));
+                TopoShape sideCircleShape2 = GlobalInstance.BrepTools.MakeCircle(new Vector3(x, y, 0), 0.5 * drw, new Vector3(0, 0, 1));
                 TopoShape sideCircleFace2 = GlobalInstance.BrepTools.MakeFace(sideCircleShape2);
                 topoShapeGroup.Add(sideCircleFace2);
-                // These pins are built with diameter drw, while the holes use dw. They go into a
+                // These pins are built with diameter dw, while the holes use drw. They go into a
                 // separate compound and stay stationary in the animation.
                 TopoShape cylinderShape = GlobalInstance.BrepTools.MakeCylinder(
                     new Vector3(x, y, 0),
                     new Vector3(0, 0, 1),
-                    0.5 * drw,
+                    0.5 * dw,
                     bc,
                     360
                     );
