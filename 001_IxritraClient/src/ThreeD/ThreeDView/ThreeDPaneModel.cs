@@ -277,7 +277,7 @@ namespace Ixritra.Client.ThreeD.ThreeDView
             gearGroup3.Add(_gearshape1);
             gearGroup3.Add(_gearshape2);
             TopoShape comshape2 = GlobalInstance.BrepTools.MakeCompound(gearGroup3);
-            WriteStepFile(comshape2, "G:/mystp.stp");
+            WriteStepFile(comshape2, Path.Combine(Path.GetTempPath(), "mystp.stp"));
         }
 
         protected override void Dispose(bool disposing)
