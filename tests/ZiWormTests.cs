@@ -224,7 +224,8 @@ namespace Ixritra.Tests
         }
 
         /// <summary>
-        /// The standard thread is half the axial pitch, π·mn1/(2·cos γ) = 1.5949.
+        /// The standard thread is half the axial pitch, π·mn1/(2·cos γ) = 1.5949, and π·mn1/2 = 1.5708
+        /// normal to the thread.
         /// </summary>
         [Fact]
         public void StandardThreadIsHalfTheAxialPitch()
@@ -234,6 +235,7 @@ namespace Ixritra.Tests
             model.UseStandardSn1();
 
             Assert.Equal(1.5949, model.Parameters.Sx1Real);
+            Assert.Equal(1.5708, model.Parameters.Sn1);
         }
 
         /// <summary>

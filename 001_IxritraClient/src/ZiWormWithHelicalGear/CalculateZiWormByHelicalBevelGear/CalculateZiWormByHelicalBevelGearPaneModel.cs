@@ -522,6 +522,7 @@ namespace Ixritra.Client.ZiWormWithHelicalGear.CalculateZiWormByHelicalBevelGear
             double Sx1Real = 0.5 * Math.PI * Mn1 / Math.Cos(Gama * Math.PI / 180);
             Sx1Real = Algorithm.CalculationAccuracyFunction(Sx1Real);
             Parameters.Sx1Real = Sx1Real;
+            Parameters.Sn1 = Algorithm.CalculationAccuracyFunction(Sx1Real * Math.Cos(Gama * Math.PI / 180));
             double Dp1 = Da1 + 0.15 * D1Temp;
             double M1 = (Dp1 - D1 + (Math.PI * D1Temp - Sx1Real) /
                          Math.Tan(AlphaX * Math.PI / 180)) /
