@@ -514,8 +514,8 @@ namespace Ixritra.Client.ZiWormWithHelicalGear.CalculateZiWormByHelicalBevelGear
             double Gama = Parameters.Gama;
             double Da1 = Parameters.Da1;
 
-            double D1Temp = Mn1 / Math.Cos(Gama * Math.PI / 180);
-            double D1 = Z1 / Math.Tan(Gama * Math.PI / 180) * D1Temp;
+            double Mx = Mn1 / Math.Cos(Gama * Math.PI / 180);
+            double D1 = Z1 / Math.Tan(Gama * Math.PI / 180) * Mx;
             double AlphaN1 = Parameters.AlphaN1;
             double AlphaX = Math.Atan(Math.Tan(AlphaN1 * Math.PI / 180) /
                                       Math.Cos(Gama * Math.PI / 180)) * 180 / Math.PI;
@@ -523,16 +523,16 @@ namespace Ixritra.Client.ZiWormWithHelicalGear.CalculateZiWormByHelicalBevelGear
             Sx1Real = Algorithm.CalculationAccuracyFunction(Sx1Real);
             Parameters.Sx1Real = Sx1Real;
             Parameters.Sn1 = Algorithm.CalculationAccuracyFunction(Sx1Real * Math.Cos(Gama * Math.PI / 180));
-            double Dp1 = Da1 + 0.15 * D1Temp;
-            double M1 = (Dp1 - D1 + (Math.PI * D1Temp - Sx1Real) /
+            double M1 = Da1 + 0.15 * Mx;
+            double Dp1 = (M1 - D1 + (Math.PI * Mx - Sx1Real) /
                          Math.Tan(AlphaX * Math.PI / 180)) /
                         (1 / Math.Sin(AlphaN1 * Math.PI / 180) + 1);
-            M1 = Math.Ceiling(M1 * 10) / 10;
-            Dp1 = D1 - (Math.PI * D1Temp - Sx1Real) / Math.Tan(AlphaX * Math.PI / 180) +
-                  M1 * (1 / Math.Sin(AlphaN1 * Math.PI / 180) + 1);
-            Dp1 = Algorithm.CalculationAccuracyFunction(Dp1);
-            Parameters.Dp1 = M1;
-            Parameters.M1 = Dp1;
+            Dp1 = Math.Ceiling(Dp1 * 10) / 10;
+            M1 = D1 - (Math.PI * Mx - Sx1Real) / Math.Tan(AlphaX * Math.PI / 180) +
+                  Dp1 * (1 / Math.Sin(AlphaN1 * Math.PI / 180) + 1);
+            M1 = Algorithm.CalculationAccuracyFunction(M1);
+            Parameters.Dp1 = Dp1;
+            Parameters.M1 = M1;
         }
     }
 }
