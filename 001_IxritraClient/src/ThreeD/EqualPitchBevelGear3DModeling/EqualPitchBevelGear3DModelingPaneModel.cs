@@ -611,15 +611,15 @@ namespace Ixritra.Client.ThreeD.EqualPitchBevelGear3DModeling
             double hftheta11 = hf1 - b * System.Math.Tan(alf1);
             double hftheta22 = hf2 - b * System.Math.Tan(alf2);
 
-            double stnggg1 = ste1 * rs / re;
-            double stnggg2 = ste2 * rs / re;
-            double vnxiao1 = 0.5 * (stnggg1 - 0.5 * pi * jms) / (dbeta * dbeiaheiconfuhao);
-            double vnxiao2 = 0.5 * (stnggg2 - 0.5 * pi * jms) / (dbeta * dbeiaheiconfuhao);
+            double sts1 = ste1 * rs / re;
+            double sts2 = ste2 * rs / re;
+            double vnxiao1 = 0.5 * (sts1 - 0.5 * pi * jms) / (dbeta * dbeiaheiconfuhao);
+            double vnxiao2 = 0.5 * (sts2 - 0.5 * pi * jms) / (dbeta * dbeiaheiconfuhao);
             snas1 = Client.Global.Algorithm.snaans(ntt1, dbeiaheiconfuhao, dezhuishuai, an, vnxiao1, ddaheta11);
             snas2 = Client.Global.Algorithm.snaans(ntt2, dbeiaheiconfuhao, dezhuishuai, an, vnxiao2, ddaheta22);
-            ggap1 = pi * jms - stnggg1;
+            ggap1 = pi * jms - sts1;
             snatools1 = ggap1 - 2 * dbeta * hftheta11;
-            ggap2 = pi * jms - stnggg2;
+            ggap2 = pi * jms - sts2;
             snatools2 = ggap2 - 2 * dbeta * hftheta22;
         }
     }

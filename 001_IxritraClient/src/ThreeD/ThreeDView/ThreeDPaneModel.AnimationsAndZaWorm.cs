@@ -362,11 +362,11 @@ namespace Ixritra.Client.ThreeD.ThreeDView
             var percruve = GlobalInstance.BrepTools.MakeWire(cximaywire);
             GlobalInstance.BrepTools.MakeFace(percruve);
             var mllh = GlobalInstance.BrepTools.MakeSpline(pointss);
-            var maybeinvilid = GlobalInstance.BrepTools.Sweep(percruve, mllh, true);
+            var sweptShape = GlobalInstance.BrepTools.Sweep(percruve, mllh, true);
             var toporightsur = GlobalInstance.BrepTools.MakeSurfaceFromPoints(pointsml, nume2, nume1);
             var topoleftsur = GlobalInstance.BrepTools.MakeSurfaceFromPoints(pointsmr, nume2, nume1);
             var fencishe = GlobalInstance.BrepTools.MakeCompound(toporightsur, topoleftsur);
-            var spolit = GlobalInstance.BrepTools.MakeSplit(maybeinvilid, fencishe);
+            var spolit = GlobalInstance.BrepTools.MakeSplit(sweptShape, fencishe);
 
             spolit = FindBigstSolid(spolit, 0);
 

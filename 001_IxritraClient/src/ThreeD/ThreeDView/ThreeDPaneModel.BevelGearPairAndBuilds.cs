@@ -157,7 +157,7 @@ namespace Ixritra.Client.ThreeD.ThreeDView
             double th1 = TH;
             double th2 = th;
             double iq;
-            List<Vector3> xxx = new List<Vector3>();
+            List<Vector3> surfacePoints = new List<Vector3>();
             List<Vector3> yyy = new List<Vector3>();
             double R3 = lan * tt / lg;
             double thetaa2 = thtaa - thta;
@@ -217,14 +217,14 @@ namespace Ixritra.Client.ThreeD.ThreeDView
                     double fy = Math.Cos(cx) * 0.5 * xm;
                     double gz = -R * Math.Cos(thetaf2) / Math.Cos(thtaf) + 0.5 * xm * Math.Tan(thtaf);
                     double hz = gz;
-                    xxx.Add(new Vector3(dx, dy, gz));
+                    surfacePoints.Add(new Vector3(dx, dy, gz));
                     yyy.Add(new Vector3(ey, fy, hz));
                 }
             }
 
             // Points are added row by row, j10 per row, and i10 rows in all, so the grid sizes
             // passed here must stay in that same order as the loops.
-            wire1 = GlobalInstance.BrepTools.MakeSurfaceFromPoints(xxx, j10, i10);
+            wire1 = GlobalInstance.BrepTools.MakeSurfaceFromPoints(surfacePoints, j10, i10);
             wire2 = GlobalInstance.BrepTools.MakeSurfaceFromPoints(yyy, j10, i10);
             //通过面生成实体
             TopoShape solid1 = GlobalInstance.BrepTools.MakeThicken(wire1, 0.01);

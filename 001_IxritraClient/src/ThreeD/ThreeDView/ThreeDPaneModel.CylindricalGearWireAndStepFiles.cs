@@ -49,8 +49,8 @@ namespace Ixritra.Client.ThreeD.ThreeDView
             Vector3 rp2fd = new Vector3(0, 0, 0);
             // Angular pitch; for 24 teeth this is about 0.2618 rad.
             double theta = 2 * Math.PI / z1;
-            Vector3 aaaa = new Vector3(0, 0, 1);
-            Vector3 aaaaa = new Vector3(0, 0, 0);
+            Vector3 axisZ = new Vector3(0, 0, 1);
+            Vector3 origin = new Vector3(0, 0, 0);
             double z = 0;
             TopoShapeGroup tsg = new TopoShapeGroup();
             List<Vector3> arg = new List<Vector3>();
@@ -215,7 +215,7 @@ namespace Ixritra.Client.ThreeD.ThreeDView
                         Vector3 rootStart =Methods.CheckIfEquals(rf,0)?new Vector3(yz2, zdc2, zc):new Vector3(lz1, lz2, zc);
                         // The root arc runs from this tooth's right fillet start to the point left
                         // in rp2d by the previous tooth, so teeth must be built in order.
-                        arc1 = GlobalInstance.BrepTools.MakeArc(rootStart, rp2d, aaaaa, aaaa);
+                        arc1 = GlobalInstance.BrepTools.MakeArc(rootStart, rp2d, origin, axisZ);
                         // Hands this tooth's left fillet start on to the next tooth's root arc.
                         rp2d=Methods.CheckIfEquals(rf,0)?new Vector3(yz1, zdc1, zc):new Vector3(lx3, ly3, zc);
                     }
@@ -249,7 +249,7 @@ namespace Ixritra.Client.ThreeD.ThreeDView
                         // cp2d is kept after the loop; the last tooth's closing arc needs it.
                         cp2d =Methods.CheckIfEquals(ra,0)?new Vector3(yz2, zdc2, zc):spz1;
                         Vector3 tipStart=Methods.CheckIfEquals(ra,0)?new Vector3(yz1, zdc1, zc):spz2;
-                        arc2 = GlobalInstance.BrepTools.MakeArc(tipStart, cp2d, aaaaa, aaaa);
+                        arc2 = GlobalInstance.BrepTools.MakeArc(tipStart, cp2d, origin, axisZ);
                         jl = 1;
                     }
                     rb+=(realra-realrf)/199;
@@ -273,7 +273,7 @@ namespace Ixritra.Client.ThreeD.ThreeDView
                 }
                 else
                 {
-                    arc2= GlobalInstance.BrepTools.MakeArc(rp2fd, cp2d, aaaaa, aaaa);
+                    arc2= GlobalInstance.BrepTools.MakeArc(rp2fd, cp2d, origin, axisZ);
                     tsg.Add(arc2);
                 }
                 

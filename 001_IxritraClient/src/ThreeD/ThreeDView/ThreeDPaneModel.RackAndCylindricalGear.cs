@@ -578,8 +578,8 @@ namespace Ixritra.Client.ThreeD.ThreeDView
 
                     if (Methods.CheckIfEquals(yf, a1))
                     {
-                        var topoxcvceprint = new Point(0, 0, h0);
-                        var topoxcvceprint1 = new Point(0, 0, h0);
+                        var endPoint = new Point(0, 0, h0);
+                        var endPoint1 = new Point(0, 0, h0);
                         if (ra > 0)
                         {
                             var xtheta = Math.Acos(((0.5 * da - ra) * (0.5 * da - ra) + 0.25 * yf * yf - ra * ra) / ((0.5 * da - ra) * yf));
@@ -602,12 +602,12 @@ namespace Ixritra.Client.ThreeD.ThreeDView
                                 pointlist1.Add(new Point(xpoint, ypoint, h0));
                             }
 
-                            topoxcvceprint = new Point(xxpoint,yypoint,h0);
-                            topoxcvceprint1 = new Point(xpoint,ypoint,h0);
+                            endPoint = new Point(xxpoint,yypoint,h0);
+                            endPoint1 = new Point(xpoint,ypoint,h0);
                         }
-                        pend = Methods.CheckIfEquals(ra, 0) ? new Point(xx00, yy00, h0) : topoxcvceprint;
+                        pend = Methods.CheckIfEquals(ra, 0) ? new Point(xx00, yy00, h0) : endPoint;
 
-                        var pend1 = Methods.CheckIfEquals(ra, 0) ? new Point(x00, y00, h0) : topoxcvceprint1;
+                        var pend1 = Methods.CheckIfEquals(ra, 0) ? new Point(x00, y00, h0) : endPoint1;
                         curvelineatip = GlobalInstance.BrepTools.MakeArc(pend1,pend,centrepoint,yaxis);
                         i = 1;
                     }

@@ -251,19 +251,19 @@ namespace Ixritra.Client.ThreeD.ThreeDView
             TopoShape cutshape1 = GlobalInstance.BrepTools.MakeSplit(revolshape1,wires_all);
             //MakeSplit工具得到的实际上是一个复合体，先把复合体转换成实体集，再对实体集进行求模运算。
             TopoExplor toppare1 = new TopoExplor();
-            TopoShapeGroup scsg1 = toppare1.ExplorSolids(cutshape1);
-            int kjks1 = scsg1.Size();
+            TopoShapeGroup solids1 = toppare1.ExplorSolids(cutshape1);
+            int solidCount1 = solids1.Size();
             TopoShapeProperty properties1 = new TopoShapeProperty();
             List<double> numbers1 = new List<double>();
 
-            for (int i = 0; i < kjks1; i++)
+            for (int i = 0; i < solidCount1; i++)
             {
-                properties1.SetShape(scsg1.GetTopoShape(i));
+                properties1.SetShape(solids1.GetTopoShape(i));
 
                 // Get the volume of each shape, add it to the list
                 numbers1.Add(properties1.SolidVolume());
             }
-            List<double> ekdnvekd1 = numbers1.ToList();
+            List<double> volumes1 = numbers1.ToList();
             // Sort the list in descending order
             numbers1.Sort((double x, double y) => { return y.CompareTo(x); });
 
@@ -274,11 +274,11 @@ namespace Ixritra.Client.ThreeD.ThreeDView
             if (numbers1.Count >= 2)
             {
                 double secondLargeNumber = numbers1[1];
-                // FindIndex works on the unsorted copy, so jod1 indexes scsg1 directly; if no
+                // FindIndex works on the unsorted copy, so jod1 indexes solids1 directly; if no
                 // volume matches, it returns -1 and GetTopoShape below receives -1.
-                jod1 = ekdnvekd1.FindIndex(x => Methods.CheckIfEquals(x, secondLargeNumber));
+                jod1 = volumes1.FindIndex(x => Methods.CheckIfEquals(x, secondLargeNumber));
             }
-            cutshape1 = scsg1.GetTopoShape(jod1);
+            cutshape1 = solids1.GetTopoShape(jod1);
             //Build the teeth-group which contains single tooth.
              teethGroup = new TopoShapeGroup();
              singleToothGroup = new TopoShapeGroup();
@@ -598,19 +598,19 @@ namespace Ixritra.Client.ThreeD.ThreeDView
             TopoShape cutshape1 = GlobalInstance.BrepTools.MakeSplit(revolshape1,wires_all);
             //MakeSplit工具得到的实际上是一个复合体，先把复合体转换成实体集，再对实体集进行求模运算。
             TopoExplor toppare1 = new TopoExplor();
-            TopoShapeGroup scsg1 = toppare1.ExplorSolids(cutshape1);
-            int kjks1 = scsg1.Size();
+            TopoShapeGroup solids1 = toppare1.ExplorSolids(cutshape1);
+            int solidCount1 = solids1.Size();
             TopoShapeProperty properties1 = new TopoShapeProperty();
             List<double> numbers1 = new List<double>();
 
-            for (int i = 0; i < kjks1; i++)
+            for (int i = 0; i < solidCount1; i++)
             {
-                properties1.SetShape(scsg1.GetTopoShape(i));
+                properties1.SetShape(solids1.GetTopoShape(i));
 
                 // Get the volume of each shape, add it to the list
                 numbers1.Add(properties1.SolidVolume());
             }
-            List<double> ekdnvekd1 = numbers1.ToList();
+            List<double> volumes1 = numbers1.ToList();
             // Sort the list in descending order
             numbers1.Sort((double x, double y) => { return y.CompareTo(x); });
 
@@ -619,10 +619,10 @@ namespace Ixritra.Client.ThreeD.ThreeDView
             if (numbers1.Count >= 2)
             {
                 double secondLargeNumber = numbers1[1];
-                // Index is looked up in the unsorted volume list so it matches the order of scsg1.
-                jod1 = ekdnvekd1.FindIndex(x => Methods.CheckIfEquals(x, secondLargeNumber));
+                // Index is looked up in the unsorted volume list so it matches the order of solids1.
+                jod1 = volumes1.FindIndex(x => Methods.CheckIfEquals(x, secondLargeNumber));
             }
-            cutshape1 = scsg1.GetTopoShape(jod1);
+            cutshape1 = solids1.GetTopoShape(jod1);
             //Build the teeth-group which contains single tooth.
              teethGroup = new TopoShapeGroup();
              singleToothGroup = new TopoShapeGroup();
