@@ -595,8 +595,8 @@ namespace Ixritra.Client.MainWindow
                             // stay in the Wk deviation fields either way.
                             double K = double.Parse(lines[15]);
                             double K1 = double.Parse(lines[16]);
-                            double ajw = double.Parse(lines[17]);
-                            if ((int)ajw == 0)
+                            double measurementFlag = double.Parse(lines[17]);
+                            if ((int)measurementFlag == 0)
                             {
                                 p0.K1 = (int)K;
                                 p0.K2 = (int)K1;
@@ -684,7 +684,7 @@ namespace Ixritra.Client.MainWindow
                             // deviations are the differences from the nominal value. For example,
                             // with a nominal M of 50.20 and a max-limit M of 50.25, the upper
                             // deviation is 0.05.
-                            if ((int)ajw == 0)
+                            if ((int)measurementFlag == 0)
                             {
                                 double Wk11 = p0.Wk1;
                                 double Wk22 = p0.Wk2;
@@ -994,8 +994,8 @@ namespace Ixritra.Client.MainWindow
                             p1.Di3 = double.Parse(inp.ReadLine());
                             // This flag decides whether the next line is input power (0) or
                             // torque. The other quantity is derived after the speed is read.
-                            double ajx = double.Parse(inp.ReadLine());
-                            if ((int)ajx == 0)
+                            double powerOrTorqueFlag = double.Parse(inp.ReadLine());
+                            if ((int)powerOrTorqueFlag == 0)
                             {
                                 p1.InputPower = double.Parse(inp.ReadLine());
                             }
@@ -1005,7 +1005,7 @@ namespace Ixritra.Client.MainWindow
                             }
                             p1.InputSpeed = double.Parse(inp.ReadLine());
                             double n1 = p1.InputSpeed;
-                            if ((int)ajx == 0)
+                            if ((int)powerOrTorqueFlag == 0)
                             {
                                 double p1InputPower = p1.InputPower;
                                 // Uses T = 9549·P/n with P in kW and n in rpm, giving N·m. For

@@ -1326,7 +1326,7 @@ namespace Ixritra.Client.Global.Models {
             var deltaRP = DeltaRP;
             var deltaRRP = DeltaRRP;
             // Fixed material constants, taken from neither settings nor user input.
-            const double Μ = 0.3;
+            const double μ = 0.3;
             const double E = 206000;
             var bC = BC;
             var dSP = DSP;
@@ -1338,7 +1338,7 @@ namespace Ixritra.Client.Global.Models {
                                                        r,
                                                        deltaRP,
                                                        deltaRRP,
-                                                       Μ,
+                                                       μ,
                                                        E,
                                                        bC,
                                                        dSP,
@@ -1434,7 +1434,7 @@ namespace Ixritra.Client.Global.Models {
                                                                  cDW,
                                                                  zW,
                                                                  DRW,
-                                                                 Μ,
+                                                                 μ,
                                                                  E,
                                                                  bC,
                                                                  a,

@@ -1091,12 +1091,12 @@ namespace Ixritra.Client.InvoluteSpline.InvoluteSplineCheck
         {
             double ZA = Parameters.z1;
             double alphaAR = Parameters.Alphan;
-            double MABM = Parameters.mn;
+            double mn = Parameters.mn;
             double beta = Parameters.Beta;
-            double BAB = Parameters.b1;
-            double DAA = Parameters.da1;
-            double DAB = Parameters.df1;
-            double DAC = Parameters.da2;
+            double b1 = Parameters.b1;
+            double da1 = Parameters.da1;
+            double df1 = Parameters.df1;
+            double da2 = Parameters.da2;
             double T = Parameters.T;
             double k1Coefficient = Parameters.k1Coefficient;
             double k2Coefficient = Parameters.k2Coefficient;
@@ -1114,7 +1114,7 @@ namespace Ixritra.Client.InvoluteSpline.InvoluteSplineCheck
             double beta1 = beta * Math.PI / 180;
 
             // 调用计算方法
-            Algorithm.InvoluteSplineStrengthCalculation(ZA, alphaN, MABM, beta1, BAB, DAA, DAB, DAC, T, k1Coefficient, k2Coefficient, k3Coefficient, k4Coefficient, sigmasArg, rhof1, xn1, sigmabArg, sigmahp1, sigmahp2, w,
+            Algorithm.InvoluteSplineStrengthCalculation(ZA, alphaN, mn, beta1, b1, da1, df1, da2, T, k1Coefficient, k2Coefficient, k3Coefficient, k4Coefficient, sigmasArg, rhof1, xn1, sigmabArg, sigmahp1, sigmahp2, w,
                                                         out double sigmaH, out _, out _, out double ft, out double sigmaHp, out double strengthSh,
                                                         out double sigmaF, out double sigmaFp, out double strengthSf, out double tauFMax,
                                                         out double tauFp, out double strengthStau, out double sh1, out double sh2, out double sigmaV,

@@ -504,10 +504,10 @@ namespace Ixritra.Client.ThreeD.ThreeDView
             #region 齿环的位置绕z轴旋转
 
             //获得平面旋转角度
-            var hxdjwzz = Algorithm.jt2ans(z2, z3, ap, mn, bety, xn2, xn3, an);
+            var backlash = Algorithm.jt2ans(z2, z3, ap, mn, bety, xn2, xn3, an);
             //获得齿轮3的绕z轴自转角度
             var hxringnew = ans * z2 / z3 + (-1 + z3 / z2) / (z3 / z2) * (invaalphat - invap) * 180 / pi -
-                        hxdjwzz * 180 / (pi * ap * z3 / (z3 - z2));
+                        backlash * 180 / (pi * ap * z3 / (z3 - z2));
             //获得齿轮3的位置
             var pointorigin = new Vector3(0.0, 0.0, 0.0);
             var matrix2 = matrixBuilder.MakeRotation(hxringnew, vector, pointorigin);
@@ -599,9 +599,9 @@ namespace Ixritra.Client.ThreeD.ThreeDView
             var invaalphat = Math.Tan(alphat) - alphat;
             var ans = 180 + (1 + Z2 / Z1) / (Z2 / Z1) * (invaalphat - inva) * 180 / pi;
 
-            var hxdjwzz = Algorithm.jt2ans(Z2, Z3, ap, mn, bety, xn2, xn3, an);
+            var backlash = Algorithm.jt2ans(Z2, Z3, ap, mn, bety, xn2, xn3, an);
             var hxringnew = ans * Z2 / Z3 + (-1 + Z3 / Z2) / (Z3 / Z2) * (invaalphat - invap) * 180 / pi -
-                            hxdjwzz * 180 / (pi * ap * Z3 / (Z3 - Z2));
+                            backlash * 180 / (pi * ap * Z3 / (Z3 - Z2));
 
             Vector3 pointOrigin = new Vector3(0.0, 0.0, 0.0);
             matrix = matrixBuilder.MakeRotation(hxringnew, rotadaxis, pointOrigin);
@@ -636,15 +636,15 @@ namespace Ixritra.Client.ThreeD.ThreeDView
         //保存AnyCAD模型到文件时，选择要保存的路径文件
         private string OpenSaveStepFileDialog(string info)
         {
-            var openFileDialog = new SaveFileDialog
+            var saveFileDialog = new SaveFileDialog
             {
                 Filter = ConstantValues.StepFileFilter,
                 FileName = Methods.GenerateDefaultFileName(info, "stp")
             };
-            var answer = openFileDialog.ShowDialog();
+            var answer = saveFileDialog.ShowDialog();
             // Returns null on cancel. Callers have to check for it before writing.
             if (answer != true) return null;
-            var fileName = openFileDialog.FileName;
+            var fileName = saveFileDialog.FileName;
             return fileName;
         }
         #endregion
