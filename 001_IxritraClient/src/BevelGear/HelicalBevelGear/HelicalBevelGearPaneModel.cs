@@ -31,7 +31,7 @@ namespace Ixritra.Client.BevelGear.HelicalBevelGear
 
         /// <summary>
         /// Resets the tooth form to a 20 degree pressure angle, addendum factor 1 and dedendum
-        /// factor 1.2. Beta is left for the algorithm to set through x1m.
+        /// factor 1.2. Beta is left for the algorithm to set through beta.
         /// </summary>
         private void AutoCalculateStep1()
         {
@@ -49,14 +49,14 @@ namespace Ixritra.Client.BevelGear.HelicalBevelGear
             var Jn_min = this.Parameters.MinJn;
             // Sent in as 1 and read back after the call; the value written back becomes Beta, so
             // the by-ref result is the spiral angle used downstream.
-            var x1m = 1D;
+            var beta = 1D;
 
             StraightBevelGearModificationCoefficients(
                 ha, hf, me, z1, z2,
-                sigma, Jn_min, ref x1m, out var b,
+                sigma, Jn_min, ref beta, out var b,
                 out var x1, out var xt1, out var ha1, out var ha2);
 
-            this.Parameters.Beta = x1m;
+            this.Parameters.Beta = beta;
             this.Parameters.B = b;
             this.Parameters.X1 = x1;
             this.Parameters.Xt1 = xt1;

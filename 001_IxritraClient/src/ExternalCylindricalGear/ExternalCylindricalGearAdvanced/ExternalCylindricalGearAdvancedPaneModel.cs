@@ -356,28 +356,28 @@ namespace Ixritra.Client.ExternalCylindricalGear.ExternalCylindricalGearAdvanced
             // The pin diameters are chosen from each gear's own shift and tip diameter. The
             // nominal M comes from the design shift Xn, while the limits come from the shifts
             // equivalent to the Wk limits.
-            double pstmax = Algorithm.dpauto(z1, alpha, space, xn1, mn, da1, belta);
-            double pstmin = Algorithm.dpauto(z2, alpha, space, xn2, mn, da2, belta);
-            double dpsx1 = Algorithm.xtom(belta, alpha, mn, z1, xn1, space, pstmax);
-            double dpsx2 = Algorithm.xtom(belta, alpha, mn, z2, xn2, space, pstmin);
-            double dpsxk1Upper = Algorithm.xtom(belta, alpha, mn, z1, xk1Upper, space, pstmax);
-            double dpsxk2Upper = Algorithm.xtom(belta, alpha, mn, z2, xk2Upper, space, pstmin);
-            double dpsxk1Lower = Algorithm.xtom(belta, alpha, mn, z1, xk1Lower, space, pstmax);
-            double dpsxk2Lower = Algorithm.xtom(belta, alpha, mn, z2, xk2Lower, space, pstmin);
-            Parameters.Dp1 = pstmax;
-            Parameters.Dp2 = pstmin;
-            Parameters.M1 = dpsx1;
-            Parameters.M2 = dpsx2;
-            Parameters.RecommendedDp1 = pstmax;
-            Parameters.RecommendedDp2 = pstmin;
-            Parameters.RecommendedM1 = dpsx1;
-            Parameters.RecommendedM2 = dpsx2;
+            double dp1 = Algorithm.dpauto(z1, alpha, space, xn1, mn, da1, belta);
+            double dp2 = Algorithm.dpauto(z2, alpha, space, xn2, mn, da2, belta);
+            double m1 = Algorithm.xtom(belta, alpha, mn, z1, xn1, space, dp1);
+            double m2 = Algorithm.xtom(belta, alpha, mn, z2, xn2, space, dp2);
+            double dpsxk1Upper = Algorithm.xtom(belta, alpha, mn, z1, xk1Upper, space, dp1);
+            double dpsxk2Upper = Algorithm.xtom(belta, alpha, mn, z2, xk2Upper, space, dp2);
+            double dpsxk1Lower = Algorithm.xtom(belta, alpha, mn, z1, xk1Lower, space, dp1);
+            double dpsxk2Lower = Algorithm.xtom(belta, alpha, mn, z2, xk2Lower, space, dp2);
+            Parameters.Dp1 = dp1;
+            Parameters.Dp2 = dp2;
+            Parameters.M1 = m1;
+            Parameters.M2 = m2;
+            Parameters.RecommendedDp1 = dp1;
+            Parameters.RecommendedDp2 = dp2;
+            Parameters.RecommendedM1 = m1;
+            Parameters.RecommendedM2 = m2;
             // The stored M deviations are relative to the nominal M and are passed through
             // CalculationAccuracyFunction, like the values in AdjustPinDiameter.
-            Parameters.M1Deviation.Upper = Algorithm.CalculationAccuracyFunction(dpsxk1Upper - dpsx1);
-            Parameters.M1Deviation.Lower = Algorithm.CalculationAccuracyFunction(dpsxk1Lower - dpsx1);
-            Parameters.M2Deviation.Upper = Algorithm.CalculationAccuracyFunction(dpsxk2Upper - dpsx2);
-            Parameters.M2Deviation.Lower = Algorithm.CalculationAccuracyFunction(dpsxk2Lower - dpsx2);
+            Parameters.M1Deviation.Upper = Algorithm.CalculationAccuracyFunction(dpsxk1Upper - m1);
+            Parameters.M1Deviation.Lower = Algorithm.CalculationAccuracyFunction(dpsxk1Lower - m1);
+            Parameters.M2Deviation.Upper = Algorithm.CalculationAccuracyFunction(dpsxk2Upper - m2);
+            Parameters.M2Deviation.Lower = Algorithm.CalculationAccuracyFunction(dpsxk2Lower - m2);
         }
 
         private void CalculateModificationCoefficient()

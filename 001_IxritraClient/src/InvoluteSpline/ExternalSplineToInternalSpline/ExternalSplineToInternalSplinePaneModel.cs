@@ -979,13 +979,13 @@ namespace Ixritra.Client.InvoluteSpline.ExternalSplineToInternalSpline
 
             var db1 = mt*Math.Cos(alphatRad);
 
-            double mnMinimum;
-            double msMinimum;
+            double interference1;
+            double interference2;
 
             // The minimum values from the interference check come back through the out parameters
             // and are stored as Interference1 and Interference2.
             Algorithm.InvoluteSplineInvoluteInterference(z1, mn, beta, alphan, da1, df1, da2, df2, Rhof1,
-                Rhof2, out mnMinimum, out msMinimum);
+                Rhof2, out interference1, out interference2);
 
             var cutting1 =  Algorithm.rootcutans2019(z1, mn, beta, alphan, df1, Rhof1);
 
@@ -1015,8 +1015,8 @@ namespace Ixritra.Client.InvoluteSpline.ExternalSplineToInternalSpline
             Parameters.H2 = Algorithm.CalculationAccuracyFunction(H2);
             Parameters.db1 = Algorithm.CalculationAccuracyFunction(db1);
             Parameters.db2 = Algorithm.CalculationAccuracyFunction(db1);
-            Parameters.Interference1 = mnMinimum;
-            Parameters.Interference2 = msMinimum;
+            Parameters.Interference1 = interference1;
+            Parameters.Interference2 = interference2;
             Parameters.daMeasuring2 = Algorithm.CalculationAccuracyFunction(da2 - db1);
             Parameters.Cutting1 = cutting1;
             Parameters.sa1 = sa1x;

@@ -57,13 +57,13 @@ namespace Ixritra.Client.NgwPlanetaryGearTrain.CalculateTeethNumber
             // Transverse pressure angle from a 20 degree normal angle. The 24 degree angle below
             // is used as the working angle for the center distance.
             var alphaT = Math.Atan(Math.Tan(20 / 180.0 * Math.PI) / Math.Cos(beta * Math.PI / 180.0));
-            var pi = 0;
+            var schemeCount = 0;
             var k = 0;
             var tmpZ = z1;
             var alpha = Math.Atan(Math.Tan(24 / 180.0 * Math.PI) / Math.Cos(beta * Math.PI / 180.0));
-            // Stops once at least 10 schemes exist or 100 sun tooth counts have been tried. pi is
-            // checked only between sun counts, so it can end above 10.
-            while (pi < 10 && k < 100)
+            // Stops once at least 10 schemes exist or 100 sun tooth counts have been tried.
+            // schemeCount is checked only between sun counts, so it can end above 10.
+            while (schemeCount < 10 && k < 100)
             {
                 k++;
                 // Ring teeth come from i = 1 + z3/z1 at the low end of the error band. Example: z1
@@ -97,7 +97,7 @@ namespace Ixritra.Client.NgwPlanetaryGearTrain.CalculateTeethNumber
                 for (var p = 2; p < 7; p++)
                     if (Math.Abs((tmpZ + z3) % p) < 1e-7)
                     {
-                        pi++;
+                        schemeCount++;
                         OutputParametersCollection.Add(new CalculateTeethNumberDialogOutputParameters
                         {
                             GearRatio = tmpGearRatio,
@@ -139,7 +139,7 @@ namespace Ixritra.Client.NgwPlanetaryGearTrain.CalculateTeethNumber
                         for (var p = 2; p < 7; p++)
                             if (Math.Abs((tmpZ + z3) % p) < 1e-7)
                             {
-                                pi++;
+                                schemeCount++;
                                 OutputParametersCollection.Add(new CalculateTeethNumberDialogOutputParameters
                                 {
                                     GearRatio = tmpGearRatio,
@@ -156,12 +156,12 @@ namespace Ixritra.Client.NgwPlanetaryGearTrain.CalculateTeethNumber
                 }
 
                 tmpZ = tmpZ + 1;
-                // Setting pi past the limit ends the search. The message appears once and no
-                // larger sun count is tried.
-                if (pi == 0)
+                // Setting schemeCount past the limit ends the search. The message appears once and
+                // no larger sun count is tried.
+                if (schemeCount == 0)
                 {
                     ModalMessageBox.Show("没有找到满足要求的方案.", MessageLevels.Error);
-                    pi = 100;
+                    schemeCount = 100;
                 }
             }
         }

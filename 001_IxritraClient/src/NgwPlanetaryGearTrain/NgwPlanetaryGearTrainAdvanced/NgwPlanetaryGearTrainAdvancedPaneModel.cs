@@ -264,9 +264,9 @@ namespace Ixritra.Client.NgwPlanetaryGearTrain.NgwPlanetaryGearTrainAdvanced
             #endregion
             #endregion
             #region 基本参数中心距分配情况
-            double ha1star, ha2star, ha3star, hf1star, hf2star, hf3star, sts2st3;
+            double ha1star, ha2star, ha3star, hf1star, hf2star, hf3star, u;
             Algorithm.CalculationNgwResultBasicParameter(z1, z2, z3, mn, alphan, beta, da1, da2, da3, df1, df2, df3, k1, k2, k3, wk1, wk2, wk3, out xn1, out xn2, out xn3, out ha1star,
-                out ha2star, out ha3star, out hf1star, out hf2star, out hf3star, out var st1, out var st2, out var st3, out sts2st3);
+                out ha2star, out ha3star, out hf1star, out hf2star, out hf3star, out var st1, out var st2, out var st3, out u);
             Parameters.Xn1 = xn1;
             Parameters.Xn2 = xn2;
             Parameters.Xn3 = xn3;
@@ -279,7 +279,7 @@ namespace Ixritra.Client.NgwPlanetaryGearTrain.NgwPlanetaryGearTrainAdvanced
             Parameters.HfStar1 = hf1star;
             Parameters.HfStar2 = hf2star;
             Parameters.HfStar3 = hf3star;
-            Parameters.U = sts2st3;
+            Parameters.U = u;
             // The root clearance coefficient is the dedendum coefficient minus the addendum
             // coefficient. For example, 1.25 − 1.0 = 0.25.
             Parameters.CnStar1 = hf1star - ha1star;

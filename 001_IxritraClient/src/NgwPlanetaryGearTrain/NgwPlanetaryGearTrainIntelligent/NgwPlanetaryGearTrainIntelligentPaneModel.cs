@@ -55,7 +55,7 @@ namespace Ixritra.Client.NgwPlanetaryGearTrain.NgwPlanetaryGearTrainIntelligent
             #region  齿顶高系数 齿根高系数
             // The same mn-dependent value is stored as HfStar by both step-1 methods, while HaStar
             // is fixed at 1. mn = 0.8 gives 1.35, and mn = 1 already takes 1.25.
-            double hastar = mn < 1 ? 1.35 : 1.25;
+            double hfstar = mn < 1 ? 1.35 : 1.25;
             #endregion
             #region 几何验算的参数
             // Every one of these is passed to NgwGeometryChecking as zero. s1k1k and s1k21 are
@@ -104,11 +104,11 @@ namespace Ixritra.Client.NgwPlanetaryGearTrain.NgwPlanetaryGearTrainIntelligent
             double rectifiedWK2;// 外齿轮2的齿厚的修正/理论齿数
             double rectifiedWK3;// 内齿轮3的齿厚的修正/理论齿数
 
-            // This overload takes n and hastar. Its results overwrite the Da, Df, K and Wk that
+            // This overload takes n and hfstar. Its results overwrite the Da, Df, K and Wk that
             // CalculateGeometricalParameters stored, but the Recommended* values from that earlier
             // pass are left as they were.
             Algorithm.NgwGeometricCalculation(z1, z2, z3, alphan, beta, mn,
-                n, hastar, xn1, xn2, xn3, r0,
+                n, hfstar, xn1, xn2, xn3, r0,
                  out da1, out da2, out da3, out df1, out df2, out df3,
                  out rectifiedK1, out rectifiedK2, out rectifiedK3,
                  out rectifiedWK1, out rectifiedWK2, out rectifiedWK3);
@@ -608,7 +608,7 @@ namespace Ixritra.Client.NgwPlanetaryGearTrain.NgwPlanetaryGearTrainIntelligent
             double alphan = Parameters.AlphaN;
             double beta = Parameters.Beta;
             double mn = Parameters.Mn;
-            double hastar = mn < 1 ? 1.35 : 1.25;
+            double hfstar = mn < 1 ? 1.35 : 1.25;
             // The cast keeps the ratio fractional: z1 = 20 and z2 = 31 give 1.55, not 1. z1 = 0
             // gives infinity rather than an exception.
             double u = z2 / (double)z1;
@@ -652,9 +652,9 @@ namespace Ixritra.Client.NgwPlanetaryGearTrain.NgwPlanetaryGearTrainIntelligent
             Parameters.HaStar1 = 1;
             Parameters.HaStar2 = 1;
             Parameters.HaStar3 = 1;
-            Parameters.HfStar1 = hastar;
-            Parameters.HfStar2 = hastar;
-            Parameters.HfStar3 = hastar;
+            Parameters.HfStar1 = hfstar;
+            Parameters.HfStar2 = hfstar;
+            Parameters.HfStar3 = hfstar;
         }
         private void CalculateAccuracyGrade()
         {
@@ -664,14 +664,14 @@ namespace Ixritra.Client.NgwPlanetaryGearTrain.NgwPlanetaryGearTrainIntelligent
             double n = Parameters.InputSpeed;
             // The integer result is cast straight to the enum, so it must be one of the defined
             // grades.
-            var q = (CylindricalGearAccuracyGrades)Algorithm.RecommendedGearAccuracy(z1, beta, mn, n, out var tpft1, out var tpft2);
+            var q = (CylindricalGearAccuracyGrades)Algorithm.RecommendedGearAccuracy(z1, beta, mn, n, out var ra1, out var ra2);
             // Setting Q is what OnParametersPropertyChanged reacts to, and that calls
             // CalculateAccuracyParameters.
             Parameters.Q = q;
-            Parameters.Ra1 = tpft1;
-            Parameters.Ra2 = tpft2;
+            Parameters.Ra1 = ra1;
+            Parameters.Ra2 = ra2;
             // The ring gear gets the same value as the planet gear.
-            Parameters.Ra3 = tpft2;
+            Parameters.Ra3 = ra2;
         }
         private void CalculateAccuracyParameters()
         {
@@ -799,7 +799,7 @@ namespace Ixritra.Client.NgwPlanetaryGearTrain.NgwPlanetaryGearTrainIntelligent
             double alphan = Parameters.AlphaN;
             double beta = Parameters.Beta;
             double mn = Parameters.Mn;
-            double hastar = mn < 1 ? 1.35 : 1.25;
+            double hfstar = mn < 1 ? 1.35 : 1.25;
             // Unlike AutoCalculateStep1, this keeps the APrime and minimum backlash already in
             // Parameters, and derives the shift coefficients from them. APrime and B are not
             // written.
@@ -837,9 +837,9 @@ namespace Ixritra.Client.NgwPlanetaryGearTrain.NgwPlanetaryGearTrainIntelligent
             Parameters.HaStar1 = 1;
             Parameters.HaStar2 = 1;
             Parameters.HaStar3 = 1;
-            Parameters.HfStar1 = hastar;
-            Parameters.HfStar2 = hastar;
-            Parameters.HfStar3 = hastar;
+            Parameters.HfStar1 = hfstar;
+            Parameters.HfStar2 = hfstar;
+            Parameters.HfStar3 = hfstar;
         }
 
     }

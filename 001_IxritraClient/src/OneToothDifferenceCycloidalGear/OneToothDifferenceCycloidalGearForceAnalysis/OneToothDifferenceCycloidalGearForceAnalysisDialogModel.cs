@@ -168,7 +168,7 @@ namespace Ixritra.Client.OneToothDifferenceCycloidalGear.OneToothDifferenceCyclo
             double a = Parameters.A;
             double rp = Parameters.RP;
             double rrp = Parameters.RRP;
-            double t = 0.3;
+            double μ = 0.3;
             double e = 206000.0;
             double bc = Parameters.BC;
             double dsp = Parameters.DSP;
@@ -188,7 +188,7 @@ namespace Ixritra.Client.OneToothDifferenceCycloidalGear.OneToothDifferenceCyclo
             for (int i = 0; i < step; ++i)
             {
                 double phi, deltaI, deltaPhi, fi;
-                Algorithm.CycloidalWheelFCalculation(i, t0, a, zp, zc, rp, t,
+                Algorithm.CycloidalWheelFCalculation(i, t0, a, zp, zc, rp, μ,
                     e, rrp, bc, dsp, deltaRrp, deltaRp, out phi, out deltaI, out deltaPhi, out fi);
                 forceResults.Add(new OTDCG_ForceResult
                 {
