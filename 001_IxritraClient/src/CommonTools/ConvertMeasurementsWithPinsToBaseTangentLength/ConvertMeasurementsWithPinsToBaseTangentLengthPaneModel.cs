@@ -108,7 +108,7 @@ namespace Ixritra.Client.CommonTools.ConvertMeasurementsWithPinsToBaseTangentLen
             this.Parameters.D = db;
             this.Parameters.Da = da;
             this.Parameters.Df = df;
-            this.Parameters.K1 = (int)k1;
+            this.Parameters.K1 = k1;
             this.Parameters.Wk1 = wk1;
             this.Parameters.K2 = (int)k2;
             this.Parameters.Wk2 = wk2;

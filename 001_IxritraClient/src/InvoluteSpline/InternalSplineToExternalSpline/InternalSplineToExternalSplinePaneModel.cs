@@ -162,11 +162,11 @@ namespace Ixritra.Client.InvoluteSpline.InternalSplineToExternalSpline
                     k = 1;
                 }
 
-                Wk = Algorithm.xtowk(xn, alphanCalcualte, betaCalculate, (int)z, k, mn);
+                Wk = Algorithm.xtowk(xn, alphanCalcualte, betaCalculate, z, k, mn);
                 // dpauto takes the tip diameter da computed just above, so the addendum step has
                 // to run before this call.
-                dp = Algorithm.dpauto((int)z, alphanCalcualte, deltaM, xn, mn, da, betaCalculate);
-                M = Algorithm.xtom(betaCalculate, alphanCalcualte, mn, (int)z, xn, deltaM, dp);
+                dp = Algorithm.dpauto(z, alphanCalcualte, deltaM, xn, mn, da, betaCalculate);
+                M = Algorithm.xtom(betaCalculate, alphanCalcualte, mn, z, xn, deltaM, dp);
 
                 // Values shown to the user pass through CalculationAccuracyFunction. Wk, dp and M
                 // are stored as returned. Later steps in this method keep using the local values,
@@ -227,9 +227,9 @@ namespace Ixritra.Client.InvoluteSpline.InternalSplineToExternalSpline
                     k = 1;
                 }
 
-                Wk = Algorithm.xtowk(xn, alphanCalcualte, betaCalculate, (int)z, k, mn);
-                dp = Algorithm.dpauto((int)z, alphanCalcualte, deltaM, xn, mn, da, betaCalculate);
-                M = Algorithm.xtom(betaCalculate, alphanCalcualte, mn, (int)z, xn, deltaM, dp);
+                Wk = Algorithm.xtowk(xn, alphanCalcualte, betaCalculate, z, k, mn);
+                dp = Algorithm.dpauto(z, alphanCalcualte, deltaM, xn, mn, da, betaCalculate);
+                M = Algorithm.xtom(betaCalculate, alphanCalcualte, mn, z, xn, deltaM, dp);
 
                 Parameters.xn2 = Algorithm.CalculationAccuracyFunction(xn);
                 Parameters.st2 = Algorithm.CalculationAccuracyFunction(st);
@@ -285,9 +285,9 @@ namespace Ixritra.Client.InvoluteSpline.InternalSplineToExternalSpline
                     k = 1;
                 }
 
-                Wk = Algorithm.xtowk(xn, alphanCalcualte, betaCalculate, (int)z, k, mn);
-                dp = Algorithm.dpauto((int)z, alphanCalcualte, deltaM, xn, mn, da, betaCalculate);
-                M = Algorithm.xtom(betaCalculate, alphanCalcualte, mn, (int)z, xn, deltaM, dp);
+                Wk = Algorithm.xtowk(xn, alphanCalcualte, betaCalculate, z, k, mn);
+                dp = Algorithm.dpauto(z, alphanCalcualte, deltaM, xn, mn, da, betaCalculate);
+                M = Algorithm.xtom(betaCalculate, alphanCalcualte, mn, z, xn, deltaM, dp);
 
                 Parameters.xn2 = Algorithm.CalculationAccuracyFunction(xn);
                 Parameters.sn2 = Algorithm.CalculationAccuracyFunction(sn);
@@ -300,7 +300,7 @@ namespace Ixritra.Client.InvoluteSpline.InternalSplineToExternalSpline
             {
                 // k2 and Wk2 are inputs in this branch, so they are not recomputed. Only xn is
                 // solved from them.
-                xn = Algorithm.wktox(alphanCalcualte, betaCalculate, mn, Wk, (int)z, k);
+                xn = Algorithm.wktox(alphanCalcualte, betaCalculate, mn, Wk, z, k);
 
                 if (Parameters.haStar2_ha2_da2_Option == "haStar2")
                 {
@@ -331,8 +331,8 @@ namespace Ixritra.Client.InvoluteSpline.InternalSplineToExternalSpline
                 sn = Math.PI / 2.0 * mn - 2.0 * xn * Math.Tan(alphanCalcualte) * mn;
                 st = sn / Math.Cos(betaCalculate);
 
-                dp = Algorithm.dpauto((int)z, alphanCalcualte, deltaM, xn, mn, da, betaCalculate);
-                M = Algorithm.xtom(betaCalculate, alphanCalcualte, mn, (int)z, xn, deltaM, dp);
+                dp = Algorithm.dpauto(z, alphanCalcualte, deltaM, xn, mn, da, betaCalculate);
+                M = Algorithm.xtom(betaCalculate, alphanCalcualte, mn, z, xn, deltaM, dp);
 
                 Parameters.xn2 = Algorithm.CalculationAccuracyFunction(xn);
                 Parameters.sn2 = Algorithm.CalculationAccuracyFunction(sn);
@@ -344,7 +344,7 @@ namespace Ixritra.Client.InvoluteSpline.InternalSplineToExternalSpline
             else
             {
                 // dp2 and M2 are inputs here, so only xn, sn, st, k and Wk are derived from them.
-                xn = Algorithm.mtox(M, dp, (int)z, deltaM, mn, alphanCalcualte, betaCalculate);
+                xn = Algorithm.mtox(M, dp, z, deltaM, mn, alphanCalcualte, betaCalculate);
 
                 if (Parameters.haStar2_ha2_da2_Option == "haStar2")
                 {
@@ -389,7 +389,7 @@ namespace Ixritra.Client.InvoluteSpline.InternalSplineToExternalSpline
                     k = 1;
                 }
 
-                Wk = Algorithm.xtowk(xn, alphanCalcualte, betaCalculate, (int)z, k, mn);
+                Wk = Algorithm.xtowk(xn, alphanCalcualte, betaCalculate, z, k, mn);
 
                 Parameters.xn2 = Algorithm.CalculationAccuracyFunction(xn);
                 Parameters.sn2 = Algorithm.CalculationAccuracyFunction(sn);
@@ -571,9 +571,9 @@ namespace Ixritra.Client.InvoluteSpline.InternalSplineToExternalSpline
                     k = 1;
                 }
 
-                Wk = Algorithm.xtowk(xn, alphanCalcualte, betaCalculate, (int)z, k, mn);
-                dp = Algorithm.dpauto((int)z, alphanCalcualte, deltaM, xn, mn, da, betaCalculate);
-                M = Algorithm.xtom(betaCalculate, alphanCalcualte, mn, (int)z, xn, deltaM, dp);
+                Wk = Algorithm.xtowk(xn, alphanCalcualte, betaCalculate, z, k, mn);
+                dp = Algorithm.dpauto(z, alphanCalcualte, deltaM, xn, mn, da, betaCalculate);
+                M = Algorithm.xtom(betaCalculate, alphanCalcualte, mn, z, xn, deltaM, dp);
 
                 Parameters.sn1 = Algorithm.CalculationAccuracyFunction(sn);
                 Parameters.st1 = Algorithm.CalculationAccuracyFunction(st);
@@ -630,9 +630,9 @@ namespace Ixritra.Client.InvoluteSpline.InternalSplineToExternalSpline
                 }
 
 
-                Wk = Algorithm.xtowk(xn, alphanCalcualte, betaCalculate, (int)z, k, mn);
-                dp = Algorithm.dpauto((int)z, alphanCalcualte, deltaM, xn, mn, da, betaCalculate);
-                M = Algorithm.xtom(betaCalculate, alphanCalcualte, mn, (int)z, xn, deltaM, dp);
+                Wk = Algorithm.xtowk(xn, alphanCalcualte, betaCalculate, z, k, mn);
+                dp = Algorithm.dpauto(z, alphanCalcualte, deltaM, xn, mn, da, betaCalculate);
+                M = Algorithm.xtom(betaCalculate, alphanCalcualte, mn, z, xn, deltaM, dp);
 
 
                 Parameters.xn1 = Algorithm.CalculationAccuracyFunction(xn);
@@ -688,9 +688,9 @@ namespace Ixritra.Client.InvoluteSpline.InternalSplineToExternalSpline
                     k = 1;
                 }
 
-                Wk = Algorithm.xtowk(xn, alphanCalcualte, betaCalculate, (int)z, k, mn);
-                dp = Algorithm.dpauto((int)z, alphanCalcualte, deltaM, xn, mn, da, betaCalculate);
-                M = Algorithm.xtom(betaCalculate, alphanCalcualte, mn, (int)z, xn, deltaM, dp);
+                Wk = Algorithm.xtowk(xn, alphanCalcualte, betaCalculate, z, k, mn);
+                dp = Algorithm.dpauto(z, alphanCalcualte, deltaM, xn, mn, da, betaCalculate);
+                M = Algorithm.xtom(betaCalculate, alphanCalcualte, mn, z, xn, deltaM, dp);
 
                 Parameters.xn1 = Algorithm.CalculationAccuracyFunction(xn);
                 Parameters.sn1 = Algorithm.CalculationAccuracyFunction(sn);
@@ -702,7 +702,7 @@ namespace Ixritra.Client.InvoluteSpline.InternalSplineToExternalSpline
             }
             else if (Parameters.x1_sn1_st1_k1Wk1_dp1M1_Option == "k1Wk1")
             {
-                xn = Algorithm.wktox(alphanCalcualte, betaCalculate, mn, Wk, (int)z, k);
+                xn = Algorithm.wktox(alphanCalcualte, betaCalculate, mn, Wk, z, k);
 
                 if (Parameters.haStar1_ha1_da1_Option == "haStar1")
                 {
@@ -731,8 +731,8 @@ namespace Ixritra.Client.InvoluteSpline.InternalSplineToExternalSpline
 
                 sn = Math.PI / 2.0 * mn + 2.0 * xn * Math.Tan(alphanCalcualte) * mn;
                 st = sn / Math.Cos(betaCalculate);
-                dp = Algorithm.dpauto((int)z, alphanCalcualte, deltaM, xn, mn, da, betaCalculate);
-                M = Algorithm.xtom(betaCalculate, alphanCalcualte, mn, (int)z, xn, deltaM, dp);
+                dp = Algorithm.dpauto(z, alphanCalcualte, deltaM, xn, mn, da, betaCalculate);
+                M = Algorithm.xtom(betaCalculate, alphanCalcualte, mn, z, xn, deltaM, dp);
 
                 Parameters.xn1 = Algorithm.CalculationAccuracyFunction(xn);
                 Parameters.sn1 = Algorithm.CalculationAccuracyFunction(sn);
@@ -743,7 +743,7 @@ namespace Ixritra.Client.InvoluteSpline.InternalSplineToExternalSpline
             }
             else
             {
-                xn = Algorithm.mtox(M, dp, (int)z, deltaM, mn, alphanCalcualte, betaCalculate);
+                xn = Algorithm.mtox(M, dp, z, deltaM, mn, alphanCalcualte, betaCalculate);
 
                 if (Parameters.haStar1_ha1_da1_Option == "haStar1")
                 {
@@ -788,7 +788,7 @@ namespace Ixritra.Client.InvoluteSpline.InternalSplineToExternalSpline
                     k = 1;
                 }
 
-                Wk = Algorithm.xtowk(xn, alphanCalcualte, betaCalculate, (int)z, k, mn);
+                Wk = Algorithm.xtowk(xn, alphanCalcualte, betaCalculate, z, k, mn);
 
 
                 Parameters.xn1 = Algorithm.CalculationAccuracyFunction(xn);
@@ -902,11 +902,11 @@ namespace Ixritra.Client.InvoluteSpline.InternalSplineToExternalSpline
                 k = 1;
             }
             // 计算WkExpectation
-            var WkExpectation = Algorithm.xtowk(xn, alphanCalcualte, betaCalculate, (int)z, k, mn);
+            var WkExpectation = Algorithm.xtowk(xn, alphanCalcualte, betaCalculate, z, k, mn);
             // 计算dpExpectation
-            var dpExpectation = Algorithm.dpauto((int)z, alphanCalcualte, 1, xn, mn, df, betaCalculate);
+            var dpExpectation = Algorithm.dpauto(z, alphanCalcualte, 1, xn, mn, df, betaCalculate);
             // 计算MExpectation
-            var MExpectation = Algorithm.xtom(betaCalculate, alphanCalcualte, mn, (int)z, xn, 1, dpExpectation);
+            var MExpectation = Algorithm.xtom(betaCalculate, alphanCalcualte, mn, z, xn, 1, dpExpectation);
 
 
             // The external spline always takes the internal spline's tooth count, reference
@@ -959,8 +959,8 @@ namespace Ixritra.Client.InvoluteSpline.InternalSplineToExternalSpline
             var alphanCalcualte = alphanAngle * Math.PI / 180.0;
             var betaCalculate = betaAngle * Math.PI / 180.0;
             // 变位系数计算
-            var x1 = Algorithm.wktox(alphanCalcualte, betaCalculate, mn, Wk1, (int)z1, k1);
-            var x2 = Algorithm.wktox(alphanCalcualte, betaCalculate, mn, Wk2, (int)z1, k2);
+            var x1 = Algorithm.wktox(alphanCalcualte, betaCalculate, mn, Wk1, z1, k1);
+            var x2 = Algorithm.wktox(alphanCalcualte, betaCalculate, mn, Wk2, z1, k2);
 
             // 分度圆直径计算
             var dCalculate = mn / Math.Cos(betaCalculate) * z1;

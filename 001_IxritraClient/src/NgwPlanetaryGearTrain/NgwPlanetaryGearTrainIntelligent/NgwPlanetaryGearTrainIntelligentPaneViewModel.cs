@@ -112,12 +112,11 @@ namespace Ixritra.Client.NgwPlanetaryGearTrain.NgwPlanetaryGearTrainIntelligent
 
         public override void ExportReportFile(ReportFileType fileType)
         {
-            // A fileType value of 0 selects the spreadsheet filter and file name; any other value
-            // selects PDF.
+            // Excel selects the spreadsheet filter and file name; any other value selects PDF.
             var dialog = new SaveFileDialog()
             {
-                Filter = (int)fileType == 0 ? ConstantValues.XlsExportFileFilter : ConstantValues.PdfReportFileFilter,
-                FileName = (int)fileType == 0 ? Global.Methods.GenerateDefaultXlsReportFileName("NgwPlanetaryGearTrain") : Global.Methods.GenerateDefaultPdfReportFileName("NgwPlanetaryGearTrain")
+                Filter = fileType == ReportFileType.Excel ? ConstantValues.XlsExportFileFilter : ConstantValues.PdfReportFileFilter,
+                FileName = fileType == ReportFileType.Excel ? Global.Methods.GenerateDefaultXlsReportFileName("NgwPlanetaryGearTrain") : Global.Methods.GenerateDefaultPdfReportFileName("NgwPlanetaryGearTrain")
             };
 
             // Only an explicit true counts as confirmation; cancelling or closing the dialog skips

@@ -192,7 +192,7 @@ namespace Ixritra.Client.OneToothDifferenceCycloidalGear.OneToothDifferenceCyclo
                     e, rrp, bc, dsp, deltaRrp, deltaRp, out phi, out deltaI, out deltaPhi, out fi);
                 forceResults.Add(new OTDCG_ForceResult
                 {
-                    Number = (int)i,
+                    Number = i,
                     DeltaI = deltaI,
                     DeltaPhi = deltaPhi,
                     Fi = fi,
