@@ -329,8 +329,7 @@ namespace Ixritra.Client.DataProviders
                     if (response.IsSuccessStatusCode)
                     {
                         // This may be null when verification fails, and it is returned as is.
-                        var resultData = VerifyAndGetData<List<Module>>(JsonFileProvider.Deserialize<Shared.NetStandard.Models.EncryptedResponse>(responseString), requestId, aes.Key, aes.IV);
-                        return resultData;
+                        return VerifyAndGetData<List<Module>>(JsonFileProvider.Deserialize<Shared.NetStandard.Models.EncryptedResponse>(responseString), requestId, aes.Key, aes.IV);
                     }
                     else
                     {

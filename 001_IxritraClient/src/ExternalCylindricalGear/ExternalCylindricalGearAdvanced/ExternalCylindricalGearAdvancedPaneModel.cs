@@ -417,12 +417,10 @@ namespace Ixritra.Client.ExternalCylindricalGear.ExternalCylindricalGearAdvanced
             double da2 = Parameters.Da2;
             double df1 = Parameters.Df1;
             double df2 = Parameters.Df2;
-            int tempk1 = Parameters.K1;
-            int tempk2 = Parameters.K2;
+            int k1 = Parameters.K1;
+            int k2 = Parameters.K2;
             double wk1 = Parameters.Wk1;
             double wk2 = Parameters.Wk2;
-            int k1 = tempk1;
-            int k2 = tempk2;
             double aPrimeDeviationUpper = Parameters.APrimeDeviation.Upper;
             double aPrimeDeviationLower = Parameters.APrimeDeviation.Lower;
             double da1DeviationUpper = Parameters.Da1Deviation.Upper;

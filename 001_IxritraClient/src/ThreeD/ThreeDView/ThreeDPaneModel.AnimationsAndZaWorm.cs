@@ -646,8 +646,7 @@ namespace Ixritra.Client.ThreeD.ThreeDView
             var ninmm = (Math.PI * m * 0.5 + 2.0 * rstg * Math.Tan(ax)) / ttt;
 
             var thta2 = ninmm + (xuanxiang * s1 * z1 / z2);
-            var bb = -(thta1 - d0) - (2.0 * thta2) + d0;
-            return bb;
+            return -(thta1 - d0) - (2.0 * thta2) + d0;
         }
 
         private double WormTrajectoryspot(double angleworm, double d0, double ap, double m, double z1,
@@ -697,8 +696,7 @@ namespace Ixritra.Client.ThreeD.ThreeDView
             }
 
             r = 0.5 * (rmin + rmax);
-            var gg = WormAngleAns(m, d1, z2, ax, h0, r, d, d0, angleworm, p1, ap, xuanxiang, diameterf, rf);
-            return gg;
+            return WormAngleAns(m, d1, z2, ax, h0, r, d, d0, angleworm, p1, ap, xuanxiang, diameterf, rf);
         }
     }
 }

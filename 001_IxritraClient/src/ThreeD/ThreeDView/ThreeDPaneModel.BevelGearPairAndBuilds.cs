@@ -395,9 +395,7 @@ namespace Ixritra.Client.ThreeD.ThreeDView
                 toothGroup.Add(curSub);
             }
             TopoShape toothBody = GlobalInstance.BrepTools.MakeCompound(toothGroup);//多齿
-            var fused = GlobalInstance.BrepTools.BooleanAdd(mainGearBody, toothBody);
-
-            return fused;
+            return GlobalInstance.BrepTools.BooleanAdd(mainGearBody, toothBody);
         }
 
         private void BuildEqualPitchBevelGear3D(EqualPitchBevelGearParameters parameters, bool useSphericalInvolute)

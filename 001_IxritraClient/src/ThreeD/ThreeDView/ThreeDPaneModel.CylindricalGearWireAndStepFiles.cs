@@ -279,8 +279,7 @@ namespace Ixritra.Client.ThreeD.ThreeDView
                 
             }
             // MakeWire needs the pieces to join end to end; the add order above keeps that.
-            TopoShape pWire = GlobalInstance.BrepTools.MakeWire(tsg);
-            return pWire;
+            return GlobalInstance.BrepTools.MakeWire(tsg);
             #endregion
         }
         private void WriteStepFile(TopoShape shape, string path)

@@ -644,8 +644,7 @@ namespace Ixritra.Client.ThreeD.ThreeDView
             var answer = saveFileDialog.ShowDialog();
             // Returns null on cancel. Callers have to check for it before writing.
             if (answer != true) return null;
-            var fileName = saveFileDialog.FileName;
-            return fileName;
+            return saveFileDialog.FileName;
         }
         #endregion
 
