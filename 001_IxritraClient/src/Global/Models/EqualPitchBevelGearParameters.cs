@@ -1441,7 +1441,7 @@ namespace Ixritra.Client.Global.Models
 
                 // An exclusive bound rejects anything within 1E-8 of it, not only the exact value.
                 // For a minimum of 0, 5E-9 is rejected and 1E-7 is accepted.
-                if (!desc.CanBeEqualToMinimum && Math.Abs(value - desc.Minimum.Value) < 1E-8)
+                if (!desc.CanBeEqualToMinimum && Math.Abs(value - desc.Minimum.Value) < ConstantValues.Tolerance)
                     return false;
             }
 
@@ -1452,7 +1452,7 @@ namespace Ixritra.Client.Global.Models
                 if (value > desc.Maximum)
                     return false;
 
-                if (!desc.CanBeEqualToMaximum && Math.Abs(value - desc.Maximum.Value) < 1E-8)
+                if (!desc.CanBeEqualToMaximum && Math.Abs(value - desc.Maximum.Value) < ConstantValues.Tolerance)
                     return false;
             }
 

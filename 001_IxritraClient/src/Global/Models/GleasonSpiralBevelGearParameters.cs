@@ -1492,7 +1492,7 @@ namespace Ixritra.Client.Global.Models
             {
                 if (value < propertyValueDescription.Minimum.Value) return false;
                 if (!propertyValueDescription.CanBeEqualToMinimum &&
-                    Math.Abs(value - propertyValueDescription.Minimum.Value) < 0.00000001) return false;
+                    Math.Abs(value - propertyValueDescription.Minimum.Value) < ConstantValues.Tolerance) return false;
             }
             // This is the same rule mirrored for the maximum. With a maximum of 45 that excludes
             // the bound, 45.000000005 fails the first test and 44.999999995 fails the tolerance
@@ -1501,7 +1501,7 @@ namespace Ixritra.Client.Global.Models
             {
                 if (value > propertyValueDescription.Maximum.Value) return false;
                 if (!propertyValueDescription.CanBeEqualToMaximum &&
-                    Math.Abs(value - propertyValueDescription.Maximum.Value) < 0.00000001) return false;
+                    Math.Abs(value - propertyValueDescription.Maximum.Value) < ConstantValues.Tolerance) return false;
             }
             return true;
         }

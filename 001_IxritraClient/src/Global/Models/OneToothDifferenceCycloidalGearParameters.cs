@@ -76,7 +76,7 @@ namespace Ixritra.Client.Global.Models {
 
                 // An excluded bound also rejects values within 1e-8 above it. With an exclusive
                 // minimum of 1, both 1 and 1.000000005 fail.
-                if (!description.CanBeEqualToMinimum && Math.Abs(value - description.Minimum.Value) < 1e-8) {
+                if (!description.CanBeEqualToMinimum && Math.Abs(value - description.Minimum.Value) < ConstantValues.Tolerance) {
                     return false;
                 }
             }
@@ -86,7 +86,7 @@ namespace Ixritra.Client.Global.Models {
                     return false;
                 }
 
-                if (!description.CanBeEqualToMaximum && Math.Abs(value - description.Maximum.Value) < 1e-8) {
+                if (!description.CanBeEqualToMaximum && Math.Abs(value - description.Maximum.Value) < ConstantValues.Tolerance) {
                     return false;
                 }
             }

@@ -94,7 +94,7 @@ namespace Ixritra.Client.Global.Models
                 // and the minimum excluded: -1 fails the test above, while 0 and 5e-9 fail here
                 // because they lie within 1e-08 of 0. A value of 2e-8 is accepted.
                 if (!definition.CanBeEqualToMinimum
-                    && Math.Abs(value - definition.Minimum.Value) < 1e-08)
+                    && Math.Abs(value - definition.Minimum.Value) < ConstantValues.Tolerance)
                 {
                     return false;
                 }
@@ -111,7 +111,7 @@ namespace Ixritra.Client.Global.Models
                 // class allows the maximum, so this branch is reached only if such an attribute is
                 // added.
                 if (!definition.CanBeEqualToMaximum
-                    && Math.Abs(value - definition.Maximum.Value) < 1e-08)
+                    && Math.Abs(value - definition.Maximum.Value) < ConstantValues.Tolerance)
                 {
                     return false;
                 }

@@ -143,13 +143,13 @@ namespace Ixritra.Client.Global.Models
                 // An excluded bound is enforced only by this tolerance test, so values just past
                 // it fail too. With an excluded minimum of 0, both 0 and 5e-9 are refused, while
                 // 1e-7 passes.
-                if (!description.CanBeEqualToMinimum && Math.Abs(value - description.Minimum.Value) < 1e-8) return false;
+                if (!description.CanBeEqualToMinimum && Math.Abs(value - description.Minimum.Value) < ConstantValues.Tolerance) return false;
             }
 
             if (description.Maximum.HasValue)
             {
                 if (value > description.Maximum.Value) return false;
-                if (!description.CanBeEqualToMaximum && Math.Abs(value - description.Maximum.Value) < 1e-8) return false;
+                if (!description.CanBeEqualToMaximum && Math.Abs(value - description.Maximum.Value) < ConstantValues.Tolerance) return false;
             }
 
             return true;
