@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Linq;
 using System.Reflection;
 using Ixritra.Client.Global;
 using Ixritra.Client.Global.Controls;
@@ -83,7 +84,8 @@ namespace Ixritra.Client.ExternalCylindricalGear.CalculateTeethNumber
 
                 double betaInRadian = beta * Math.PI / 180;
                 // With a center distance, the transverse module is 2a/(z1+z2). Without one, it is
-                // MinMn/cos β, which snaps back to MinMn itself.
+                // MinMn/cos β, which snaps back to MinMn itself, or to the next standard value above
+                // a MinMn that is none.
                 if (UseAPrime)
                 {
                     mn1 = 2 * aPrime / (z2 + zMin * x1);
@@ -98,6 +100,8 @@ namespace Ixritra.Client.ExternalCylindricalGear.CalculateTeethNumber
                 // recomputed from it. Example: MinMn=2, β=15° gives mn1 = 2.0706, mn2 = 2, and mn1
                 // = 2.0706 again.
                 mn2 = GetTheNearestModules(mn2);
+                if (!UseAPrime && mn2 < minMn)
+                    mn2 = _standardModules.Where(m => m >= minMn).DefaultIfEmpty(mn2).First();
                 mn1 = mn2 / Math.Cos(beta * Math.PI / 180);
 
                 // Center distance is 0.5·(z1+z2)·mt. Example: z1=20, z2=57, mt=2 gives 77.
@@ -132,6 +136,8 @@ namespace Ixritra.Client.ExternalCylindricalGear.CalculateTeethNumber
                     }
                     mn2 = mn1 * Math.Cos(beta * Math.PI / 180);
                     mn2 = GetTheNearestModules(mn2);
+                    if (!UseAPrime && mn2 < minMn)
+                        mn2 = _standardModules.Where(m => m >= minMn).DefaultIfEmpty(mn2).First();
                     mn1 = mn2 / Math.Cos(beta * Math.PI / 180);
 
                     b = 0.5 * (x1 * zMin + z2) * mn1;
