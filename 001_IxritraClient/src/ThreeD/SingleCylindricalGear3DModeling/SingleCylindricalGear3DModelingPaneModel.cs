@@ -49,11 +49,6 @@ namespace Ixritra.Client.ThreeD.SingleCylindricalGear3DModeling
             // Rounds down to hundredths so the result never exceeds the maximum: 1.234 gives
             // 1.23; 1.236 also gives 1.23.
             var a = Math.Floor(_min * 100.0);
-            if (a - (_min * 100.0) > 0.5)
-            {
-                a--;
-            }
-
             a /= 100.0;
             Parameters.Rf = a;
         }
