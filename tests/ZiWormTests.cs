@@ -69,6 +69,8 @@ namespace Ixritra.Tests
             Assert.Equal(0.25, p.Cn2, 6);
             Assert.False(p.SelfLocking);
             Assert.Equal(CylindricalGearAccuracyGrades.Q9, p.QualityGrade2);
+            // The worm's fr1 is GB/T 10089's, for d1 up to 10 at the worm's grade 9.
+            Assert.Equal(28, p.Fr1);
         }
 
         /// <summary>
@@ -213,6 +215,7 @@ namespace Ixritra.Tests
             Assert.Equal(0.0756, parameters.Jt, 4);
             Assert.Equal(0.25, parameters.Cn1, 6);
             Assert.Equal(0.25, parameters.Cn2, 6);
+            Assert.Equal(28, parameters.Fr1);
 
             parameters.Sn1 = 1.7164;
             model.Option5 = 1;

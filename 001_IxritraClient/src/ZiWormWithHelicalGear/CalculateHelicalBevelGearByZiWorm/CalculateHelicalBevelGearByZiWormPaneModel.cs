@@ -623,13 +623,11 @@ namespace Ixritra.Client.ZiWormWithHelicalGear.CalculateHelicalBevelGearByZiWorm
             double d2 = Parameters.Mx * z2;
             double d1 = Parameters.D1;
             // The worm-side values use the gear tolerance tables with d1 and the wheel's grade.
-            // Fr1 here replaces the worm table's Fr1 set in CalculateWormAccuracyParameters.
             Parameters.Fa1 = AccuracyGradesProvider.GetFa(d1, mn, Parameters.QualityGrade2);
             Parameters.Fb1 = AccuracyGradesProvider.GetFb(d1, b2, Parameters.QualityGrade2);
             Parameters.Fpt1 = AccuracyGradesProvider.GetFpt(d1, mn, Parameters.QualityGrade2);
             Parameters.Fp1 = AccuracyGradesProvider.GetFp(d1, mn, Parameters.QualityGrade2);
             Parameters.Ffa1 = AccuracyGradesProvider.GetFfa(d1, mn, Parameters.QualityGrade2);
-            Parameters.Fr1 =AccuracyGradesProvider.GetFr(d1, mn, Parameters.QualityGrade2);
 
             Parameters.Fa2 = AccuracyGradesProvider.GetFa(d2, mn, Parameters.QualityGrade2);
             Parameters.Fb2 = AccuracyGradesProvider.GetFb(d2, b2, Parameters.QualityGrade2);

@@ -487,9 +487,6 @@ namespace Ixritra.Client.ZiWormWithHelicalGear.CalculateZiWormByHelicalBevelGear
                 AccuracyGradesProvider.GetFp(D1, Mn1, Parameters.QualityGrade2);
             Parameters.Ffa1 =
                 AccuracyGradesProvider.GetFfa(D1, Mn1, Parameters.QualityGrade2);
-            // Overwrites the Fr1 set by CalculateWormAccuracyParameters, which runs first.
-            Parameters.Fr1 =
-                AccuracyGradesProvider.GetFr(D1, Mn1, Parameters.QualityGrade2);
             //蜗轮
             Parameters.Fa2 =
                 AccuracyGradesProvider.GetFa(D2, Mn1, Parameters.QualityGrade2);
