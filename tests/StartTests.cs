@@ -89,6 +89,10 @@ namespace Ixritra.Tests
             Assert.Equal(shipped + 1, MaterialsProvider.Materials.Count());
             Assert.Contains(MaterialsProvider.Materials, x => x.Name == "QT600-3");
             Assert.Equal(CalculationAccuracy._2, ApplicationSettingsProvider.ApplicationSettings.CalculationAccuracy);
+
+            // A pane whose materials were not read, as after a failed load, leaves the stored ones.
+            new SettingsPaneViewModel().OnIsSelectedChanged(false);
+            Assert.Equal(shipped + 1, MaterialsProvider.Materials.Count());
         }
 
         [Fact]

@@ -27,6 +27,12 @@ namespace Ixritra.Client.Miscellaneous.Settings
         private static readonly Logger Logger = LogManager.GetCurrentClassLogger();
 
         /// <summary>
+        /// Set once the materials are read; a failed load leaves it false, so Save keeps the stored
+        /// library.
+        /// </summary>
+        private Boolean _materialsLoaded;
+
+        /// <summary>
         /// ??????
         /// </summary>
         [Obfuscation]
@@ -214,10 +220,12 @@ namespace Ixritra.Client.Miscellaneous.Settings
         {
             try
             {
-                // Because the list is cleared first, a provider failure midway leaves only the
-                // materials added before the error.
+                // Because the list is cleared first, a provider failure leaves it empty or partial,
+                // and Save then does not write it over the stored materials.
+                _materialsLoaded = false;
                 Model.Materials.Clear();
                 MaterialsProvider.Materials.ForEach(Model.Materials.Add);
+                _materialsLoaded = true;
             }
             catch (Exception ex)
             {
@@ -262,7 +270,10 @@ namespace Ixritra.Client.Miscellaneous.Settings
                 // Settings are saved before materials, so a failure saving settings means the
                 // materials are not saved either. Either failure produces one message.
                 ApplicationSettingsProvider.Save(Model.ApplicationSettings);
-                MaterialsProvider.Save(Model.Materials);
+                if (_materialsLoaded)
+                {
+                    MaterialsProvider.Save(Model.Materials);
+                }
             }
             catch (Exception ex)
             {
