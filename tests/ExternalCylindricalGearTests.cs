@@ -452,6 +452,26 @@ namespace Ixritra.Tests
             Assert.Equal(2 * (20 + 40), step.Count(x => x.TrimStart().StartsWith("Spline ")));
         }
 
+        /// <summary>
+        /// From span measurement, W3 = 16.2 reads back xn1 = (16.2/(2·cos 20°) − 2.5π − 20·inv 20°)/
+        /// (2·tan 20°) = 0.642595; on the same root circle the thicker tooth leaves a root gap under
+        /// the 0.76 cap, so the fillet follows the new shift, not the designed 0.320737.
+        /// </summary>
+        [Fact]
+        public void ExternalPair3DFilletFromSpanMeasurementUsesItsShift()
+        {
+            var p = DesignedPair();
+            p.Wk1 = 16.2;
+            var pane = new ExternalCylindricalGear3DModelingPaneModel(
+                p, new ExternalCylindricalGear3DModelingPaneConfigurations { UseModificationCoefficient = false });
+
+            pane.CalculateRf();
+
+            Assert.Equal(0.642595, p.Xn1, 6);
+            Assert.Equal(0.609, p.Rf1, 6);
+            Assert.Equal(0.76, p.Rf2, 6);
+        }
+
         [Fact]
         public void ExternalPair3DCheckRejectsAHelixAngleWithStraightTeeth()
         {

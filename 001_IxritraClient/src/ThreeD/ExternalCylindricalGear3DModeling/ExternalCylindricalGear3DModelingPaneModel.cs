@@ -23,6 +23,9 @@ namespace Ixritra.Client.ThreeD.ExternalCylindricalGear3DModeling
 
         public void CalculateRf()
         {
+            // Converting between profile shift and span measurement first means the root-gap
+            // widths below are computed from the profile shift that matches the active input mode.
+            ConversionParameter();
             var z1 = Parameters.Z1;
             var z2 = Parameters.Z2;
             var mn = Parameters.Mn;
@@ -32,9 +35,6 @@ namespace Ixritra.Client.ThreeD.ExternalCylindricalGear3DModeling
             var cn2 = Parameters.Xn2;
             var df1 = Parameters.Df1;
             var df2 = Parameters.Df2;
-            // Converting between profile shift and span measurement first means the root-gap
-            // widths below are computed from the profile shift that matches the active input mode.
-            ConversionParameter();
 
             var actau = Algorithm.CalculatedSnatool(z1, mn, alphaDegree, betaDegree, cn1, df1, out var w1);
             // Root fillet radius is capped at 0.38 times the normal module and at the root gap
